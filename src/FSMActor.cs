@@ -114,7 +114,7 @@ public class FSMActor : FSM.FSM
     public class StateActorMoveAStar : State
     {
         public Vector3 m_destination;
-        public Pathfinding.Seeker m_seekerPath;
+        public Seeker m_seekerPath;
 
         protected List<Vector3> m_path;
         protected bool m_finish = false;
@@ -167,10 +167,10 @@ public class FSMActor : FSM.FSM
             ator.m_animator.CrossFade("run", m_fadeTime, -1, float.NegativeInfinity);
             if (m_seekerPath == null)
             {
-                m_seekerPath = ator.gameObject.GetComponent<Pathfinding.Seeker>();
+                m_seekerPath = ator.gameObject.GetComponent<Seeker>();
                 if (m_seekerPath == null)
                 {
-                    m_seekerPath = ator.gameObject.AddComponent<Pathfinding.Seeker>();
+                    m_seekerPath = ator.gameObject.AddComponent<Seeker>();
                 }
             }
             m_seekerPath.StartPath(ator.transform.position, m_destination, OnPathComplete);
@@ -204,7 +204,7 @@ public class FSMActor : FSM.FSM
             // Computed again because RotateTowards has changed the forward vector the velocity is
             // built on. The first call advances waypoints and sets m_targetDirection.
             vel = CalculateVelocity(ator.transform.position);
-            ActionBase.Move(vel * deltaTime, false, ator.gameObject, null);
+            ActionBase.Move(vel * deltaTime, false, ator.gameObject, (Actor)null);
         }
 
         public void OnPathComplete(Path path)

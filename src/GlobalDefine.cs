@@ -152,4 +152,5 @@ public class GlobalDefine
     private static WordsConfig wordsConfig = new WordsConfig();
 
     public static string[] Words = wordsConfig.words;
+    public enum Info { ConnectFail, HotUpdate1, HotUpdate2, HotUpdate3, CheckResources, Updating, ResDecompression, SignFail, OK, DownLoadSelf, AllResUpdate, AllResUpdateFail, HotUpdateFail, Quit, CheckNetwork }
 }

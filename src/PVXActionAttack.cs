@@ -149,7 +149,7 @@ public class PVXActionAttack:PVXActionMoveBase
             {
                 Vector3 vel = CalculateVelocity(m_masterActor.transform.position, m_path);
                 RotateTowards(m_targetDirection);
-                ActionBase.Move(vel * tk * 3, false, m_masterActor.gameObject, null);
+                ActionBase.Move(vel * tk * 3, false, m_masterActor.gameObject, (Actor)null);
             }
 
         }

@@ -37,7 +37,7 @@ public class PVXActionRelive : PVXActionBase
             m_masterActor.m_death = false;
             m_masterActor.m_target = null;
             // Only players get the scripted revive handling and effect.
-            if (m_masterActor.m_actorType == PVXActor.EActorType.PLAYER)
+            if (m_masterActor.m_actorType == PVXActorType.Player)
             {
                 LuaFramework.Util.CallMethod("PVXBattleModel", "onPlayerRelive", m_masterActor.m_bSelfPlayer);
                 LuaFramework.Util.CallMethod("Battle", "playReliveEffect", m_masterActor);

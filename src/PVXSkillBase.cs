@@ -295,7 +295,7 @@ public class PVXSkillBase
 			Vector3 nextPos = m_master.transform.forward + m_master.transform.position;
 			if( LevelBattle.getInstance().canMove(nextPos) ){
 				nextPos = m_master.transform.forward * dt * m_actionMoveSpeed;
-				ActionBase.Move (nextPos, false, m_master.gameObject, null);
+				ActionBase.Move (nextPos, false, m_master.gameObject, (Actor)null);
 			}
 		}
 

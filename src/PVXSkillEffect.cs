@@ -85,7 +85,7 @@ public class PVXSkillEffect
 						}
                 }
                 // Only hero normal skills get their attached prefabs sped up.
-                if (m_skill.m_bNormalSkill && m_skill.m_master.m_actorType == ActorType.Hero)
+                if (m_skill.m_bNormalSkill && m_skill.m_master.m_actorType == PVXActorType.Player)
                 {
                     changePlayerNormalSkillSpeed(go);
                 }

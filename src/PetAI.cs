@@ -289,7 +289,7 @@ public class PetAI : BaseAI
                 }
                 else if (skill.m_skillID == 4017)
                 {//狸猫加攻击力aoe技能，需要范围有怪物
-                    List<GameObject> enemy =  LevelBattle.getInstance().getEnemy(m_master.m_actorCamp,
+                    var enemy =  LevelBattle.getInstance().getEnemy(m_master.m_actorCamp,
                                                             m_master.transform.position, 2);
 
                     if (enemy.Count > 0)

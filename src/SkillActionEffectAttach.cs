@@ -36,7 +36,7 @@ public class SkillActionEffectAttach : SkillAction
 	void LoadCallBack(string assetName,UnityEngine.Object obj)
 	{		
 		Actor attackActor = m_skill.m_attacker;
-		m_effectObj = Instantiate(obj) as GameObject;
+		m_effectObj = Object.Instantiate(obj) as GameObject;
 		// m_effectAttachPoint must be an existing child path under the attacker, because FindChild
 		// returning null makes this line throw.
 		m_effectObj.transform.parent =  m_skill.m_attacker.transform.FindChild(m_effectAttachPoint).transform;

@@ -45,7 +45,7 @@ public class SkillActionEffectAttach2Weapon : SkillAction
 	void LoadCallBack(string assetName,UnityEngine.Object obj)
 	{		
 		Actor attackActor = m_skill.m_attacker;
-		m_effectObj = Instantiate(obj) as GameObject;
+		m_effectObj = Object.Instantiate(obj) as GameObject;
 		m_effectObj.transform.parent =  m_weaponPoint;
 		m_effectObj.transform.localPosition = Vector3.zero;
 		m_effectObj.transform.localRotation = Quaternion.identity;

@@ -35,7 +35,7 @@ public class SkillActionEffectAttacked : SkillAction
 	void LoadCallBack(string assetName,UnityEngine.Object obj)
 	{		
 		GameObject go = m_skill.m_attacked;
-		m_effectObj = Instantiate(obj) as GameObject;
+		m_effectObj = Object.Instantiate(obj) as GameObject;
 		// The effect copies the target's pose once and is not parented, so it does not follow the
 		// target.
 		m_effectObj.transform.position = go.transform.position;

@@ -85,7 +85,7 @@ public class SkillActionEffectBullet : SkillAction
 		AssetLoader assetLoader = LevelBattle.getInstance().m_assetLoader;
 		if(m_effectName1 != null)
 		{
-			m_efObj1 = Instantiate(assetLoader.GetAsset("Arts/FX/Prefab/" + m_effectName1)) as GameObject;
+			m_efObj1 = Object.Instantiate(assetLoader.GetAsset("Arts/FX/Prefab/" + m_effectName1)) as GameObject;
 			if(m_pointName1 != null)
 			{
 				m_efObj1.transform.parent = attack.transform.FindChild(m_pointName1).transform;
@@ -114,7 +114,7 @@ public class SkillActionEffectBullet : SkillAction
 			{
 				return;
 			}
-			m_efObj2 = Instantiate(assetLoader.GetAsset("Arts/FX/Prefab/" + m_effectName2)) as GameObject;
+			m_efObj2 = Object.Instantiate(assetLoader.GetAsset("Arts/FX/Prefab/" + m_effectName2)) as GameObject;
 			m_efObj2.transform.position = new Vector3(attack.transform.position.x, attack.transform.position.y + m_oriHeight,attack.transform.position.z);
 			m_efObj2.transform.rotation = attack.transform.rotation;			
 			m_efObj2.GetComponent<BoxCollider>().center = new Vector3(0.02f,0.31f,-0.05f);

@@ -46,7 +46,7 @@ public class SkillActionEffectFireWall : SkillActionEffect
 	void LoadCallBack(string assetName,UnityEngine.Object obj)
 	{
 		GameObject attacked = m_skill.m_attacked;
-		GameObject m_efObj2 = Instantiate(obj) as GameObject;
+		GameObject m_efObj2 = Object.Instantiate(obj) as GameObject;
 		m_efObj2.transform.position = m_skill.m_attacker.transform.position;
 			m_efObj2.transform.rotation = Quaternion.identity;			
 

@@ -58,7 +58,7 @@ public class SkillActionEffectMove : SkillAction
 	{	
 		Actor attack = m_skill.m_attacker;
 		AssetLoader assetLoader = LevelBattle.getInstance().m_assetLoader;
-		m_efObj = Instantiate(assetLoader.GetAsset("Arts/FX/Prefab/" + "skillhuman01/human@skill16_02")) as GameObject;
+		m_efObj = Object.Instantiate(assetLoader.GetAsset("Arts/FX/Prefab/" + "skillhuman01/human@skill16_02")) as GameObject;
 		m_efObj.transform.position = attack.transform.position;
 		m_efObj.transform.rotation = attack.transform.rotation;
 		changeScale(m_efObj);
@@ -74,7 +74,7 @@ public class SkillActionEffectMove : SkillAction
 		}
 		m_bStart = true;
 		
-		GameObject m_efObj2 = Instantiate(assetLoader.GetAsset("Arts/FX/Prefab/" + "skillhuman01/human@skill16_03")) as GameObject;
+		GameObject m_efObj2 = Object.Instantiate(assetLoader.GetAsset("Arts/FX/Prefab/" + "skillhuman01/human@skill16_03")) as GameObject;
 		Transform tf = m_skill.m_attacker.transform.Find("Bip001/Bip001 Pelvis/Bip001 Spine/Bip001 Spine1/Bip001 Neck/Bip001 R Clavicle/Bip001 R UpperArm/Bip001 R Forearm/Bip001 R Hand");
 		m_efObj2.transform.parent = tf;
 		m_efObj2.transform.localPosition = Vector3.zero;
@@ -150,7 +150,7 @@ public class SkillActionEffectMove : SkillAction
 	{
 		Actor attack = m_skill.m_attacker;
 		AssetLoader assetLoader = LevelBattle.getInstance().m_assetLoader;
-		GameObject efObj2 = Instantiate(assetLoader.GetAsset("Arts/FX/Prefab/" + "skillhuman01/human@skill16_01")) as GameObject;
+		GameObject efObj2 = Object.Instantiate(assetLoader.GetAsset("Arts/FX/Prefab/" + "skillhuman01/human@skill16_01")) as GameObject;
 		efObj2.transform.position = m_efObj.transform.position;
 		efObj2.transform.rotation = m_efObj.transform.rotation;
 		changeScale(efObj2);

@@ -105,7 +105,7 @@ public class SkillActionEffectSM : SkillAction
 	void LoadCallBack()
 	{	
 		AssetLoader assetLoader = LevelBattle.getInstance().m_assetLoader;
-		GameObject m_efObj2 = Instantiate(assetLoader.GetAsset("Arts/FX/Prefab/" + m_effectName)) as GameObject;
+		GameObject m_efObj2 = Object.Instantiate(assetLoader.GetAsset("Arts/FX/Prefab/" + m_effectName)) as GameObject;
 		m_efObj2.transform.parent = m_skill.m_attacker.transform;
 		m_efObj2.transform.localPosition = Vector3.zero;
 		m_efObj2.transform.localRotation = Quaternion.Euler(0,0,0);
@@ -119,7 +119,7 @@ public class SkillActionEffectSM : SkillAction
 		foreach(Actor m_def in targets)
 		{
 			Actor m_attack =  m_skill.m_attacker;
-			GameObject m_efObj = Instantiate(assetLoader.GetAsset("Arts/FX/Prefab/skillhuman01/human@skill14_05")) as GameObject;
+			GameObject m_efObj = Object.Instantiate(assetLoader.GetAsset("Arts/FX/Prefab/skillhuman01/human@skill14_05")) as GameObject;
 			// The effect is placed under the attacker's parent at the attacker's local position,
 			// so it starts at the caster but does not follow it.
 			m_efObj.transform.parent = m_skill.m_attacker.transform.parent;
@@ -202,7 +202,7 @@ public class SkillActionEffectSM : SkillAction
 		assetLoader.LoadAssetSub("Arts/FX/Prefab/skillhuman01/jialan" , 
                      (string assetName, UnityEngine.Object obj) =>
                      {
-						GameObject m_efObj2 = Instantiate(obj) as GameObject;
+						GameObject m_efObj2 = Object.Instantiate(obj) as GameObject;
 						m_efObj2.transform.SetParent(m_skill.m_attacker.transform);
 						m_efObj2.transform.localPosition = Vector3.zero;
                      });

@@ -73,7 +73,7 @@ public class SkillActionEffectTarget : SkillAction
 		List<Actor> targets = LevelBattle.getInstance().getEnemy(a.m_actorCamp,a.transform.position,m_radius);
 		foreach(Actor actor in targets)
 		{
-			GameObject m_effectObj = Instantiate(obj) as GameObject;
+			GameObject m_effectObj = Object.Instantiate(obj) as GameObject;
 			DelayDestroy delayDestroy = m_effectObj.AddComponent<DelayDestroy>();
 			// The lifetime comes from LevelBattle per effect name, separate from m_effectTime.
 			float delaytime = LevelBattle.getInstance().getEffectTime(m_effectName);
@@ -113,7 +113,7 @@ public class SkillActionEffectTarget : SkillAction
 		{
 			return;
 		}
-		GameObject m_effectObj = Instantiate(obj) as GameObject;	
+		GameObject m_effectObj = Object.Instantiate(obj) as GameObject;	
 		DelayDestroy delayDestroy = m_effectObj.AddComponent<DelayDestroy>();
 		float delaytime = LevelBattle.getInstance().getEffectTime(m_effectName);
 		delayDestroy.delayTime = delaytime;

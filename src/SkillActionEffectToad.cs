@@ -53,7 +53,7 @@ public class SkillActionEffectToad : SkillAction
 	void LoadCallBack()
 	{	
 		AssetLoader assetLoader = LevelBattle.getInstance().m_assetLoader;
-		GameObject m_efObj2 = Instantiate(assetLoader.GetAsset("Arts/FX/Prefab/" + m_effectName)) as GameObject;
+		GameObject m_efObj2 = Object.Instantiate(assetLoader.GetAsset("Arts/FX/Prefab/" + m_effectName)) as GameObject;
 		m_efObj2.transform.position = m_skill.m_attacker.transform.position;
 		m_efObj2.transform.rotation = m_skill.m_attacker.transform.rotation;
 		m_effectObjs.Add(m_efObj2);

@@ -127,7 +127,7 @@ public class SkillActionPlayAnim : SkillAction {
             // walkable ground.
             Vector3 dis = m_skill.m_attacker.transform.forward * deltaTime * m_moveSpeed;
             if (canMove(dis + m_skill.m_attacker.transform.position)) {
-                ActionBase.Move(dis, false, m_skill.m_attacker.gameObject, null);
+                ActionBase.Move(dis, false, m_skill.m_attacker.gameObject, (Actor)null);
             }
         }
         if (m_startTime >= m_length) {

@@ -75,7 +75,7 @@ public class SkillBullet : MonoBehaviour {
     void playEffect3(Transform target) {
         if (m_collEffectName != null) {
             AssetLoader assetloader = LevelBattle.getInstance().m_assetLoader;
-            GameObject prefab = assetloader.GetAsset("Arts/FX/Prefab/" + m_collEffectName);
+            GameObject prefab = assetloader.GetAsset("Arts/FX/Prefab/" + m_collEffectName) as GameObject;
             GameObject collObj = Object.Instantiate(prefab) as GameObject;
             if (target) {
                 collObj.transform.position = target.position;

@@ -27,7 +27,7 @@ public class UILabelEx : UILabel
 
         // In legacy mode a max line size of 0 means effectively unbounded (1000000).
         NGUIText.rectWidth = legacyMode ? (mMaxLineWidth != 0 ? mMaxLineWidth : 1000000) : width;
-        NGUIText.rectHeight = legacyMode ? (mMaxLineHeight != 0 ? mMaxLineHeight : 1000000) : height;
+        NGUIText.rectHeight = legacyMode ? (mMaxLineHeight != 0 ? mMaxLineHeight : 1000000) : this.height;
         // The region is the rect scaled by the draw-region fraction, e.g. a width of 200 with x 0
         // and z 0.5 gives 100. A fraction of exactly 1 skips rounding.
         NGUIText.regionWidth = (pixels != 1f) ? Mathf.RoundToInt(NGUIText.rectWidth * pixels) : NGUIText.rectWidth;

@@ -1,0 +1,166 @@
+// The start: a console program that does Unity's part for the game's C# layer. It sets the engine
+// stand-in's settings, builds the boot scene with the objects the code looks up, and runs the player
+// loop until Application.Quit or the frame limit. Each line on standard input is a device event for
+// the next frame: "click <object path>" or "key <KeyCode>".
+using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using LuaFramework;
+using UnityEngine;
+
+namespace Host
+{
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            string data = "run", cdn = "http://127.0.0.1:8000";
+            int frames = 0;
+            float dt = 1f / 30f;
+            for (int i = 0; i + 1 < args.Length; i += 2)
+            {
+                switch (args[i])
+                {
+                    case "--data": data = args[i + 1]; break;
+                    case "--cdn": cdn = args[i + 1]; break;
+                    case "--frames": frames = int.Parse(args[i + 1]); break;
+                    case "--dt": dt = float.Parse(args[i + 1], System.Globalization.CultureInfo.InvariantCulture); break;
+                }
+            }
+            Configure(data, cdn);
+            BuildBootScene();
+            var commands = new ConcurrentQueue<string>();
+            var reader = new Thread(() =>
+            {
+                string line;
+                while ((line = Console.In.ReadLine()) != null) commands.Enqueue(line);
+            }) { IsBackground = true };
+            reader.Start();
+            Run(commands, frames, dt);
+            Console.WriteLine("host: stopped after " + Time.frameCount + " frames");
+            return 0;
+        }
+
+        public static void Configure(string data, string cdn)
+        {
+            string root = Path.GetFullPath(data);
+            Application.persistentDataPath = Path.Combine(root, "persistent");
+            Application.dataPath = Path.Combine(root, "app");
+            Directory.CreateDirectory(Application.persistentDataPath);
+            Directory.CreateDirectory(Application.dataPath);
+            GlobalDefine.RequestUrl1 = cdn;
+            GlobalDefine.RequestUrl2 = cdn;
+        }
+
+        /// <summary>The boot scene: only the objects that the code looks up.</summary>
+        public static GameObject BuildBootScene()
+        {
+            var app = new GameObject("GameApp");
+            app.SetActive(false);
+            app.AddComponent<GameApp>();
+            app.AddComponent<GlobalSetting>();
+            app.AddComponent<LuaManager>();
+            app.AddComponent<AssetManager>();
+            app.AddComponent<DownloadManager>();
+            app.AddComponent<Launcher>();
+            UnityEngine.Object.DontDestroyOnLoad(app);
+
+            var uiRoot = new GameObject("UI Root");
+            uiRoot.SetActive(false);
+            UnityEngine.Object.DontDestroyOnLoad(uiRoot);
+            var camera = Child(uiRoot, "Camera");
+            camera.AddComponent<Camera>();
+            camera.AddComponent<UICamera>();
+            camera.AddComponent<AudioSource>();
+            uiRoot.AddComponent<UIRoot>();
+            uiRoot.AddComponent<AssetLoader>();
+            uiRoot.AddComponent<UIController>();
+
+            var dialog = Child(camera, "OkCancelDialog");
+            var ok = Button(dialog, "OK");
+            var cancel = Button(dialog, "Cancel");
+            var info = Child(dialog, "Info");
+            info.AddComponent<UILabel>();
+            Controller(dialog, ok.transform, cancel.transform, info.transform);
+
+            var loading = Child(camera, "Loading4Update");
+            var title = Child(loading, "Title");
+            var text = Child(loading, "Info");
+            text.AddComponent<UILabel>();
+            var percent = Child(loading, "Percent");
+            percent.AddComponent<UILabel>();
+            var slider = Child(loading, "Slider");
+            slider.AddComponent<UISlider>();
+            Controller(loading, title.transform, text.transform, percent.transform, slider.transform);
+
+            Child(camera, "Texture").AddComponent<UITexture>();
+            uiRoot.SetActive(true);
+            app.SetActive(true);
+            return app;
+        }
+
+        static GameObject Child(GameObject parent, string name)
+        {
+            var go = new GameObject(name);
+            go.transform.SetParent(parent.transform, false);
+            return go;
+        }
+
+        static GameObject Button(GameObject parent, string name)
+        {
+            var go = Child(parent, name);
+            go.AddComponent<BoxCollider>();
+            go.AddComponent<UIButton>();
+            Child(go, "Label").AddComponent<UILabel>();
+            return go;
+        }
+
+        static void Controller(GameObject go, params Transform[] entries)
+        {
+            var lua = go.AddComponent<UILuaController>();
+            lua.m_ArrTransform = entries;
+            lua.m_arrPair = new UILuaController.Pair[0];
+        }
+
+        /// <summary>Runs frames in real time, each after the device events queued for it.</summary>
+        public static void Run(ConcurrentQueue<string> commands, int frames, float dt)
+        {
+            var clock = Stopwatch.StartNew();
+            for (int frame = 0; !EngineLoop.QuitRequested && (frames <= 0 || frame < frames); frame++)
+            {
+                string line;
+                while (commands.TryDequeue(out line)) Device(line);
+                EngineLoop.Step(dt);
+                int wait = (int)((frame + 1) * dt * 1000 - clock.ElapsedMilliseconds);
+                if (wait > 0) Thread.Sleep(wait);
+            }
+        }
+
+        /// <summary>A device event: "click A/B/C" (an NGUI click on that object) or "key Escape".</summary>
+        public static void Device(string line)
+        {
+            line = line.Trim();
+            int space = line.IndexOf(' ');
+            if (space < 0) return;
+            string verb = line.Substring(0, space), arg = line.Substring(space + 1).Trim();
+            if (verb == "click")
+            {
+                var go = GameObject.Find(arg);
+                if (go == null)
+                {
+                    UnityEngine.Debug.LogWarning("host: no object " + arg);
+                    return;
+                }
+                UICamera.Notify(go, "OnPress", true);
+                UICamera.Notify(go, "OnPress", false);
+                UICamera.Notify(go, "OnClick", null);
+            }
+            else if (verb == "key")
+            {
+                Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true));
+            }
+        }
+    }
+}

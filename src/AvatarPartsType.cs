@@ -1,0 +1,4 @@
+// Slot of an avatar part; src names no member.
+public enum AvatarPartsType
+{
+}

@@ -1,0 +1,7 @@
+// The namespace BehaviorTree is imported by game files; this makes it exist.
+namespace BehaviorTree
+{
+    internal static class NamespaceMarker
+    {
+    }
+}

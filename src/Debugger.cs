@@ -1,0 +1,7 @@
+// The namespace Debugger is imported by game files; this makes it exist.
+namespace Debugger
+{
+    internal static class NamespaceMarker
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// The namespace Game is imported by game files; this makes it exist.
+namespace Game
+{
+    internal static class NamespaceMarker
+    {
+    }
+}

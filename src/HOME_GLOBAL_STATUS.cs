@@ -1,0 +1,5 @@
+// Order of HOME_GLOBAL_STATUSWrap.cs.
+public enum HOME_GLOBAL_STATUS
+{
+    HGS_NORMAL, HGS_CREATING
+}

@@ -1,0 +1,4 @@
+// Marks the app's managers (Manager, GameAppFacade); nothing calls them through it.
+public interface IManager
+{
+}

@@ -1,0 +1,76 @@
+// The part of the ToLua glue that its generator writes for a project: registers every wrap of src with a LuaState,
+// a base class's wrap before the wraps of the classes derived from it.
+using LuaInterface;
+
+public static class LuaBinder
+{
+    public static void Bind(LuaState L)
+    {
+        L.BeginModule(null);
+        ActorCampWrap.Register(L);
+        ActorTypeWrap.Register(L);
+        ENTITY_TYPEWrap.Register(L);
+        HOME_BUILD_TYPEWrap.Register(L);
+        HOME_CLICK_STATUSWrap.Register(L);
+        HOME_CREATE_TYPEWrap.Register(L);
+        HOME_GLOBAL_STATUSWrap.Register(L);
+        HOME_RUN_STATUSWrap.Register(L);
+        PVXActorTypeWrap.Register(L);
+        LuaBitWrap.Register(L);
+        AStarNavMeshAddWrap.Register(L);
+        AnimatorBehaviourWrap.Register(L);
+        AssetLoaderWrap.Register(L);
+        AssetSceneWrap.Register(L);
+        AvatarBehaviourWrap.Register(L);
+        BTNodePriorityWrap.Register(L);
+        BTNodeSelectorWrap.Register(L);
+        DownloadManagerWrap.Register(L);
+        DropItemWrap.Register(L);
+        EffectArrowRotateToTargetWrap.Register(L);
+        EntityControllerWrap.Register(L);
+        FollowCameraWrap.Register(L);
+        HomeEntityManagerWrap.Register(L);
+        HomeEntityWrap.Register(L);
+        LevelBattleWrap.Register(L);
+        MapJoinWrap.Register(L);
+        MapNodeWrap.Register(L);
+        MonsterControllerWrap.Register(L);
+        TrapControllerWrap.Register(L);
+        MyPlayerPrefsWrap.Register(L);
+        PVE4LUAWrap.Register(L);
+        PVXEffectAbsorptionMpWrap.Register(L);
+        PVXEntityWrap.Register(L);
+        PVXInputWrap.Register(L);
+        PoolMrgWrap.Register(L);
+        PoolPetLbWrap.Register(L);
+        PoolPlayerLbWrap.Register(L);
+        PvpControllerWrap.Register(L);
+        ResetTweenPosWrap.Register(L);
+        RoomWrap.Register(L);
+        SceneOneRoomWrap.Register(L);
+        SdkWrapperWrap.Register(L);
+        SkillActionWrap.Register(L);
+        SkillActionEffectWrap.Register(L);
+        SkillActionEffectMoveWrap.Register(L);
+        SkillActionEffectSMWrap.Register(L);
+        SkillActionEffectTargetWrap.Register(L);
+        SkillActionEffectToadWrap.Register(L);
+        SkillActionPlayAnimWrap.Register(L);
+        SkillActionSummonWrap.Register(L);
+        SkillBaseWrap.Register(L);
+        UICenterOnDragWrap.Register(L);
+        UILabelExWrap.Register(L);
+        UILuaBehaviourWrap.Register(L);
+        UILuaControllerWrap.Register(L);
+        UILuaTransformWrap.Register(L);
+        UISimpleJoystickWrap.Register(L);
+        L.BeginModule("UnityEngine");
+        UnityEngine_ClothWrap.Register(L);
+        L.EndModule();
+        L.BeginModule("TapjoyUnity");
+        TapjoyUnity_TJActionRequestWrap.Register(L);
+        TapjoyUnity_TJPlacementWrap.Register(L);
+        L.EndModule();
+        L.EndModule();
+    }
+}

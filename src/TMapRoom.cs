@@ -1,0 +1,4 @@
+// Room template of TMapMaker, the empty skeleton beside MapMaker; nothing reads its contents.
+public class TMapRoom
+{
+}
