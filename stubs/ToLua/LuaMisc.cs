@@ -78,7 +78,7 @@ namespace LuaInterface
 
         void Beat(string name, params object[] args)
         {
-            if (luaState == null)
+            if (luaState == null || luaState.disposed)
             {
                 return;
             }

@@ -107,7 +107,7 @@ return R";
         internal bool disposed;
         internal IntPtr cur;
         internal readonly ConcurrentQueue<int> dead = new ConcurrentQueue<int>();
-        internal readonly Dictionary<string, int> refs = new Dictionary<string, int>();
+        readonly Dictionary<string, int> refs = new Dictionary<string, int>();
         readonly IntPtr handle;
         readonly List<object> objs = new List<object> { null };
         readonly Stack<int> free = new Stack<int>();
@@ -316,6 +316,7 @@ return R";
 
         public void RegFunction(string name, LuaCSFunction func)
         {
+            Registering();
             Push(lua, current);
             SetFn(-1, name, func);
             lua.Pop(1);
@@ -323,12 +324,21 @@ return R";
 
         public void RegVar(string name, LuaCSFunction get, LuaCSFunction set)
         {
+            Registering();
             Push(lua, refs["regvar"]);
             Push(lua, current);
             lua.PushString(name);
             PushFn(get);
             PushFn(set);
             Check(lua, lua.PCall(4, 0, 0));
+        }
+
+        void Registering()
+        {
+            if (current == 0)
+            {
+                throw new LuaException("RegFunction and RegVar belong between BeginClass/BeginEnum/BeginStaticLibs and their End");
+            }
         }
 
         int NewClass(string name, int baseRef)
@@ -431,6 +441,10 @@ return R";
         // The thread that is running now: the one that called into C#, else the main thread.
         internal Lua Thread()
         {
+            if (disposed)
+            {
+                throw new LuaException("the LuaState is disposed");
+            }
             return cur != IntPtr.Zero ? Lua.FromIntPtr(cur) : lua;
         }
 
