@@ -558,7 +558,7 @@ public class TcpClient
                     // Receiving starts only after the connect has succeeded.
                     AsyncRecive(_socket);
                 }
-                catch (System.Net.Sockets.SocketException ex)
+                catch (Exception ex)
                 {
                     PushEvent(SocketEvent.SE_ONDISCONNECTED, ex.ToString());
                 }
@@ -576,7 +576,7 @@ public class TcpClient
     {
         // Also runs after a connect completes in time, so a refused connect can queue both
         // SE_ONDISCONNECTED and SE_ONERROR.
-        if (!_socket.Connected || timedOut)
+        if (!((System.Net.Sockets.Socket)state).Connected || timedOut)
         {
             PushEvent(SocketEvent.SE_ONERROR, string.Empty);
         }
@@ -631,7 +631,7 @@ public class TcpClient
 
     /// <summary>
     /// Keeps one receive outstanding at a time. The shared buffer is copied before re-arming, and a
-    /// zero-byte read means the peer closed.
+    /// zero-byte or failed read (peer closed or reset, or socket closed) queues SE_ONDISCONNECTED.
     /// </summary>
     void AsyncRecive(System.Net.Sockets.Socket socket)
     {
@@ -639,7 +639,8 @@ public class TcpClient
         {
             socket.BeginReceive(buffer, 0, buffer.Length, System.Net.Sockets.SocketFlags.None, (asyncResult) =>
             {
-                int bytesRead = socket.EndReceive(asyncResult);
+                int bytesRead = 0;
+                try { bytesRead = socket.EndReceive(asyncResult); } catch (Exception) { }
                 if (bytesRead > 0)
                 {
                     //发往lua虚拟机中为 [SE_ONREAD, data]

@@ -17,6 +17,7 @@ public static class LuaBinder
         HOME_RUN_STATUSWrap.Register(L);
         PVXActorTypeWrap.Register(L);
         LuaBitWrap.Register(L);
+        CustomApiWrap.Register(L);
         AStarNavMeshAddWrap.Register(L);
         AnimatorBehaviourWrap.Register(L);
         AssetLoaderWrap.Register(L);
