@@ -20,9 +20,9 @@ with zipfile.ZipFile(os.path.join(base, "3.3.9_pdxandroid.zip"), "w", zipfile.ZI
     for n in names + ["files.txt", "filesmd5.txt"]:
         z.write(os.path.join(base, n), n)
 size = os.path.getsize(os.path.join(base, "3.3.9_pdxandroid.zip"))
-open(os.path.join(base, "zipSize.txt"), "w").write("%.1fMB" % (size / 1048576.0))
+open(os.path.join(base, "zipSize.txt"), "w").write("%.3f" % (size / 1048576.0))  # MB; the dialog adds the unit
 PY
-port=${PORT:-8765}
+port=${PORT:-$(python3 -c 'import socket; s = socket.socket(); s.bind(("127.0.0.1", 0)); print(s.getsockname()[1])')}
 python3 -m http.server "$port" --bind 127.0.0.1 --directory cdn >/dev/null 2>&1 &
 server=$!
 trap 'kill $server' EXIT

@@ -1,11 +1,14 @@
 // The start: a console program that does Unity's part for the game's C# layer. It sets the engine
 // stand-in's settings, builds the boot scene with the objects the code looks up, and runs the player
 // loop until Application.Quit or the frame limit. Each line on standard input is a device event for
-// the next frame: "click <object path>" or "key <KeyCode>".
+// the next frame: "click <object path>" or "key <KeyCode>". A click waits (and the lines after it with it)
+// until its object is shown and takes clicks, so a click typed before its dialog is up is not lost.
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Reflection;
 using System.Threading;
 using LuaFramework;
 using UnityEngine;
@@ -57,6 +60,7 @@ namespace Host
         /// <summary>The boot scene: only the objects that the code looks up.</summary>
         public static GameObject BuildBootScene()
         {
+            pending.Clear();
             var app = new GameObject("GameApp");
             app.SetActive(false);
             app.AddComponent<GameApp>();
@@ -86,16 +90,15 @@ namespace Host
             Controller(dialog, ok.transform, cancel.transform, info.transform);
 
             var loading = Child(camera, "Loading4Update");
-            var title = Child(loading, "Title");
             var text = Child(loading, "Info");
             text.AddComponent<UILabel>();
             var percent = Child(loading, "Percent");
             percent.AddComponent<UILabel>();
             var slider = Child(loading, "Slider");
             slider.AddComponent<UISlider>();
-            Controller(loading, title.transform, text.transform, percent.transform, slider.transform);
+            Controller(loading, null, text.transform, percent.transform, slider.transform);
 
-            Child(camera, "Texture").AddComponent<UITexture>();
+            Child(camera, "Texture");
             uiRoot.SetActive(true);
             app.SetActive(true);
             return app;
@@ -124,35 +127,44 @@ namespace Host
             lua.m_arrPair = new UILuaController.Pair[0];
         }
 
-        /// <summary>Runs frames in real time, each after the device events queued for it.</summary>
+        /// <summary>Runs frames in real time, each after the device events queued for it; on
+        /// Application.Quit the scene gets OnApplicationQuit.</summary>
         public static void Run(ConcurrentQueue<string> commands, int frames, float dt)
         {
             var clock = Stopwatch.StartNew();
             for (int frame = 0; !EngineLoop.QuitRequested && (frames <= 0 || frame < frames); frame++)
             {
                 string line;
-                while (commands.TryDequeue(out line)) Device(line);
+                while (commands.TryDequeue(out line)) pending.Add(line);
+                while (pending.Count > 0 && Device(pending[0])) pending.RemoveAt(0);
                 EngineLoop.Step(dt);
                 int wait = (int)((frame + 1) * dt * 1000 - clock.ElapsedMilliseconds);
                 if (wait > 0) Thread.Sleep(wait);
             }
+            if (EngineLoop.QuitRequested) EngineLoop.Broadcast("OnApplicationQuit", null);
         }
 
-        /// <summary>A device event: "click A/B/C" (an NGUI click on that object) or "key Escape".</summary>
-        public static void Device(string line)
+        static readonly List<string> pending = new List<string>();
+        static string waitingFor;
+
+        /// <summary>A device event: "click A/B/C" (an NGUI click on that object) or "key Escape".
+        /// Returns false while a click has to wait for its object to be shown and take clicks.</summary>
+        public static bool Device(string line)
         {
             line = line.Trim();
             int space = line.IndexOf(' ');
-            if (space < 0) return;
+            if (space < 0) return true;
             string verb = line.Substring(0, space), arg = line.Substring(space + 1).Trim();
             if (verb == "click")
             {
                 var go = GameObject.Find(arg);
-                if (go == null)
+                if (go == null || !TakesClick(go))
                 {
-                    UnityEngine.Debug.LogWarning("host: no object " + arg);
-                    return;
+                    if (waitingFor != line) UnityEngine.Debug.Log("host: " + line + " waits for " + arg + " to take clicks");
+                    waitingFor = line;
+                    return false;
                 }
+                waitingFor = null;
                 UICamera.Notify(go, "OnPress", true);
                 UICamera.Notify(go, "OnPress", false);
                 UICamera.Notify(go, "OnClick", null);
@@ -161,6 +173,25 @@ namespace Host
             {
                 Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true));
             }
+            return true;
+        }
+
+        // Something on the object handles a click: a UIEventListener's or a UIButton's onClick, or another
+        // component's OnClick.
+        static bool TakesClick(GameObject go)
+        {
+            foreach (var c in go.GetComponents<MonoBehaviour>())
+            {
+                var listener = c as UIEventListener;
+                var button = c as UIButton;
+                if (listener != null ? listener.onClick != null
+                    : button != null ? button.onClick.Count > 0
+                    : c.GetType().GetMethod("OnClick", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null)
+                {
+                    return true;
+                }
+            }
+            return false;
         }
     }
 }

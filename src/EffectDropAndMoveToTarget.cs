@@ -44,7 +44,7 @@ public class EffectDropAndMoveToTarget : MonoBehaviour
         this.aniYScale = yScale;
 		this.delay	   = delay;
 		
-		this.partic = transform.GetComponentInChildren<ParticleSystem>();
+		this.partic = transform.GetComponentInChildren<ParticleSystem>(true);
 		// The particle starts one unit above the root each time, because the flight moves it in
 		// world space.
 		partic.transform.localPosition = new Vector3(0, 1, 0);

@@ -687,9 +687,8 @@ public class HomeEntity : MonoBehaviour
 
     Vector3 AdjustPosition()
     {
-        // This needs at least two cubes, because a count of 1 or 0 gives a negative index. For
-        // example, 81 cubes gives index 39.
-        int index = m_AroundList.Count / 2 - 1;
+        // The middle cube, e.g. index 40 of 81, or 0 of 1.
+        int index = m_AroundList.Count / 2;
         GameObject ceObj = m_AroundList[index];
         Vector3 cepos = ceObj.transform.position;
         Vector3 v3lu = new Vector3(cepos.x, cepos.y - 10, cepos.z);

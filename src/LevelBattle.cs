@@ -452,7 +452,7 @@ public class LevelBattle : MonoBehaviour
 		if(dropSkillPoint)
 		{
 			dropSkillPoint.transform.position = pos;
-			EffectDropAndMoveToTarget eff = dropSkillPoint.GetComponentInChildren<EffectDropAndMoveToTarget>();
+			EffectDropAndMoveToTarget eff = dropSkillPoint.GetComponentInChildren<EffectDropAndMoveToTarget>(true);
 			if(eff != null)
 			{
 				eff.SetData(dropPos, yScale, delay, targetObj);

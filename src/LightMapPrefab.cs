@@ -38,7 +38,7 @@ public class LightMapPrefab : MonoBehaviour
                 lightmapData.lightmapFar = terrainRendererInfo.lightmapFar;
                 lightmapData.lightmapNear = terrainRendererInfo.lightmapNear;
                 // A new pair goes at the end, so its index is the old count: with 3 existing
-                // lightmaps it gets 2 and the count becomes 4.
+                // lightmaps it gets 3 and the count becomes 4.
                 lightIndex = lightmapList.Count;
                 lightmapList.Add(lightmapData);
             }

@@ -2341,8 +2341,8 @@ public class MapMaker : MonoBehaviour
     }
 
     /// <summary>
-    /// The root is the first room in the list, whatever its type; an empty list throws. Generate
-    /// still runs for any further rooms.
+    /// The root is the first room in the list, whatever its type; an empty list throws. Only the
+    /// root is built: LoadPvpMapProcess loads and instantiates it itself.
     /// </summary>
     public MapNode PvpMake()
     {
@@ -2367,7 +2367,6 @@ public class MapMaker : MonoBehaviour
         // -- 清除回溯记录
         LastMapProcessCount = 0;
         FlashBackCount = 0;
-        Generate();
         return m_nodeRoot;
     }
 

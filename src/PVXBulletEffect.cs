@@ -60,7 +60,7 @@ public class PVXBulletEffect : MonoBehaviour
 			transform.position = Vector3.MoveTowards (transform.position, transform.position + transform.forward, Time.deltaTime * m_speed);
 		} else {
 			if (targetTrans != null) {
-				Actor defActor = targetTrans.GetComponent<Actor>();
+				PVXActor defActor = targetTrans.GetComponent<PVXActor>();
 				if (defActor != null && !defActor.m_death) {
 					m_tarPos = defActor.transform.position;
 					transform.position = Vector3.MoveTowards (transform.position, targetTrans.position, Time.deltaTime * m_speed);

@@ -62,6 +62,10 @@ public class PetController : Actor
         {
             m_ai = new GuidePetAI(this, player);
         }
+        else if (player is PvpController)
+        {
+            m_ai = new PvpPetAI(this, player);
+        }
         else
         {
             m_ai = new PetAI(this, player);

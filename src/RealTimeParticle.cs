@@ -11,6 +11,7 @@ public class RealTimeParticle : MonoBehaviour {
 	// Use this for initialization
 	void Awake () {
 		_particle = this.GetComponent<ParticleSystem>();
+		_timeAtLastFrame = Time.realtimeSinceStartup;
 	}
 	
 	// Update is called once per frame
@@ -23,8 +24,6 @@ public class RealTimeParticle : MonoBehaviour {
 		_deltaTime = Time.realtimeSinceStartup - _timeAtLastFrame;
 		_timeAtLastFrame = Time.realtimeSinceStartup;
 
-		// The first frame's delta is the whole time since startup, because _timeAtLastFrame starts
-		// at zero.
 		_particle.Simulate(_deltaTime, false, false);
 	}
 }

@@ -45,9 +45,10 @@ public class SkillEffect : MonoBehaviour {
         m_curTime = 0;
 
         // The object stays hidden for m_delayTime. The destroy timer starts now, so the delay
-        // comes out of the visible time.
-        gameObject.SetActive(false);
+        // comes out of the visible time. The lifetime is read before hiding, because an inactive
+        // object gives no components to GetComponentsInChildren.
         float particleTime = GetParticleTime();
+        gameObject.SetActive(false);
         Invoke("destroy", particleTime);
         Invoke("delayToShow", m_delayTime);
     }

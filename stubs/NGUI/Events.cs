@@ -70,12 +70,30 @@ public class UIEventListener : MonoBehaviour
     public delegate void VectorDelegate(GameObject go, Vector2 delta);
 
     public VoidDelegate onClick;
+    public BoolDelegate onPress;
+    public VectorDelegate onDrag;
 
     void OnClick()
     {
         if (onClick != null)
         {
             onClick(gameObject);
+        }
+    }
+
+    void OnPress(bool isPressed)
+    {
+        if (onPress != null)
+        {
+            onPress(gameObject, isPressed);
+        }
+    }
+
+    void OnDrag(Vector2 delta)
+    {
+        if (onDrag != null)
+        {
+            onDrag(gameObject, delta);
         }
     }
 

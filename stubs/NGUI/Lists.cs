@@ -68,7 +68,8 @@ public class ByteReader
     }
 }
 
-// Two EventDelegates are equal when they wrap equal delegates (same target object and method).
+// Two EventDelegates are equal as in NGUI: same target MonoBehaviour and method name. A delegate whose target is not a
+// MonoBehaviour (a lambda, a Lua function) is a raw delegate with neither, so all raw EventDelegates are equal.
 public class EventDelegate
 {
     public delegate void Callback();
@@ -103,15 +104,25 @@ public class EventDelegate
         }
     }
 
+    MonoBehaviour target
+    {
+        get { return mCallback == null ? null : mCallback.Target as MonoBehaviour; }
+    }
+
+    string methodName
+    {
+        get { return target == null ? null : mCallback.Method.Name; }
+    }
+
     public override bool Equals(object obj)
     {
         EventDelegate other = obj as EventDelegate;
-        return other != null && Equals(other.mCallback, mCallback);
+        return other != null && ReferenceEquals(other.target, target) && other.methodName == methodName;
     }
 
     public override int GetHashCode()
     {
-        return mCallback == null ? 0 : mCallback.GetHashCode();
+        return methodName == null ? 0 : methodName.GetHashCode();
     }
 }
 

@@ -119,6 +119,7 @@ return R";
         readonly List<LuaBaseRef> delayed = new List<LuaBaseRef>();
         readonly int uboxRef, genRef, evRef, traceRef;
         int current;
+        string currentName;
 
         public LuaState()
         {
@@ -283,7 +284,8 @@ return R";
             {
                 classes.TryGetValue(baseType, out b);
             }
-            current = NewClass(name ?? t.Name, b);
+            currentName = name ?? t.Name;
+            current = NewClass(currentName, b);
             classes[t] = current;
             metas.Clear();
             return current;
@@ -306,6 +308,7 @@ return R";
 
         public void BeginStaticLibs(string name)
         {
+            currentName = name;
             current = NewClass(name, 0);
         }
 
@@ -318,7 +321,7 @@ return R";
         {
             Registering();
             Push(lua, current);
-            SetFn(-1, name, func);
+            SetFn(-1, name, func, currentName + "." + name);
             lua.Pop(1);
         }
 
@@ -328,8 +331,8 @@ return R";
             Push(lua, refs["regvar"]);
             Push(lua, current);
             lua.PushString(name);
-            PushFn(get);
-            PushFn(set);
+            PushFn(get, currentName + "." + name);
+            PushFn(set, currentName + "." + name);
             Check(lua, lua.PCall(4, 0, 0));
         }
 
@@ -513,28 +516,29 @@ return R";
         }
 
         // Pushes a C# function as a Lua closure that raises its recorded error; nil for null.
-        void PushFn(LuaCSFunction f)
+        void PushFn(LuaCSFunction f, string name = null)
         {
             if (f == null)
             {
                 lua.PushNil();
                 return;
             }
-            KeraLua.LuaFunction t = p => Trampoline(p, f);
+            KeraLua.LuaFunction t = p => Trampoline(p, f, name);
             keep.Add(t);
             Push(lua, refs["wrap"]);
             lua.PushCFunction(t);
             Check(lua, lua.PCall(1, 1, 0));
         }
 
-        void SetFn(int table, string name, LuaCSFunction f)
+        void SetFn(int table, string name, LuaCSFunction f, string label = null)
         {
             lua.PushString(name);
-            PushFn(f);
+            PushFn(f, label);
             lua.RawSet(table - 2);
         }
 
-        int Trampoline(IntPtr p, LuaCSFunction f)
+        // A recorded error is prefixed with the registered name of the called function (Class.Member).
+        int Trampoline(IntPtr p, LuaCSFunction f, string name)
         {
             IntPtr old = cur;
             cur = p;
@@ -557,7 +561,7 @@ return R";
             Lua l = Lua.FromIntPtr(p);
             l.SetTop(0);
             l.PushLightUserData(ErrTag);
-            l.PushString(pending);
+            l.PushString(name == null ? pending : name + ": " + pending);
             pending = null;
             return 2;
         }

@@ -65,6 +65,11 @@ namespace UnityEngine
         public static int sleepTimeout { get; set; } = -2;
         public static Resolution currentResolution { get; set; } = new Resolution { width = 1280, height = 720 };
 
+        static Screen()
+        {
+            EngineLoop.OnReset += () => { width = 1280; height = 720; };
+        }
+
         public static void SetResolution(int width, int height, bool fullscreen)
         {
             Screen.width = width;

@@ -512,7 +512,19 @@ namespace UnityEngine
             {
                 return name == null ? null : found;
             }
-            foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+            // Loaded assemblies and the ones they reference (a stand-in such as FXMaker may not be loaded yet).
+            List<Assembly> all = new List<Assembly>(AppDomain.CurrentDomain.GetAssemblies());
+            foreach (Assembly a in all.ToArray())
+            {
+                foreach (AssemblyName r in a.GetReferencedAssemblies())
+                {
+                    if (!all.Exists(x => x.GetName().Name == r.Name))
+                    {
+                        try { all.Add(Assembly.Load(r)); } catch (Exception) { }
+                    }
+                }
+            }
+            foreach (Assembly a in all)
             {
                 Type[] list;
                 try

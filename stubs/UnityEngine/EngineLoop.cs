@@ -1,6 +1,7 @@
 // Control surface of the engine stand-in (not Unity API): the player loop that the host and tests step.
 // Step(dt) = one frame: fixed steps (FixedUpdate, WaitForFixedUpdate, AfterFixedUpdate), Start, Update, Invoke timers,
-// coroutines, LateUpdate, WaitForEndOfFrame, then the end-of-frame destroys. Callbacks are found by reflection and cached per type.
+// coroutines, LateUpdate, OnPreRender
+// (scripts on enabled cameras' objects), WaitForEndOfFrame, then the end-of-frame destroys. Callbacks are found by reflection and cached per type.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -72,6 +73,21 @@ namespace UnityEngine
                 if (c.live && c.started && !c.destroyed)
                 {
                     Call(c, CallbacksOf(c.GetType()).LateUpdate, null);
+                }
+            }
+            // Rendering: each enabled camera sends OnPreRender to the enabled scripts on its object.
+            foreach (GameObject go in GameObject.SceneObjects())
+            {
+                Camera cam = go.activeInHierarchy ? go.GetComponent<Camera>() : null;
+                if (cam != null && cam.enabled)
+                {
+                    foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
+                    {
+                        if (mb.enabled)
+                        {
+                            Call(mb, FindMethod(mb.GetType(), "OnPreRender", null), null);
+                        }
+                    }
                 }
             }
             Resume(co => co.wait is WaitForEndOfFrame);

@@ -194,6 +194,12 @@ namespace UnityEngine
             return (T)(object)GetComponentInChildren(typeof(T));
         }
 
+        public T GetComponentInChildren<T>(bool includeInactive)
+        {
+            T[] all = GetComponentsInChildren<T>(includeInactive);
+            return all.Length > 0 ? all[0] : default(T);
+        }
+
         public T[] GetComponentsInChildren<T>()
         {
             return GetComponentsInChildren<T>(false);

@@ -1,7 +1,7 @@
 // Plain stand-in for Unity's Input (engine not present): nothing is pressed unless the host or a test feeds it.
 // Feeding surface (not Unity API): PressKey, SetMouse, SetTouches and SetAxis record events for the next frame;
 // EngineLoop.BeforeFrame makes them the current frame's state (key/button downs and ups, touches and axes last one
-// frame, the mouse position stays).
+// frame, the mouse position stays); the first touch also drives the mouse and button 0, as on a device.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -20,7 +20,9 @@ namespace UnityEngine
     {
         Began = 0,
         Moved = 1,
-        Stationary = 2
+        Stationary = 2,
+        Ended = 3,
+        Canceled = 4
     }
 
     public struct Touch
@@ -48,6 +50,19 @@ namespace UnityEngine
             {
                 cur = next;
                 next = new Frame();
+                // As Unity's simulateMouseWithTouches (on by default): the first touch moves the mouse and holds button 0
+                // until it ends.
+                if (cur.touches.Length > 0)
+                {
+                    Touch t = cur.touches[0];
+                    bool down = t.phase != TouchPhase.Ended && t.phase != TouchPhase.Canceled;
+                    mousePosition = t.position;
+                    if (down != held[0])
+                    {
+                        held[0] = down;
+                        (down ? cur.downs : cur.ups)[0] = true;
+                    }
+                }
             };
             EngineLoop.OnReset += () =>
             {

@@ -365,6 +365,11 @@ namespace UnityEngine
             Type t = v.GetType();
             if (t.IsValueType)
             {
+                // A serializable struct of the game (v is a boxed copy) gets its Object references remapped too.
+                if (depth <= 7 && t.IsSerializable && !t.IsPrimitive && !t.IsEnum && !SystemType(t) && t.Assembly != typeof(Object).Assembly)
+                {
+                    CopyFields(v, v, t, map, depth + 1);
+                }
                 return v;
             }
             if (v is Array a && t.GetArrayRank() == 1)

@@ -63,6 +63,8 @@ namespace UnityEngine
 
         public Color GetColor(string name) { return Get<Color>(name); }
         public float GetFloat(string name) { return Get<float>(name); }
+        public Vector4 GetVector(string name) { return Get<Vector4>(name); }
+        public Vector2 GetTextureOffset(string name) { return Get<Vector2>(name + "_ST.offset"); }
         public void SetColor(string name, Color color) { props[name] = color; }
         public void SetFloat(string name, float value) { props[name] = value; }
         public void SetInt(string name, int value) { props[name] = (float)value; }
@@ -246,16 +248,28 @@ namespace UnityEngine
         public float startSize { get; set; } = 1f;
         public float startSpeed { get; set; } = 5f;
         public bool isStopped { get { return stopped; } }
+        // Playback position in seconds: advanced only by Simulate; Play on a stopped system starts again from 0.
+        public float time { get; set; }
 
         public void Play() { SetStopped(false); }
         public void Stop() { SetStopped(true); }
-        public void Simulate(float t, bool withChildren, bool restart) { stopped = false; }
+
+        public void Simulate(float t, bool withChildren, bool restart)
+        {
+            foreach (ParticleSystem p in withChildren ? GetComponentsInChildren<ParticleSystem>(true) : new[] { this })
+            {
+                p.stopped = false;
+                p.time = restart ? t : p.time + t;
+            }
+        }
 
         void SetStopped(bool value)
         {
+            time = !value && stopped ? 0f : time;
             stopped = value;
             foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem>())
             {
+                p.time = !value && p.stopped ? 0f : p.time;
                 p.stopped = value;
             }
         }
