@@ -210,6 +210,9 @@ public class ActionMove : ActionMoveBase
             // The position and rotation are saved before moving, so that canMove on the next frame
             // can tell whether this step did anything.
             m_prePos = m_masterActor.transform.position;
+            Obstacles obstacle = GetObstacleInRange();
+            if (obstacle != null)
+                InsertPath(obstacle, GetObstacleVector(obstacle));
             Vector3 targetVelocity = CalculateVelocity(m_masterActor.transform.position, m_path);
 
             //////两个角色的旋转方向

@@ -198,6 +198,29 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void WalkingHeroStepsAsideOutOfAnObstacleInItsWay()
+        {
+            var hero = Dungeon.Start();
+            var rock = new GameObject("rock");
+            rock.transform.position = new Vector3(0, 0, 1.5f);
+            var obstacle = rock.AddComponent<Obstacles>();
+            obstacle.mTarget = ObstacleTarget.One;
+            obstacle.Radious = 0.5f;
+            Vector3 tap = Camera.main.WorldToScreenPoint(new Vector3(0, 0, 3));
+            Input.SetMouse(tap, true);
+            GameLua.Steps(1);
+            Input.SetMouse(tap, false);
+            float nearest = float.MaxValue;
+            for (int i = 0; i < 300; i++)
+            {
+                GameLua.Steps(1);
+                nearest = Mathf.Min(nearest, Vector3.Distance(hero.transform.position, rock.transform.position));
+            }
+            Assert.True(nearest > 0.3f, "came within " + nearest);
+            Assert.True(Vector3.Distance(hero.transform.position, new Vector3(0, 0, 3)) < 0.3f, hero.transform.position.ToString());
+        }
+
+        [Fact]
         public void DraggingTheJoystickRunsTheHeroThatWay()
         {
             var hero = Dungeon.Start();
