@@ -8,8 +8,6 @@ public class BTNodeWrap
 	{
 		L.BeginClass(typeof(BTNode), typeof(BTAction));
 		L.RegFunction("AddChild", new LuaInterface.LuaCSFunction(AddChild));
-		L.RegFunction("GetChild", new LuaInterface.LuaCSFunction(GetChild));
-		L.RegFunction("GetChildCount", new LuaInterface.LuaCSFunction(GetChildCount));
 		L.RegFunction("RemoveChild", new LuaInterface.LuaCSFunction(RemoveChild));
 		L.RegFunction("Reset", new LuaInterface.LuaCSFunction(Reset));
 		L.RegFunction("ResetChildren", new LuaInterface.LuaCSFunction(ResetChildren));
@@ -52,41 +50,6 @@ public class BTNodeWrap
 			BTNode arg0 = (BTNode)LuaInterface.ToLua.CheckObject(L, 2, typeof(BTNode));
 			obj.AddChild(arg0);
 			return 0;
-		}
-		catch (System.Exception e)
-		{
-			return LuaInterface.LuaDLL.toluaL_exception(L, e);
-		}
-	}
-
-	[LuaInterface.MonoPInvokeCallback(typeof(LuaInterface.LuaCSFunction))]
-	static int GetChild(System.IntPtr L)
-	{
-		try
-		{
-			LuaInterface.ToLua.CheckArgsCount(L, 2);
-			BTNode obj = (BTNode)LuaInterface.ToLua.CheckObject(L, 1, typeof(BTNode));
-			int arg0 = (int)LuaInterface.LuaDLL.luaL_checknumber(L, 2);
-			BTNode o = obj.GetChild(arg0);
-			LuaInterface.ToLua.PushObject(L, o);
-			return 1;
-		}
-		catch (System.Exception e)
-		{
-			return LuaInterface.LuaDLL.toluaL_exception(L, e);
-		}
-	}
-
-	[LuaInterface.MonoPInvokeCallback(typeof(LuaInterface.LuaCSFunction))]
-	static int GetChildCount(System.IntPtr L)
-	{
-		try
-		{
-			LuaInterface.ToLua.CheckArgsCount(L, 1);
-			BTNode obj = (BTNode)LuaInterface.ToLua.CheckObject(L, 1, typeof(BTNode));
-			int o = obj.GetChildCount();
-			LuaInterface.LuaDLL.lua_pushinteger(L, o);
-			return 1;
 		}
 		catch (System.Exception e)
 		{

@@ -612,7 +612,7 @@ public class TcpClient
                         System.Net.Sockets.Socket sock = (System.Net.Sockets.Socket)asyncResult.AsyncState;
                         int bytesSent = sock.EndSend(asyncResult);
                     }
-                    catch (System.Net.Sockets.SocketException ex)
+                    catch (Exception ex)
                     {
                         GameLogger.LogError("&& TcpClient::SendBuff()  1 fail! info:" + ex);
                         PushEvent(SocketEvent.SE_ONDISCONNECTED, ex.ToString());

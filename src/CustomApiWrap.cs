@@ -18,7 +18,6 @@ public class CustomApiWrap
 		L.RegFunction("close_all_socket", new LuaCSFunction(close_all_socket));
 		L.RegFunction("AsyncHttpGet", new LuaCSFunction(AsyncHttpGet));
 		L.RegFunction("AsyncHttpGetByHeaders", new LuaCSFunction(AsyncHttpGetByHeaders));
-		L.RegFunction("AsyncHttpPost", new LuaCSFunction(AsyncHttpPost));
 		L.RegFunction("GetHttpResponse", new LuaCSFunction(GetHttpResponse));
 		L.RegFunction("mkint64", new LuaCSFunction(mkint64));
 		L.RegFunction("mkuint64", new LuaCSFunction(mkuint64));
@@ -26,7 +25,6 @@ public class CustomApiWrap
 		L.RegFunction("cmpuint64", new LuaCSFunction(cmpuint64));
 		L.RegFunction("high32", new LuaCSFunction(high32));
 		L.RegFunction("low32", new LuaCSFunction(low32));
-		L.RegFunction("XGetTickCount", new LuaCSFunction(XGetTickCount));
 		L.RegFunction("encode_int64", new LuaCSFunction(encode_int64));
 		L.RegFunction("encode_uint64", new LuaCSFunction(encode_uint64));
 		L.RegFunction("decode_int64", new LuaCSFunction(decode_int64));
@@ -179,25 +177,6 @@ public class CustomApiWrap
 	}
 
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
-	static int AsyncHttpPost(IntPtr L)
-	{
-		try
-		{
-			ToLua.CheckArgsCount(L, 3);
-			System.String arg0 = ToLua.CheckString(L, 1);
-			System.String arg1 = ToLua.CheckString(L, 2);
-			System.Int32 arg2 = (System.Int32)LuaDLL.luaL_checknumber(L, 3);
-			System.Int32 o = CustomApi.AsyncHttpPost(arg0, arg1, arg2);
-			LuaDLL.lua_pushinteger(L, o);
-			return 1;
-		}
-		catch (Exception e)
-		{
-			return LuaDLL.toluaL_exception(L, e, null);
-		}
-	}
-
-	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	static int GetHttpResponse(IntPtr L)
 	{
 		try
@@ -311,22 +290,6 @@ public class CustomApiWrap
 			ToLua.CheckArgsCount(L, 1);
 			System.String arg0 = ToLua.CheckString(L, 1);
 			System.UInt32 o = CustomApi.low32(arg0);
-			LuaDLL.lua_pushnumber(L, o);
-			return 1;
-		}
-		catch (Exception e)
-		{
-			return LuaDLL.toluaL_exception(L, e, null);
-		}
-	}
-
-	[MonoPInvokeCallback(typeof(LuaCSFunction))]
-	static int XGetTickCount(IntPtr L)
-	{
-		try
-		{
-			ToLua.CheckArgsCount(L, 0);
-			System.Double o = CustomApi.XGetTickCount();
 			LuaDLL.lua_pushnumber(L, o);
 			return 1;
 		}

@@ -1,14 +1,12 @@
 /// <summary>
-/// The bridge between MapMaker2 and Lua: Lua (Battle.InitMapMakeInfo) fills the three generator lists
-/// and can start a build with LoadMap; its callback gets the success flag.
+/// The bridge between MapMaker2 and Lua: Lua (Battle.InitMapMakeInfo) fills the three generator lists;
+/// TestMapUI starts the builds.
 /// </summary>
 public class MapMaker2Wrap
 {
 	public static void Register(LuaInterface.LuaState L)
 	{
 		L.BeginClass(typeof(MapMaker2), typeof(UnityEngine.MonoBehaviour));
-		L.RegFunction("LoadMapDelegate", new LuaInterface.LuaCSFunction(MapMaker2Wrap.LoadMapDelegate));
-		L.RegFunction("LoadMap", new LuaInterface.LuaCSFunction(MapMaker2Wrap.LoadMap));
 		L.RegFunction("testSplit", new LuaInterface.LuaCSFunction(MapMaker2Wrap.testSplit));
 		L.RegFunction("__eq", new LuaInterface.LuaCSFunction(MapMaker2Wrap.op_Equality));
 		L.RegFunction("__tostring", new LuaInterface.LuaCSFunction(LuaInterface.ToLua.op_ToString));
@@ -16,55 +14,6 @@ public class MapMaker2Wrap
 		L.RegVar("m_GeneraterRoomStyleIdList", new LuaInterface.LuaCSFunction(MapMaker2Wrap.get_m_GeneraterRoomStyleIdList), new LuaInterface.LuaCSFunction(MapMaker2Wrap.set_m_GeneraterRoomStyleIdList));
 		L.RegVar("m_RoomTableIdList", new LuaInterface.LuaCSFunction(MapMaker2Wrap.get_m_RoomTableIdList), new LuaInterface.LuaCSFunction(MapMaker2Wrap.set_m_RoomTableIdList));
 		L.EndClass();
-	}
-
-	[LuaInterface.MonoPInvokeCallbackAttribute(typeof(LuaInterface.LuaCSFunction))]
-	private static int LoadMapDelegate(System.IntPtr L)
-	{
-		int result;
-		try
-		{
-			LuaInterface.ToLua.CheckArgsCount(L, 1);
-			LuaInterface.LuaFunction func = LuaInterface.ToLua.CheckLuaFunction(L, 1);
-			MapMaker2.DelegateLoadMap o = MapMaker2.LoadMapDelegate(func);
-			LuaInterface.ToLua.Push(L, o);
-			result = 1;
-		}
-		catch (System.Exception e)
-		{
-			result = LuaInterface.LuaDLL.toluaL_exception(L, e, null);
-		}
-		return result;
-	}
-
-	[LuaInterface.MonoPInvokeCallbackAttribute(typeof(LuaInterface.LuaCSFunction))]
-	private static int LoadMap(System.IntPtr L)
-	{
-		int result;
-		try
-		{
-			LuaInterface.ToLua.CheckArgsCount(L, 2);
-			MapMaker2 mapMaker2 = (MapMaker2)LuaInterface.ToLua.CheckObject(L, 1, typeof(MapMaker2));
-			MapMaker2.DelegateLoadMap callback;
-			// A plain Lua function is wrapped through DelegateFactory; a delegate made by LoadMapDelegate
-			// is taken as it is.
-			if (LuaInterface.LuaDLL.lua_type(L, 2) == LuaInterface.LuaTypes.LUA_TFUNCTION)
-			{
-				LuaInterface.LuaFunction func = LuaInterface.ToLua.ToLuaFunction(L, 2);
-				callback = (DelegateFactory.CreateDelegate(typeof(MapMaker2.DelegateLoadMap), func) as MapMaker2.DelegateLoadMap);
-			}
-			else
-			{
-				callback = (MapMaker2.DelegateLoadMap)LuaInterface.ToLua.CheckObject(L, 2, typeof(MapMaker2.DelegateLoadMap));
-			}
-			mapMaker2.LoadMap(callback);
-			result = 0;
-		}
-		catch (System.Exception e)
-		{
-			result = LuaInterface.LuaDLL.toluaL_exception(L, e, null);
-		}
-		return result;
 	}
 
 	[LuaInterface.MonoPInvokeCallbackAttribute(typeof(LuaInterface.LuaCSFunction))]

@@ -10,12 +10,9 @@ public class UIHelperWrap
 		L.RegFunction("VectorDelegate", new LuaInterface.LuaCSFunction(VectorDelegate));
 		L.RegFunction("BoolDelegate", new LuaInterface.LuaCSFunction(BoolDelegate));
 		L.RegFunction("ChangeColor", new LuaInterface.LuaCSFunction(ChangeColor));
-		L.RegFunction("ChangeLabelColor", new LuaInterface.LuaCSFunction(ChangeLabelColor));
 		L.RegFunction("TweenerFinishedAdd", new LuaInterface.LuaCSFunction(TweenerFinishedAdd));
-		L.RegFunction("TweenerFinishedRemoveAll", new LuaInterface.LuaCSFunction(TweenerFinishedRemoveAll));
 		L.RegFunction("UIButtonOnClickAdd", new LuaInterface.LuaCSFunction(UIButtonOnClickAdd));
 		L.RegFunction("UIButtonOnClickRemove", new LuaInterface.LuaCSFunction(UIButtonOnClickRemove));
-		L.RegFunction("UIButtonOnClickRemoveAll", new LuaInterface.LuaCSFunction(UIButtonOnClickRemoveAll));
 		L.EndStaticLibs();
 	}
 
@@ -105,23 +102,6 @@ public class UIHelperWrap
 	}
 
 	[LuaInterface.MonoPInvokeCallbackAttribute(typeof(LuaInterface.LuaCSFunction))]
-	static int ChangeLabelColor(IntPtr L)
-	{
-		try
-		{
-			LuaInterface.ToLua.CheckArgsCount(L, 2);
-			UnityEngine.Transform arg0 = (UnityEngine.Transform)LuaInterface.ToLua.CheckObject(L, 1, typeof(UnityEngine.Transform));
-			UnityEngine.Color arg1 = LuaInterface.ToLua.ToColor(L, 2);
-			UIHelper.ChangeLabelColor(arg0, arg1);
-			return 0;
-		}
-		catch(Exception e)
-		{
-			return LuaInterface.LuaDLL.toluaL_exception(L, e);
-		}
-	}
-
-	[LuaInterface.MonoPInvokeCallbackAttribute(typeof(LuaInterface.LuaCSFunction))]
 	static int TweenerFinishedAdd(IntPtr L)
 	{
 		try
@@ -130,22 +110,6 @@ public class UIHelperWrap
 			UnityEngine.GameObject arg0 = (UnityEngine.GameObject)LuaInterface.ToLua.CheckObject(L, 1, typeof(UnityEngine.GameObject));
 			LuaInterface.LuaFunction arg1 = LuaInterface.ToLua.CheckLuaFunction(L, 2);
 			UIHelper.TweenerFinishedAdd(arg0, arg1);
-			return 0;
-		}
-		catch(Exception e)
-		{
-			return LuaInterface.LuaDLL.toluaL_exception(L, e);
-		}
-	}
-
-	[LuaInterface.MonoPInvokeCallbackAttribute(typeof(LuaInterface.LuaCSFunction))]
-	static int TweenerFinishedRemoveAll(IntPtr L)
-	{
-		try
-		{
-			LuaInterface.ToLua.CheckArgsCount(L, 1);
-			UnityEngine.GameObject arg0 = (UnityEngine.GameObject)LuaInterface.ToLua.CheckObject(L, 1, typeof(UnityEngine.GameObject));
-			UIHelper.TweenerFinishedRemoveAll(arg0);
 			return 0;
 		}
 		catch(Exception e)
@@ -180,22 +144,6 @@ public class UIHelperWrap
 			UnityEngine.GameObject arg0 = (UnityEngine.GameObject)LuaInterface.ToLua.CheckObject(L, 1, typeof(UnityEngine.GameObject));
 			LuaInterface.LuaFunction arg1 = LuaInterface.ToLua.CheckLuaFunction(L, 2);
 			UIHelper.UIButtonOnClickRemove(arg0, arg1);
-			return 0;
-		}
-		catch(Exception e)
-		{
-			return LuaInterface.LuaDLL.toluaL_exception(L, e);
-		}
-	}
-
-	[LuaInterface.MonoPInvokeCallbackAttribute(typeof(LuaInterface.LuaCSFunction))]
-	static int UIButtonOnClickRemoveAll(IntPtr L)
-	{
-		try
-		{
-			LuaInterface.ToLua.CheckArgsCount(L, 1);
-			UnityEngine.GameObject arg0 = (UnityEngine.GameObject)LuaInterface.ToLua.CheckObject(L, 1, typeof(UnityEngine.GameObject));
-			UIHelper.UIButtonOnClickRemoveAll(arg0);
 			return 0;
 		}
 		catch(Exception e)

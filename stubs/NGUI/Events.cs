@@ -307,16 +307,6 @@ public class UIDragDropItem : MonoBehaviour
         mRoot = NGUITools.FindInParents<UIRoot>(mParent);
         mGrid = NGUITools.FindInParents<UIGrid>(mParent);
         mTable = NGUITools.FindInParents<UITable>(mParent);
-        TweenPosition tp = GetComponent<TweenPosition>();
-        if (tp != null)
-        {
-            tp.enabled = false;
-        }
-        SpringPosition sp = GetComponent<SpringPosition>();
-        if (sp != null)
-        {
-            sp.enabled = false;
-        }
         NGUITools.MarkParentAsChanged(gameObject);
         if (mTable != null)
         {

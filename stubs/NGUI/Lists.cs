@@ -8,12 +8,6 @@ public class BetterList<T>
     public T[] buffer = new T[8];
     public int size = 0;
 
-    public T this[int i]
-    {
-        get { return buffer[i]; }
-        set { buffer[i] = value; }
-    }
-
     public void Add(T item)
     {
         if (size == buffer.Length)
@@ -21,18 +15,6 @@ public class BetterList<T>
             System.Array.Resize(ref buffer, buffer.Length * 2);
         }
         buffer[size++] = item;
-    }
-
-    public void Clear()
-    {
-        size = 0;
-    }
-
-    public T[] ToArray()
-    {
-        T[] result = new T[size];
-        System.Array.Copy(buffer, result, size);
-        return result;
     }
 }
 

@@ -1,5 +1,5 @@
 // Plain stand-in for Unity's Animator and legacy Animation (engine not present): nothing moves; they keep parameters, the current
-// state (set by Play/CrossFade) and its time, which runs with Time.time times speed (plus Animator.Update). Clip lengths come from
+// state (set by Play/CrossFade) and its time, which runs with Time.time times speed (for IsInTransition). Clip lengths come from
 // the controller asset's animationClips (an empty list where none is given). Animation events are kept but not fired.
 using System;
 using System.Collections.Generic;
@@ -81,13 +81,8 @@ namespace UnityEngine
     public struct AnimatorStateInfo
     {
         internal int hash, path;
-        internal float time, len;
 
         public bool IsName(string name) { int h = Animator.StringToHash(name); return hash != 0 && (h == hash || h == path); }
-        public int shortNameHash { get { return hash; } }
-        public int fullPathHash { get { return path; } }
-        public float length { get { return len; } }
-        public float normalizedTime { get { return len > 0 ? time / len : 0f; } }
     }
 
     public class Animator : Behaviour
@@ -182,12 +177,7 @@ namespace UnityEngine
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
-            return state == null ? new AnimatorStateInfo() : new AnimatorStateInfo { hash = StringToHash(state), path = StringToHash("Base Layer." + state), time = Now(), len = Length(state) };
-        }
-
-        public void Update(float deltaTime)
-        {
-            acc += deltaTime * m_Speed;
+            return state == null ? new AnimatorStateInfo() : new AnimatorStateInfo { hash = StringToHash(state), path = StringToHash("Base Layer." + state) };
         }
     }
 

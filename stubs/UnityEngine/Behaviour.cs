@@ -31,8 +31,6 @@ namespace UnityEngine
             }
         }
 
-        public bool isActiveAndEnabled { get { return m_enabled && m_gameObject.activeInHierarchy; } }
-
         internal override bool selfEnabled { get { return m_enabled; } }
     }
 
@@ -71,11 +69,6 @@ namespace UnityEngine
             EngineLoop.Stop(this, routine);
         }
 
-        public void StopAllCoroutines()
-        {
-            EngineLoop.StopAll(this);
-        }
-
         public void Invoke(string methodName, float time)
         {
             EngineLoop.AddTimer(this, methodName, time, 0f);
@@ -84,11 +77,6 @@ namespace UnityEngine
         public void InvokeRepeating(string methodName, float time, float repeatRate)
         {
             EngineLoop.AddTimer(this, methodName, time, repeatRate);
-        }
-
-        public void CancelInvoke()
-        {
-            EngineLoop.CancelTimers(this, null);
         }
 
         public void CancelInvoke(string methodName)

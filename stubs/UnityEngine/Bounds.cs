@@ -18,12 +18,6 @@ namespace UnityEngine
         public Vector3 min { get { return m_center - m_extents; } }
         public Vector3 max { get { return m_center + m_extents; } }
 
-        public bool Contains(Vector3 point)
-        {
-            Vector3 a = min, b = max;
-            return point.x >= a.x && point.x <= b.x && point.y >= a.y && point.y <= b.y && point.z >= a.z && point.z <= b.z;
-        }
-
         public bool Intersects(Bounds bounds)
         {
             Vector3 a = min, b = max, c = bounds.min, d = bounds.max;

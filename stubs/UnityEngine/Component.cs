@@ -35,14 +35,8 @@ namespace UnityEngine
             }
         }
 
-        public bool CompareTag(string tag)
-        {
-            return m_gameObject.tag == tag;
-        }
-
         public Component GetComponent(Type type) { return m_gameObject.GetComponent(type); }
         public T GetComponent<T>() { return m_gameObject.GetComponent<T>(); }
-        public T[] GetComponents<T>() { return m_gameObject.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return m_gameObject.GetComponentInChildren<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive) { return m_gameObject.GetComponentInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>() { return m_gameObject.GetComponentInParent<T>(); }
@@ -57,11 +51,6 @@ namespace UnityEngine
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             m_gameObject.SendMessage(methodName, value, options);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            m_gameObject.BroadcastMessage(methodName, parameter, options);
         }
 
         internal virtual bool selfEnabled { get { return true; } }

@@ -5,9 +5,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Reflection;
-using System.Threading;
 
 namespace UnityEngine
 {
@@ -105,31 +103,6 @@ namespace UnityEngine
             }
             scripted.RemoveAll(c => c.destroyed);
             coroutines.RemoveAll(co => co.done || co.stopped);
-        }
-
-        // Runs frames until Application.Quit (QuitRequested) or the limit; realTime sleeps to keep pace. Returns the frames run.
-        public static int Run(int maxFrames, float deltaTime, bool realTime)
-        {
-            Stopwatch sw = Stopwatch.StartNew();
-            int n = 0;
-            while (n < maxFrames && !QuitRequested)
-            {
-                Step(deltaTime);
-                n++;
-                if (realTime)
-                {
-                    double wait = n * deltaTime * 1000.0 - sw.Elapsed.TotalMilliseconds;
-                    if (wait > 0)
-                    {
-                        Thread.Sleep((int)wait);
-                    }
-                }
-            }
-            if (QuitRequested)
-            {
-                Broadcast("OnApplicationQuit", null);
-            }
-            return n;
         }
 
         // Calls a message (e.g. OnApplicationPause with true) on every component of the active scene objects.

@@ -27,14 +27,6 @@ namespace UnityEngine
             all.Add(this);
         }
 
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type t in components)
-            {
-                AddComponent(t);
-            }
-        }
-
         public Transform transform { get { return m_transform; } }
         public GameObject gameObject { get { return this; } }
         public string tag { get; set; } = "Untagged";
@@ -57,11 +49,6 @@ namespace UnityEngine
                 }
                 return true;
             }
-        }
-
-        public bool CompareTag(string tag)
-        {
-            return this.tag == tag;
         }
 
         public void SetActive(bool value)
@@ -212,13 +199,6 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
-        {
-            List<Component> list = new List<Component>();
-            Collect(type, includeInactive, true, list);
-            return list.ToArray();
-        }
-
         public T GetComponentInParent<T>()
         {
             for (Transform t = m_transform; t != null; t = t.m_parent)
@@ -362,29 +342,6 @@ namespace UnityEngine
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             Receive(methodName, value, options, Deliver(methodName, value));
-        }
-
-        public void SendMessageUpwards(string methodName, SendMessageOptions options)
-        {
-            SendMessageUpwards(methodName, null, options);
-        }
-
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            bool any = false;
-            for (Transform t = m_transform; t != null; t = t.m_parent)
-            {
-                if (t.gameObject.activeInHierarchy)
-                {
-                    any |= t.gameObject.Deliver(methodName, value);
-                }
-            }
-            Receive(methodName, value, options, any);
-        }
-
-        public void BroadcastMessage(string methodName, SendMessageOptions options)
-        {
-            BroadcastMessage(methodName, null, options);
         }
 
         public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)

@@ -176,11 +176,6 @@ namespace UnityEngine
             return Clone(original, parent, false, false, default(Vector3), default(Quaternion));
         }
 
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
-        {
-            return Clone(original, parent, instantiateInWorldSpace, false, default(Vector3), default(Quaternion));
-        }
-
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
             return Clone(original, null, false, true, position, rotation);
@@ -199,11 +194,6 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
             return (T)Instantiate((Object)original, parent);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-        {
-            return (T)Instantiate((Object)original, parent, worldPositionStays);
         }
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object

@@ -25,30 +25,12 @@ namespace UnityEngine
 
         int m_Mask;
 
-        public int value { get { return m_Mask; } set { m_Mask = value; } }
-
         public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
         public static implicit operator LayerMask(int intVal) { return new LayerMask { m_Mask = intVal }; }
 
         public static int NameToLayer(string layerName)
         {
             return string.IsNullOrEmpty(layerName) ? -1 : Array.IndexOf(names, layerName);
-        }
-
-        // Host control: names a layer (the next free one from 8 when layer is -1) and returns its number, or -1 when full.
-        public static int AddLayer(string layerName, int layer = -1)
-        {
-            int known = NameToLayer(layerName);
-            if (known >= 0)
-            {
-                return known;
-            }
-            layer = layer >= 0 ? layer : Array.IndexOf(names, null, 8);
-            if (layer >= 0 && layer < 32)
-            {
-                names[layer] = layerName;
-            }
-            return layer < 32 ? layer : -1;
         }
     }
 
@@ -58,7 +40,6 @@ namespace UnityEngine
         public Vector3 normal { get; internal set; }
         public float distance { get; internal set; }
         public Collider collider { get; internal set; }
-        public Transform transform { get { return collider != null ? collider.transform : null; } }
     }
 
     public class Collider : Component
@@ -181,7 +162,6 @@ namespace UnityEngine
         public float stepOffset { get; set; } = 0.3f;
         public bool enableOverlapRecovery { get; set; } = true;
         public bool isGrounded { get; private set; }
-        public CollisionFlags collisionFlags { get; private set; }
         public Vector3 velocity { get; private set; }
 
         internal override void GetBox(out Vector3 min, out Vector3 max)
@@ -210,7 +190,6 @@ namespace UnityEngine
             flags |= Sweep(solid, 1, motion.y, step, ref min, ref max);
             Vector3 moved = min - start;
             transform.position += moved;
-            collisionFlags = flags;
             isGrounded = (flags & CollisionFlags.Below) != 0;
             velocity = Time.deltaTime > 0f ? moved / Time.deltaTime : Vector3.zero;
             return flags;

@@ -3,18 +3,10 @@ namespace UnityEngine
 {
     public sealed class Random
     {
-        static int m_seed = System.Environment.TickCount;
-        static System.Random rng = new System.Random(m_seed);
-
-        public static int seed
-        {
-            get { return m_seed; }
-            set { InitState(value); }
-        }
+        static System.Random rng = new System.Random(System.Environment.TickCount);
 
         public static void InitState(int seed)
         {
-            m_seed = seed;
             rng = new System.Random(seed);
         }
 

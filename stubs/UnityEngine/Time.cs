@@ -5,14 +5,13 @@ namespace UnityEngine
     {
         internal static double timeD;
         internal static bool inFixed;
-        static double fixedTimeD, unscaledTimeD, realTimeD;
+        static double fixedTimeD, realTimeD;
         static float frameDelta, unscaledDelta;
 
         public static float time { get { return (float)(inFixed ? fixedTimeD : timeD); } }
         public static float deltaTime { get { return inFixed ? fixedDeltaTime : frameDelta; } }
         public static float fixedTime { get { return (float)fixedTimeD; } }
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float unscaledTime { get { return (float)unscaledTimeD; } }
         public static float unscaledDeltaTime { get { return unscaledDelta; } }
         public static float realtimeSinceStartup { get { return (float)realTimeD; } }
         public static int frameCount { get; private set; }
@@ -24,7 +23,6 @@ namespace UnityEngine
             unscaledDelta = step;
             frameDelta = step * timeScale;
             timeD += frameDelta;
-            unscaledTimeD += step;
             realTimeD += step;
         }
 
@@ -41,7 +39,7 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            timeD = fixedTimeD = unscaledTimeD = realTimeD = 0;
+            timeD = fixedTimeD = realTimeD = 0;
             frameDelta = unscaledDelta = 0f;
             frameCount = 0;
             inFixed = false;

@@ -22,8 +22,6 @@ namespace UnityEngine
         public Vector3 localEulerAngles { get { return lr.eulerAngles; } set { lr = Quaternion.Euler(value); } }
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
         public Vector3 lossyScale { get { return m_parent == null ? ls : Vector3.Scale(m_parent.lossyScale, ls); } }
-        public Vector3 right { get { return rotation * Vector3.right; } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
 
         public Vector3 forward
         {
@@ -127,14 +125,6 @@ namespace UnityEngine
             }
         }
 
-        public void DetachChildren()
-        {
-            foreach (Transform c in children.ToArray())
-            {
-                c.SetParent(null, true);
-            }
-        }
-
         public bool IsChildOf(Transform parent)
         {
             for (Transform t = this; t != null; t = t.m_parent)
@@ -145,30 +135,6 @@ namespace UnityEngine
                 }
             }
             return false;
-        }
-
-        public int GetSiblingIndex()
-        {
-            return m_parent == null ? 0 : m_parent.children.IndexOf(this);
-        }
-
-        public void SetSiblingIndex(int index)
-        {
-            if (m_parent != null)
-            {
-                m_parent.children.Remove(this);
-                m_parent.children.Insert(Mathf.Clamp(index, 0, m_parent.children.Count), this);
-            }
-        }
-
-        public void SetAsFirstSibling()
-        {
-            SetSiblingIndex(0);
-        }
-
-        public void SetAsLastSibling()
-        {
-            SetSiblingIndex(int.MaxValue);
         }
 
         // Path of child names separated by '/'; inactive children are found too.
@@ -223,16 +189,6 @@ namespace UnityEngine
             return rotation * direction;
         }
 
-        public Vector3 InverseTransformDirection(Vector3 direction)
-        {
-            return Quaternion.Inverse(rotation) * direction;
-        }
-
-        public Vector3 TransformVector(Vector3 vector)
-        {
-            return TransformPoint(vector) - TransformPoint(Vector3.zero);
-        }
-
         public Vector3 InverseTransformVector(Vector3 vector)
         {
             return InverseTransformPoint(vector) - InverseTransformPoint(Vector3.zero);
@@ -269,18 +225,6 @@ namespace UnityEngine
             {
                 rotation = q * rotation;
             }
-        }
-
-        public void RotateAround(Vector3 point, Vector3 axis, float angle)
-        {
-            Quaternion q = Quaternion.AngleAxis(angle, axis);
-            position = point + q * (position - point);
-            rotation = q * rotation;
-        }
-
-        public void LookAt(Transform target)
-        {
-            LookAt(target.position, Vector3.up);
         }
 
         public void LookAt(Vector3 worldPosition)

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class ActorAiTests
+    public class ActorAiTests : DungeonTest
     {
         // A monster as Lua sets it up: its "detect" trigger child, its AI type and distances, Init, the monster
         // list, 100 hp and a normal attack of range 1.5 (Battle.createSkill).
@@ -118,6 +118,22 @@ namespace Game.Tests
             hero.transSelfAction(ActionType.Move, 5f, 0f, 0f);
             GameLua.Steps(300);
             Assert.Equal("in out", GameLua.Run("return log")[0]);
+        }
+
+        [Fact]
+        public void ArenaOpponentCarriesItsTitleOverItAndDropsItWhenKilled()
+        {
+            var hero = Dungeon.Start();
+            var opp = Dungeon.Actor<PvpController>("Pvp", new Vector3(3, 0, 2));
+            var title = new GameObject("title");
+            Dungeon.Lua("function(o, t) o.m_TitleSp = t o:Init() o:setAttrValue('upper_hp', 50) o:setAttrValue('hp', 50) end", opp, title);
+            GameLua.Steps(1);
+            Camera ui = UIController.getInstance().m_camera.GetComponent<Camera>();
+            Assert.Equal(ui.ScreenToWorldPoint(Camera.main.WorldToScreenPoint(opp.transform.position)).x, title.transform.position.x, 3);
+            Dungeon.Lua("function(o, h) o:DealDamage(h, false, false, false, 60, 1, 1) end", opp, hero);
+            Assert.Equal(ActionType.Dead, opp.getCurStatusType());
+            GameLua.Steps(1);
+            Assert.True(title == null);
         }
 
         [Fact]

@@ -135,7 +135,20 @@ namespace Game.Tests
         }
     }
 
-    public class ActorTests
+    // Puts back what Dungeon.Start changes for the whole process (the asset source and folder) after each test.
+    public abstract class DungeonTest : System.IDisposable
+    {
+        readonly bool useResources = GlobalDefine.IsUseResources;
+        readonly string dataPath = Application.dataPath;
+
+        public void Dispose()
+        {
+            GlobalDefine.IsUseResources = useResources;
+            Application.dataPath = dataPath;
+        }
+    }
+
+    public class ActorTests : DungeonTest
     {
         [Fact]
         public void EnterOutPerformLastTheirClipsAndIdleIsNotRestarted()

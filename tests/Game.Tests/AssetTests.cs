@@ -11,8 +11,19 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class AssetTests
+    public class AssetTests : IDisposable
     {
+        readonly string oldData = Application.dataPath, oldPersistent = Application.persistentDataPath;
+        readonly bool oldRes = GlobalDefine.IsUseResources;
+
+        public void Dispose()
+        {
+            Application.dataPath = oldData;
+            Application.persistentDataPath = oldPersistent;
+            GlobalDefine.IsUseResources = oldRes;
+            AssetTables.Fresh();
+        }
+
         // The data folder after a hot update: bundles listed in files.txt, the manifest (panel needs atlas), a scene.
         static void Publish()
         {

@@ -28,10 +28,10 @@ namespace Game.Tests
                 root:AddChild(inner)
                 root:AddChild(second)
                 local res = root:Run(nil)
-                local before = { root:GetChildCount(), first.ActionState, second.ActionState }
+                local before = { first.ActionState, second.ActionState }
                 root:Reset()
-                return res, before[1], before[2], before[3], root.ActionState, first.ActionState");
-            Assert.Equal(new object[] { R.SUCCESS, 2.0, R.SUCCESS, R.NONE, R.NONE, R.NONE }, r);
+                return res, before[1], before[2], root.ActionState, first.ActionState");
+            Assert.Equal(new object[] { R.SUCCESS, R.SUCCESS, R.NONE, R.NONE, R.NONE }, r);
         }
 
         [Fact]

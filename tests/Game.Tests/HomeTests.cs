@@ -170,6 +170,18 @@ return e == mgr:GetEntityByType(HOME_BUILD_TYPE.HBT_MINE), e.m_RunStatus == HOME
         }
 
         [Fact]
+        public void LuaAddsADefaultBuildingWhosePrefabCarriesItsEntity()
+        {
+            Write("Home/tower", "\"components\":[{\"type\":\"HomeEntity\",\"fields\":{\"m_Uniid\":3,\"m_CreateType\":\"HCT_DEFAULT_CREATE\"}}]");
+            Home();
+            GameLua.Run("mgr:AddEntity('Home/tower')");
+            GameLua.Steps(2);
+            object[] r = GameLua.Run("local c = mgr:GetCrystal() return c, c.m_CreateType == HOME_CREATE_TYPE.HCT_DEFAULT_CREATE");
+            var c = (HomeEntity)r[0];
+            Assert.Equal((3, HomeEntityManager.Instance.transform, (object)true), (c.m_Uniid, c.transform.parent, r[1]));
+        }
+
+        [Fact]
         public void RestoreOnTakenTilesMovesToFirstFreeAndTellsLua()
         {
             Home();

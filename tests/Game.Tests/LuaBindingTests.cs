@@ -17,8 +17,19 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class LuaBindingTests
+    public class LuaBindingTests : IDisposable
     {
+        readonly string oldData = Application.dataPath, oldPersistent = Application.persistentDataPath;
+        readonly bool oldRes = GlobalDefine.IsUseResources;
+
+        public void Dispose()
+        {
+            Application.dataPath = oldData;
+            Application.persistentDataPath = oldPersistent;
+            GlobalDefine.IsUseResources = oldRes;
+            AssetTables.Fresh();
+        }
+
         static string Temp(string name)
         {
             string dir = Path.Combine(Path.GetTempPath(), "game-lua-" + name + "-" + Guid.NewGuid().ToString("N"));
@@ -143,6 +154,7 @@ namespace Game.Tests
             call.func = "open";
             call.param = "north";
             new GameObject("player").AddComponent<CharacterController>();
+            new GameObject("npc").AddComponent<CharacterController>();
             GameLua.Steps(1);
             UnityEngine.Object.DestroyImmediate(panel.gameObject);
             Assert.Equal("awake,start,cstart,open north,cupdate,destroy,", GameLua.Run("return log")[0]);
@@ -195,6 +207,10 @@ namespace Game.Tests
         {
             Application.persistentDataPath = Temp("fps");
             GameLua.Start();
+            var fast = new GameObject("fast").AddComponent<CheckFps>();
+            GameLua.Steps(1000, 1 / 30f);
+            Assert.True(fast == null);
+            Assert.Equal(-1, PlayerPrefs.GetInt("bShowFog", -1));
             var check = new GameObject("fps").AddComponent<CheckFps>();
             GameLua.Steps(700, 0.05f);
             Assert.Equal(1, PlayerPrefs.GetInt("bShowFog", -1));

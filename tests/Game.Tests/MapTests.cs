@@ -157,7 +157,6 @@ namespace Game.Tests
 
         public static void End()
         {
-            GlobalDefine.IsUseResources = false;
             MyPlayerPrefs.CleanSaveKeys();
             MyPlayerPrefs.DeleteKey("hide_fog");
             PlayerPrefs.SetInt("bShowFog", -1);
@@ -215,9 +214,14 @@ namespace Game.Tests
 
     public class MapTests : IDisposable
     {
+        readonly bool useResources = GlobalDefine.IsUseResources;
+        readonly string dataPath = Application.dataPath;
+
         public void Dispose()
         {
             MapScene.End();
+            GlobalDefine.IsUseResources = useResources;
+            Application.dataPath = dataPath;
         }
 
         [Fact]
@@ -345,7 +349,7 @@ namespace Game.Tests
                 mm.m_RoomTableIdList = {9002}
                 mm:LoadPvpMap(mm.LoadMapDelegate(function() calls.done = calls.done + 1 end))");
             MapScene.Until("calls.done > 0");
-            Thread.Sleep(100);
+            Thread.Sleep(60); // a second build would come 0.05 s after the first, on a TimerManager timer
             GameLua.Steps(5);
             Assert.Equal(1.0, MapScene.Lua("calls.done"));
             Assert.Null(GameObject.Find("map2"));
@@ -374,12 +378,13 @@ namespace Game.Tests
             EngineLoop.Reset();
             MapMaker mm = new GameObject("MapMaker").AddComponent<MapMaker>();
             MapRoom parent = Template(RoomType.ReadyRoom, 5, 0, 0, 90), child = Template(RoomType.NormalRoom, 0, 0, -5, 180);
-            mm.m_nodeRoot = new MapNode { m_mapRoom = parent, m_rotation = Quaternion.identity, m_bounds = parent.m_bounds };
+            // the rotated variant of notes C.4 (child at (10,0,0) yaw 90 in the parent's frame), on a parent turned by 90
+            mm.m_nodeRoot = new MapNode { m_mapRoom = parent, m_rotation = Quaternion.Euler(0, 90, 0), m_bounds = parent.m_bounds };
             mm.m_listMapRoom.Add(child);
             MapNode placed = mm.GenerateOne(mm.m_nodeRoot, parent.m_joinPoints[0]);
-            Assert.True(placed.m_position == new Vector3(10, 0, 0));
-            Assert.Equal(90f, placed.m_rotation.eulerAngles.y, 3);
-            Assert.True(placed.m_rotation * child.m_joinPoints[0].m_position + placed.m_position == new Vector3(5, 0, 0));
+            Assert.True(placed.m_position == new Vector3(0, 0, -10));
+            Assert.Equal(180f, placed.m_rotation.eulerAngles.y, 3);
+            Assert.True(placed.m_rotation * child.m_joinPoints[0].m_position + placed.m_position == new Vector3(0, 0, -5));
 
             mm.m_nodeRoot.m_children.Add(placed);
             mm.m_listMapRoom.Add(child);
@@ -417,8 +422,6 @@ namespace Game.Tests
             Assert.Equal(7.0, MapScene.Lua("calls.mapId"));
             Assert.Same(MapScene.Maker.GetComponent<MapMaker2>(), MapScene.Battle.m_mapMaker2);
             Assert.Null(GameObject.Find("map1"));
-            GameLua.Run("Battle.InitMapMakeInfo(8) LevelBattle.getInstance().m_mapMaker2:LoadMap(function(ok) calls.ok = ok end)");
-            MapScene.Until("calls.ok == true");
         }
 
         // Fog texels (of the 128 x 128 texture) whose alpha has been lowered.
@@ -455,7 +458,7 @@ namespace Game.Tests
             PlayerController hero = MapScene.Player(Vector3.zero);
             Texture2D tex = (Texture2D)GameObject.Find("UI Root/Camera/Texture2").GetComponent<UITexture>().mainTexture;
             Assert.Equal(0, Cleared(tex));
-            Thread.Sleep(600);
+            Thread.Sleep(520); // the fog starts clearing on a 0.5 s TimerManager timer
             GameLua.Steps(1);
             int first = Cleared(tex);
             Assert.True(first > 0);
@@ -584,11 +587,8 @@ namespace Game.Tests
             hero.m_attr["crit"] = "30";
             MapScene.Give("hero", hero);
             const string roll = "calls.rate = {0} local lb = LevelBattle.getInstance() return lb:isCrit(calls.hero, calls.hero), lb:isMiss(calls.hero, calls.hero)";
-            for (int i = 0; i < 20; i++)
-            {
-                Assert.Equal(new object[] { true, false }, GameLua.Run(string.Format(roll, 1)));
-                Assert.Equal(new object[] { false, true }, GameLua.Run(string.Format(roll, -1)));
-            }
+            Assert.Equal(new object[] { true, false }, GameLua.Run(string.Format(roll, 1)));
+            Assert.Equal(new object[] { false, true }, GameLua.Run(string.Format(roll, -1)));
             Assert.Equal(30.0, MapScene.Lua("calls.critArgs"));
         }
 

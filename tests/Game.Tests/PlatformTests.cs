@@ -43,10 +43,17 @@ namespace Game.Tests
         {
             StartWithPayCallBack();
             PlatformSdk.Success = (method, args) => method + "=" + args[0];
-            GameLua.Run("SdkWrapper.googlePay('gem60', 'u1') SdkWrapper.setLoginListener('PayCallBack', 'OnIosPayProving') "
-                + "SdkWrapper.login('guest')");
-            GameLua.Steps(1);
-            Assert.Equal("onGooglePaySuc:googlePay=gem60;OnIosPayProving:login=guest", Log());
+            try
+            {
+                GameLua.Run("SdkWrapper.googlePay('gem60', 'u1') SdkWrapper.setLoginListener('PayCallBack', 'OnIosPayProving') "
+                    + "SdkWrapper.login('guest')");
+                GameLua.Steps(1);
+                Assert.Equal("onGooglePaySuc:googlePay=gem60;OnIosPayProving:login=guest", Log());
+            }
+            finally
+            {
+                PlatformSdk.Success = null;
+            }
         }
 
         [Fact]

@@ -27,12 +27,14 @@ namespace Game.Tests
                 {""type"":""ResetTweenPos""},{""type"":""TweenPosition""},{""type"":""TweenScale""},{""type"":""TweenAlpha""},{""type"":""PoolMonsterLb""}]}");
             Battle("function hit(atk, def) def:DealDamage(atk, false, false, false, 50, 1, 1) end", PoolScene);
             var atk = MakeActor("atk", Vector3.zero, ActorCamp.Camp_A);
-            var def = MakeActor("def", new Vector3(0, 0, 2), ActorCamp.Camp_B);
+            var def = MakeActor("def", new Vector3(1, 0, 2), ActorCamp.Camp_B);
             GameLua.Steps(5);
             GameLua.State.GetFunction("hit").Call(atk, def);
             var shown = Object.FindObjectsOfType<PoolMonsterLb>().Where(l => l.gameObject.activeSelf).ToArray();
             Assert.Single(shown);
             Assert.Equal("50", shown[0].GetComponent<UILabel>().text);
+            Camera ui = UIController.getInstance().m_camera.GetComponent<Camera>();
+            Assert.Equal(ui.ScreenToWorldPoint(Camera.main.WorldToScreenPoint(def.transform.position)).x, shown[0].transform.position.x, 3);
             Thread.Sleep(600);
             GameLua.Steps(1);
             Assert.False(shown[0].gameObject.activeSelf);

@@ -73,6 +73,7 @@ end";
         {
             GlobalDefine.IsUseResources = useResources;
             Application.dataPath = dataPath;
+            UICamera.lastHit = default(RaycastHit);
         }
 
         static object[] Lua(string code)
@@ -175,12 +176,16 @@ end";
         {
             Arena();
             var p = Actor("p", 10, 0);
-            Lua("setup(new_p, 'p1', PVXActorType.Player, true, 1)");
+            var e = Actor("e", 14, 0, false);
+            Lua("setup(new_p, 'p1', PVXActorType.Player, true, 1) setup(new_e, 'e1', PVXActorType.Player, false, 2)");
             GameLua.Steps(3);
             Assert.True((bool)Lua("return LevelBattle.getInstance():getPvxActorByUid('p1') == p1")[0]);
             Assert.Equal("Idle", State(p));
             Assert.Equal(100f, p.m_attr.hp);
             Assert.NotNull(p.transform.Find("Show(Clone)"));
+            p.m_target = e.gameObject;
+            GameLua.Steps(1);
+            Assert.Equal("Pursuit", State(p)); // the next frame's Idle update goes after the living target
         }
 
         [Fact]
@@ -222,6 +227,8 @@ end";
             GameLua.Steps(80);
             Assert.Equal("Idle", State(a));
             Assert.InRange(Vector3.Distance(a.transform.position, new Vector3(10, 0, 3)), 0, 0.2f);
+            Lua("a1:onBackPosition(12, {x = 0, y = 0, z = -2})"); // teleport into room 12 (at x = 10)
+            Assert.Equal(new Vector3(10, 0, -2), a.transform.position);
             Lua("a1:onUseSkill('e1', 201, 12, {x = 2, y = 0, z = 0})");
             Assert.Equal(new Vector3(12, 0, 0), a.transform.position);
             Assert.Same(e.gameObject, a.m_target);
@@ -368,7 +375,7 @@ end";
             Asset("Arts/Charactor/Pet/Pet_05", "{'type':'GameObject','components':[{'type':'Animator'}],'children':[{'name':'wool'}]}");
             Lua("setup(new_p, 'p1', PVXActorType.Player, false, 1) p1:onAddBuffMsg(40022, 3000)");
             GameLua.Steps(3);
-            System.Threading.Thread.Sleep(1100); // the swap waits 1 s on TimerManager, which keeps the system clock
+            System.Threading.Thread.Sleep(1020); // the swap waits 1 s on TimerManager, which keeps the system clock
             GameLua.Steps(1);
             Assert.True(p.transform.Find("wool").gameObject.activeSelf);
             Assert.False(p.transform.Find("hand").gameObject.activeSelf);
@@ -502,6 +509,7 @@ end";
             Give("pet", pet);
             Lua("LevelBattle.getInstance():SetPlayer(hero) opp:Init() pet:Init() pet:createAi(opp) pet:setAttrValue('speed', 5)");
             Lua("local sb = SkillBase.New() sb.m_skillID = 3001 sb.m_maxCd = 5 sb.m_skillDis = 2 opp:AddSkill(3001, sb)");
+            Lua("local sb = SkillBase.New() sb.m_skillID = 3002 sb.m_maxCd = 5 sb.m_skillDis = 3 pet:AddSkill(3002, sb)");
             GameLua.Steps(1);
             Assert.Equal(ActionType.Attack, opp.getCurStatusType());
             Assert.True(Num("count('Battle.refreshPvpUI')") >= 1);
@@ -509,9 +517,15 @@ end";
             Assert.True(Vector3.Distance(pet.transform.position, opp.transform.position) > 7);
             GameLua.Steps(30);
             Assert.Equal(ActionType.Pursuit, opp.getCurStatusType()); // the skill is cooling down
-            GameLua.Steps(70);
+            bool petAttacked = false;
+            for (int i = 0; i < 70; i++)
+            {
+                GameLua.Steps(1);
+                petAttacked |= pet.getCurStatusType() == ActionType.Attack;
+            }
             Assert.InRange(Vector3.Distance(pet.transform.position, opp.transform.position), 0, 2f);
             Assert.Same(hero.gameObject, pet.m_target);
+            Assert.True(petAttacked); // once by its owner, the hero is in its skill's range
         }
 
         // The battle screen's joystick (an NGUI widget far off to the side) and the "InputManagerOf" helper.

@@ -10,6 +10,7 @@ namespace Game.Tests
     public abstract class BattleTest : IDisposable
     {
         readonly string dataPath = Application.dataPath;
+        readonly bool useResources = GlobalDefine.IsUseResources;
 
         protected BattleTest()
         {
@@ -19,7 +20,7 @@ namespace Game.Tests
 
         public void Dispose()
         {
-            GlobalDefine.IsUseResources = false;
+            GlobalDefine.IsUseResources = useResources;
             if (Directory.Exists(Application.dataPath))
             {
                 Directory.Delete(Application.dataPath, true);
@@ -103,6 +104,10 @@ namespace Game.Tests
                     dmg.m_aoeRange = '3,60'
                     dmg.m_effectAction = eff
                     s:AddAction(dmg)
+                    local pet = SkillActionSummon.New()
+                    pet.m_skill = s
+                    pet._petId = 9
+                    s:AddAction(pet)
                     local ticks = 0
                     local lua = SkillActionLua.New()
                     lua.m_skill = s
@@ -110,7 +115,8 @@ namespace Game.Tests
                     s:AddAction(lua)
                     actor:AddSkill(id, s)
                 end
-                function Battle.calSkillDamage(atk, defs, id) hitDefs = defs hitId = id end");
+                function Battle.calSkillDamage(atk, defs, id) hitDefs = defs hitId = id end
+                function Battle.callPet(id, time, atk) summoned = id end");
             var atk = MakeActor("atk", Vector3.zero, ActorCamp.Camp_A);
             var front = MakeActor("front", new Vector3(0, 0, 2), ActorCamp.Camp_B);
             MakeActor("behind", new Vector3(0, 0, -2), ActorCamp.Camp_B);
@@ -126,6 +132,7 @@ namespace Game.Tests
             var r = GameLua.Run("return hitDefs, hitId");
             Assert.Equal(new[] { front }, (List<Actor>)r[0]);
             Assert.Equal(1001.0, r[1]);
+            Assert.Equal(9.0, GameLua.Run("return summoned")[0]);
             GameLua.Steps(6);
             Assert.False(skill.m_isPlaying);
             Assert.Null(effect.m_effectObj);
@@ -263,6 +270,72 @@ namespace Game.Tests
             Assert.Equal(new[] { enemy.gameObject }, (List<GameObject>)r[1]);
             Assert.Equal(new object[] { 2.0, 10029.0 }, new[] { r[2], r[3] });
             Assert.Null(GameObject.Find("quake(Clone)"));
+        }
+
+        [Fact]
+        public void ManaOrbFliesToTheEnemyAndBackAndRefillsTheCastersManaUpToItsCap()
+        {
+            Prefab("Arts/FX/Prefab/skillhuman01/human@skill14_05", @"{""type"":""GameObject"",""name"":""orb"",""components"":[{""type"":""SkillSMEffect""}]}");
+            Battle(@"
+                function Battle.createSkill(id, actor)
+                    local s = SkillBase.New()
+                    s.m_skillID = id
+                    local sm = SkillActionEffectSM.New()
+                    sm.m_skill = s
+                    sm.damage_formula = 'mp'
+                    sm:SetAnim('fx/sm')
+                    s:AddAction(sm)
+                    actor:AddSkill(id, s)
+                end
+                function Battle.executionFormula(f, n, lv) return 30 end", () => GameObject.Find("UI Root").AddComponent<UIController>());
+            var atk = MakeActor("atk", Vector3.zero, ActorCamp.Camp_A);
+            var enemy = MakeActor("enemy", new Vector3(0, 0, 1), ActorCamp.Camp_B);
+            atk.setAttrValue("upper_mp", 100);
+            atk.setAttrValue("mp", 80);
+            atk.transSelfAction(ActionType.Attack, 1006);
+            GameLua.Steps(8);
+            var orb = GameObject.Find("orb(Clone)");
+            Assert.InRange(orb.transform.position.z, 0.3f, 0.7f);
+            Assert.Same(atk.gameObject, enemy.m_target);
+            GameLua.Steps(20);
+            Assert.True(orb == null);
+            Assert.Equal(100, atk.getAttrValue("mp"));
+        }
+
+        [Fact]
+        public void MovingEffectGoesForwardForItsTimeThenPullsTheEnemiesNearWhereItStops()
+        {
+            Prefab("Arts/FX/Prefab/skillhuman01/human@skill16_03", @"{""type"":""GameObject"",""name"":""hand"",""components"":[{""type"":""SkillEffect""}]}");
+            Prefab("Arts/FX/Prefab/skillhuman01/human@skill16_01", @"{""type"":""GameObject"",""name"":""pull"",""components"":[
+                {""type"":""SkillAttractMonster"",""fields"":{""resetTime"":0.5}},{""type"":""BoxCollider"",""fields"":{""size"":[2,1,2]}},
+                {""type"":""NcCurveAnimation"",""fields"":{""m_fDurationTime"":1}}]}");
+            Battle(@"
+                function Battle.createSkill(id, actor)
+                    local s = SkillBase.New()
+                    s.m_skillID = id
+                    local mv = SkillActionEffectMove.New()
+                    mv.m_skill = s
+                    mv.m_effectTime = 0.5
+                    s:AddAction(mv)
+                    actor:AddSkill(id, s)
+                end", () =>
+                {
+                    var ground = new GameObject("ground");
+                    ground.layer = LayerMask.NameToLayer("walkable");
+                    ground.transform.position = new Vector3(0, -0.5f, 0);
+                    ground.AddComponent<BoxCollider>().size = new Vector3(20, 1, 20);
+                });
+            var atk = MakeActor("atk", Vector3.zero, ActorCamp.Camp_A);
+            var enemy = MakeActor("enemy", new Vector3(0, 0, 3.5f), ActorCamp.Camp_B);
+            atk.transSelfAction(ActionType.Attack, 1007);
+            GameLua.Steps(20);
+            Assert.False(enemy.m_bAttract);
+            GameLua.Steps(10);
+            Assert.InRange(GameObject.Find("pull(Clone)").transform.position.z, 2f, 2.5f);
+            Assert.True(enemy.m_bAttract);
+            Assert.Equal(ActionType.Move, enemy.getCurStatusType());
+            GameLua.Steps(30);
+            Assert.False(enemy.m_bAttract);
         }
 
         [Fact]

@@ -25,6 +25,9 @@ namespace Game.Tests
         bool down;
         ConcurrentQueue<string> input;
         UILabel dialogInfo;
+        readonly string oldData = Application.dataPath, oldPersistent = Application.persistentDataPath;
+        readonly string oldUrl1 = GlobalDefine.RequestUrl1, oldUrl2 = GlobalDefine.RequestUrl2;
+        readonly bool oldRes = GlobalDefine.IsUseResources;
 
         string Base => Path.Combine(root, "cdn", "3.3.9_pdxandroid", "and");
 
@@ -45,6 +48,12 @@ namespace Game.Tests
         {
             server.Close();
             Directory.Delete(root, true);
+            Application.dataPath = oldData;
+            Application.persistentDataPath = oldPersistent;
+            GlobalDefine.RequestUrl1 = oldUrl1;
+            GlobalDefine.RequestUrl2 = oldUrl2;
+            GlobalDefine.IsUseResources = oldRes;
+            AssetTables.Fresh();
         }
 
         void Serve(IAsyncResult ar)

@@ -551,6 +551,7 @@ end");
             gone.AddComponent<DestroySelfDelayTime>();
             GameLua.Steps(1);
             Assert.False(shown.activeSelf);
+            Assert.True(hide.activeSelf && gone != null);
             GameLua.Steps(20);
             Assert.False(hide.activeSelf);
             Assert.Equal(1, called);
