@@ -190,7 +190,6 @@ public class UILabel : UIWidget
     }
 }
 
-// rectHeight and regionHeight are float in the game's copy: UILabelEx assigns a float to them.
 public static class NGUIText
 {
     public static UIFont bitmapFont;
@@ -198,9 +197,9 @@ public static class NGUIText
     public static int fontSize = 16;
     public static float fontScale = 1f;
     public static int rectWidth = 1000000;
-    public static float rectHeight = 1000000;
+    public static int rectHeight = 1000000;
     public static int regionWidth = 1000000;
-    public static float regionHeight = 1000000;
+    public static int regionHeight = 1000000;
     static float mCharWidth = 8f;
     static float mLineHeight = 16f;
     static readonly string[] mTags = { "-", "b", "/b", "i", "/i", "u", "/u", "s", "/s", "c", "/c", "sub", "/sub", "sup", "/sup", "/url" };
