@@ -72,13 +72,24 @@ namespace Game.Tests
                 "a:LoadAssetSub('UI/none', function(n, o) got.none = tostring(o) end) end");
             var a = new GameObject("a").AddComponent<AssetLoader>();
             var b = new GameObject("b").AddComponent<AssetLoader>();
-            Util.CallGlobalMethod("load", a, b);
+            var log = new StringWriter();
+            var stdout = Console.Out;
+            Console.SetOut(log);
             UnityEngine.Object panel = null, res = null;
-            b.LoadAssetSub("UI/panel", (n, o) => panel = o);
-            GlobalDefine.IsUseResources = true;
-            b.LoadAssetSubAsync("UI/res", (n, o) => res = o);
-            GameLua.Steps(10);
-            GlobalDefine.IsUseResources = false;
+            try
+            {
+                Util.CallGlobalMethod("load", a, b);
+                b.LoadAssetSub("UI/panel", (n, o) => panel = o);
+                GlobalDefine.IsUseResources = true;
+                b.LoadAssetSubAsync("UI/res", (n, o) => res = o);
+                GameLua.Steps(10);
+            }
+            finally
+            {
+                Console.SetOut(stdout);
+                GlobalDefine.IsUseResources = false;
+            }
+            Assert.DoesNotContain("repeated loaded", log.ToString());
             var r = GameLua.Run("return got.a, got.icon1, got.icon1 == got.icon2, got.none");
             Assert.Equal(new object[] { panel, r[1], true, "nil" }, r);
             Assert.Equal("icon", ((GameObject)r[1]).name);
