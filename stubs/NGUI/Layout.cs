@@ -3,22 +3,10 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-// Cells of cellWidth x cellHeight from the top-left, maxPerLine per line (0: one line); Vertical fills columns first.
-public class UIGrid : MonoBehaviour
+// The base UIGrid and UITable share (see above).
+public abstract class UILayout : MonoBehaviour
 {
-    public enum Arrangement { Horizontal, Vertical }
-
-    public Arrangement arrangement = Arrangement.Horizontal;
-    public int maxPerLine = 0;
-    public float cellWidth = 200f;
-    public float cellHeight = 200f;
-    bool mReposition;
-
-    public bool repositionNow
-    {
-        get { return mReposition; }
-        set { mReposition = value; }
-    }
+    public bool repositionNow;
 
     void Start()
     {
@@ -27,15 +15,28 @@ public class UIGrid : MonoBehaviour
 
     void Update()
     {
-        if (mReposition)
+        if (repositionNow)
         {
             Reposition();
         }
     }
 
-    public void Reposition()
+    public abstract void Reposition();
+}
+
+// Cells of cellWidth x cellHeight from the top-left, maxPerLine per line (0: one line); Vertical fills columns first.
+public class UIGrid : UILayout
+{
+    public enum Arrangement { Horizontal, Vertical }
+
+    public Arrangement arrangement = Arrangement.Horizontal;
+    public int maxPerLine = 0;
+    public float cellWidth = 200f;
+    public float cellHeight = 200f;
+
+    public override void Reposition()
     {
-        mReposition = false;
+        repositionNow = false;
         int x = 0;
         int y = 0;
         foreach (Transform child in NGUITools.ActiveChildren(transform))
@@ -55,37 +56,17 @@ public class UIGrid : MonoBehaviour
 
 // Rows of `columns` children (0: one row); a column is as wide as its widest child widget, a row as high as its highest,
 // each cell padded by padding on every side. onReposition is called after each layout.
-public class UITable : MonoBehaviour
+public class UITable : UILayout
 {
     public delegate void OnReposition();
 
     public int columns = 0;
     public Vector2 padding = Vector2.zero;
     public OnReposition onReposition;
-    bool mReposition;
 
-    public bool repositionNow
+    public override void Reposition()
     {
-        get { return mReposition; }
-        set { mReposition = value; }
-    }
-
-    void Start()
-    {
-        Reposition();
-    }
-
-    void Update()
-    {
-        if (mReposition)
-        {
-            Reposition();
-        }
-    }
-
-    public void Reposition()
-    {
-        mReposition = false;
+        repositionNow = false;
         List<Transform> list = NGUITools.ActiveChildren(transform);
         int cols = columns > 0 ? columns : Mathf.Max(1, list.Count);
         float[] colWidth = new float[cols];
