@@ -154,15 +154,7 @@ namespace LuaInterface
         {
             Lua l = Lua.FromIntPtr(L);
             l.GetSubTable((int)LuaRegistry.Index, "_LOADED");
-            l.PushString(name);
-            if (l.RawGet(-2) != LuaType.Table)
-            {
-                l.Pop(1);
-                l.NewTable();
-                l.PushString(name);
-                l.PushCopy(-2);
-                l.RawSet(-4);
-            }
+            l.GetSubTable(-1, name);
             l.Remove(-2);
             return 1;
         }

@@ -259,15 +259,7 @@ return R";
                 return;
             }
             Push(lua, parent);
-            lua.PushString(name);
-            if (lua.RawGet(-2) != LuaType.Table)
-            {
-                lua.Pop(1);
-                lua.NewTable();
-                lua.PushString(name);
-                lua.PushCopy(-2);
-                lua.RawSet(-4);
-            }
+            lua.GetSubTable(-1, name);
             modules.Push(lua.Ref(LuaRegistry.Index));
             lua.Pop(1);
         }
