@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class ActorAiTests : DungeonTest
+    public class ActorAiTests : AssetFolderTest
     {
         // A monster as Lua sets it up: its "detect" trigger child, its AI type and distances, Init, the monster
         // list, 100 hp and a normal attack of range 1.5 (Battle.createSkill).

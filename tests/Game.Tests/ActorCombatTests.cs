@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class ActorCombatTests : DungeonTest
+    public class ActorCombatTests : AssetFolderTest
     {
         // A monster set up by Lua as the game does (Init, attributes, monster list), 100 of 100 hp.
         static MonsterController Monster(Vector3 pos, string setup = "")

@@ -32,9 +32,7 @@ namespace Game.Tests
             };
             foreach (var f in files)
             {
-                string path = Path.Combine(dir, "Resources", f.Key + ".json");
-                Directory.CreateDirectory(Path.GetDirectoryName(path));
-                File.WriteAllText(path, f.Value);
+                AssetFolderTest.Resource(dir, f.Key, f.Value);
             }
             return dir;
         }
@@ -135,20 +133,7 @@ namespace Game.Tests
         }
     }
 
-    // Puts back what Dungeon.Start changes for the whole process (the asset source and folder) after each test.
-    public abstract class DungeonTest : System.IDisposable
-    {
-        readonly bool useResources = GlobalDefine.IsUseResources;
-        readonly string dataPath = Application.dataPath;
-
-        public void Dispose()
-        {
-            GlobalDefine.IsUseResources = useResources;
-            Application.dataPath = dataPath;
-        }
-    }
-
-    public class ActorTests : DungeonTest
+    public class ActorTests : AssetFolderTest
     {
         [Fact]
         public void EnterOutPerformLastTheirClipsAndIdleIsNotRestarted()

@@ -11,16 +11,11 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class AssetTests : IDisposable
+    public class AssetTests : AssetFolderTest
     {
-        readonly string oldData = Application.dataPath, oldPersistent = Application.persistentDataPath;
-        readonly bool oldRes = GlobalDefine.IsUseResources;
-
-        public void Dispose()
+        public override void Dispose()
         {
-            Application.dataPath = oldData;
-            Application.persistentDataPath = oldPersistent;
-            GlobalDefine.IsUseResources = oldRes;
+            base.Dispose();
             AssetTables.Fresh();
         }
 

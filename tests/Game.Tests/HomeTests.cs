@@ -8,7 +8,7 @@ namespace Game.Tests
 {
     // The home scene: a 40x40 grid at the origin, the building manager (its Lua side records the calls it gets), the
     // UI root with UIController, and an orthographic camera looking straight down at the grid's centre (9 px a tile).
-    public class HomeTests : System.IDisposable
+    public class HomeTests : AssetFolderTest
     {
         const string Lua = @"
 calls, ents = {}, {}
@@ -18,7 +18,6 @@ EntityManagerLua = {}
 for _, k in ipairs({'SendHomeInfoMsg', 'SendEnterFriendHomeMsg', 'OnModifyMonsterPos', 'OnModifyEnityPos', 'RemoveEntityByUniid', 'UpdateEntityUniid'}) do EntityManagerLua[k] = rec(k) end
 ";
         static readonly string dataDir = Path.Combine(Path.GetTempPath(), "game-tests-home");
-        readonly string oldData = Application.dataPath;
 
         public HomeTests()
         {
@@ -32,17 +31,9 @@ for _, k in ipairs({'SendHomeInfoMsg', 'SendEnterFriendHomeMsg', 'OnModifyMonste
             UICamera.hoveredObject = null;
         }
 
-        public void Dispose()
-        {
-            GlobalDefine.IsUseResources = false;
-            Application.dataPath = oldData;
-        }
-
         static void Write(string path, string body)
         {
-            string file = Path.Combine(dataDir, "Resources", path + ".json");
-            Directory.CreateDirectory(Path.GetDirectoryName(file));
-            File.WriteAllText(file, "{\"type\":\"GameObject\"," + body + "}");
+            Resource(dataDir, path, "{\"type\":\"GameObject\"," + body + "}");
         }
 
         static Camera Home()

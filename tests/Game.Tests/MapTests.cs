@@ -97,7 +97,7 @@ namespace Game.Tests
             Folder = Path.Combine(Path.GetTempPath(), "maptests-" + Guid.NewGuid().ToString("N"));
             foreach (KeyValuePair<string, string> f in Files)
             {
-                Write(f.Key, f.Value);
+                AssetFolderTest.Resource(Folder, f.Key, f.Value);
             }
             Application.dataPath = Folder;
             GlobalDefine.IsUseResources = true;
@@ -118,13 +118,6 @@ namespace Game.Tests
             camera.transform.position = new Vector3(0, 30, 0);
             camera.transform.eulerAngles = new Vector3(90, 0, 0);
             camera.AddComponent<Camera>();
-        }
-
-        static void Write(string path, string text)
-        {
-            string file = Path.Combine(Folder, "Resources", path + ".json");
-            Directory.CreateDirectory(Path.GetDirectoryName(file));
-            File.WriteAllText(file, text);
         }
 
         // Steps frames (real time passes too: the game's TimerManager runs on the clock) until the Lua
@@ -212,16 +205,12 @@ namespace Game.Tests
         }
     }
 
-    public class MapTests : IDisposable
+    public class MapTests : AssetFolderTest
     {
-        readonly bool useResources = GlobalDefine.IsUseResources;
-        readonly string dataPath = Application.dataPath;
-
-        public void Dispose()
+        public override void Dispose()
         {
             MapScene.End();
-            GlobalDefine.IsUseResources = useResources;
-            Application.dataPath = dataPath;
+            base.Dispose();
         }
 
         [Fact]

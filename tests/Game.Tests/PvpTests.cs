@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class PvpTests : IDisposable
+    public class PvpTests : AssetFolderTest
     {
         const string Modules = @"
 calls, last = {}, {}
@@ -66,13 +66,10 @@ function setup(a, uid, kind, self, team)
 end";
 
         static readonly string Data = Directory.CreateTempSubdirectory("pvp").FullName;
-        readonly bool useResources = GlobalDefine.IsUseResources;
-        readonly string dataPath = Application.dataPath;
 
-        public void Dispose()
+        public override void Dispose()
         {
-            GlobalDefine.IsUseResources = useResources;
-            Application.dataPath = dataPath;
+            base.Dispose();
             UICamera.lastHit = default(RaycastHit);
         }
 
@@ -94,9 +91,7 @@ end";
         // A Resources file (JSON with ' for ").
         static void Asset(string path, string json)
         {
-            string file = Path.Combine(Data, "Resources", path + ".json");
-            Directory.CreateDirectory(Path.GetDirectoryName(file));
-            File.WriteAllText(file, json.Replace('\'', '"'));
+            Resource(Data, path, json.Replace('\'', '"'));
         }
 
         // The battle scene: LevelBattle with its loader and pools, the room "map1/12" (at x = 10) with walkable ground,

@@ -7,10 +7,8 @@ using Xunit;
 namespace Game.Tests
 {
     // Battle scenes for skills, pools and drops: assets load from <temp>/Resources (a missing one is a blank object).
-    public abstract class BattleTest : IDisposable
+    public abstract class BattleTest : AssetFolderTest
     {
-        readonly string dataPath = Application.dataPath;
-        readonly bool useResources = GlobalDefine.IsUseResources;
 
         protected BattleTest()
         {
@@ -18,22 +16,19 @@ namespace Game.Tests
             GlobalDefine.IsUseResources = true;
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
-            GlobalDefine.IsUseResources = useResources;
             if (Directory.Exists(Application.dataPath))
             {
                 Directory.Delete(Application.dataPath, true);
             }
-            Application.dataPath = dataPath;
+            base.Dispose();
         }
 
         // Writes a prefab asset file under Resources.
         internal static void Prefab(string path, string json)
         {
-            string file = Path.Combine(Application.dataPath, "Resources", path + ".json");
-            Directory.CreateDirectory(Path.GetDirectoryName(file));
-            File.WriteAllText(file, json);
+            Resource(Application.dataPath, path, json);
         }
 
         // The battle scene: the game's kept objects, the Lua callers' globals and a LevelBattle.

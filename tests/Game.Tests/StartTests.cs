@@ -15,7 +15,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class StartTests : IDisposable
+    public class StartTests : AssetFolderTest
     {
         const string Dialog = "UI Root/Camera/OkCancelDialog";
         readonly string root = Path.Combine(Path.GetTempPath(), "game-start-" + Guid.NewGuid().ToString("N"));
@@ -25,9 +25,7 @@ namespace Game.Tests
         bool down;
         ConcurrentQueue<string> input;
         UILabel dialogInfo;
-        readonly string oldData = Application.dataPath, oldPersistent = Application.persistentDataPath;
         readonly string oldUrl1 = GlobalDefine.RequestUrl1, oldUrl2 = GlobalDefine.RequestUrl2;
-        readonly bool oldRes = GlobalDefine.IsUseResources;
 
         string Base => Path.Combine(root, "cdn", "3.3.9_pdxandroid", "and");
 
@@ -44,15 +42,13 @@ namespace Game.Tests
             File.WriteAllText(Path.Combine(root, "cdn", "pingip.txt"), "ok");
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             server.Close();
             Directory.Delete(root, true);
-            Application.dataPath = oldData;
-            Application.persistentDataPath = oldPersistent;
+            base.Dispose();
             GlobalDefine.RequestUrl1 = oldUrl1;
             GlobalDefine.RequestUrl2 = oldUrl2;
-            GlobalDefine.IsUseResources = oldRes;
             AssetTables.Fresh();
         }
 

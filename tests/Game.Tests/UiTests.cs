@@ -17,19 +17,15 @@ namespace Game.Tests
         }
     }
 
-    public class UiTests : IDisposable
+    public class UiTests : AssetFolderTest
     {
         const string Recorder = @"
 calls = {}
 function rec(n) return function(...) local t = {n} for i = 1, select('#', ...) do t[#t + 1] = tostring((select(i, ...))) end calls[#calls + 1] = table.concat(t, ' ') end end
 ";
-        readonly string oldData = Application.dataPath;
-        readonly bool oldRes = GlobalDefine.IsUseResources;
-
-        public void Dispose()
+        public override void Dispose()
         {
-            Application.dataPath = oldData;
-            GlobalDefine.IsUseResources = oldRes;
+            base.Dispose();
             UICamera.hoveredObject = null;
         }
 
@@ -47,10 +43,9 @@ function rec(n) return function(...) local t = {n} for i = 1, select('#', ...) d
         static GameObject Ui(string lua = "")
         {
             string dir = Path.Combine(Path.GetTempPath(), "game-tests-ui-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(Path.Combine(dir, "Resources", "UI", "Home"));
-            File.WriteAllText(Path.Combine(dir, "Resources", "UI", "Home", "EntitySelected1.json"),
+            Resource(dir, "UI/Home/EntitySelected1",
                 "{\"type\":\"GameObject\",\"name\":\"Sel\",\"position\":[5,5,0],\"scale\":[2,2,2],\"components\":[{\"type\":\"UIEntitySelectCtrl\"}]}");
-            File.WriteAllText(Path.Combine(dir, "Resources", "UI", "Label.json"),
+            Resource(dir, "UI/Label",
                 "{\"type\":\"GameObject\",\"name\":\"Label\",\"components\":[{\"type\":\"UILabelEx\",\"fields\":{\"mOverflow\":\"ResizeHeight\",\"mWidth\":100,\"mTrueTypeFont\":{}}}]}");
             Application.dataPath = dir;
             GlobalDefine.IsUseResources = true;

@@ -8,16 +8,13 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class VisualTests : IDisposable
+    public class VisualTests : AssetFolderTest
     {
-        readonly string oldData = Application.dataPath;
-        readonly bool oldRes = GlobalDefine.IsUseResources;
         readonly (int, int) oldScreen = (Screen.width, Screen.height);
 
-        public void Dispose()
+        public override void Dispose()
         {
-            Application.dataPath = oldData;
-            GlobalDefine.IsUseResources = oldRes;
+            base.Dispose();
             Time.timeScale = 1f;
             (Screen.width, Screen.height) = oldScreen;
         }
@@ -43,22 +40,13 @@ namespace Game.Tests
             return null;
         }
 
-        // Runs a Lua function expression with the given arguments and gives back its results.
-        static object[] Lua(string function, params object[] args)
-        {
-            GameLua.Run("__f = " + function);
-            return GameLua.State.GetFunction("__f").Call(args);
-        }
-
         // Resources under a fresh data folder: path -> JSON text.
         static void Resources(params (string path, string json)[] files)
         {
             string dir = Directory.CreateTempSubdirectory("issue13").FullName;
             foreach (var f in files)
             {
-                string p = Path.Combine(dir, "Resources", f.path + ".json");
-                Directory.CreateDirectory(Path.GetDirectoryName(p));
-                File.WriteAllText(p, f.json);
+                Resource(dir, f.path, f.json);
             }
             Application.dataPath = dir;
             GlobalDefine.IsUseResources = true;
@@ -72,7 +60,7 @@ namespace Game.Tests
             Animator wing = Animated("wing", ("attack", 0.5f)), cape = Animated("cape", ("idle", 2f));
             Actor actor = body.gameObject.AddComponent<Actor>();
             GameObject attackFx = new GameObject("fx1"), idleFx = new GameObject("fx2");
-            var r = Lua(@"function(actor, ab, wing, cape, fx1, fx2)
+            var r = Dungeon.Lua(@"function(actor, ab, wing, cape, fx1, fx2)
                 actor:loadActionEffect('Hero_attack', fx1) actor:loadActionEffect('Hero_idle', fx2)
                 ab:AddAnimator(wing) ab:AddAnimator(cape)
                 ab:Play('attack', 0, 0) ab.speed = 2
@@ -83,7 +71,7 @@ namespace Game.Tests
             Assert.Equal((2f, 2f, 2f), (body.speed, wing.speed, cape.speed));
             Assert.True(attackFx.activeSelf);
             Assert.False(idleFx.activeSelf);
-            Lua("function(ab) ab:CrossFade('idle', 0.1, 0, 0) end", actor.m_animator);
+            Dungeon.Lua("function(ab) ab:CrossFade('idle', 0.1, 0, 0) end", actor.m_animator);
             Assert.Equal(("idle", "attack", "idle"), (State(body), State(wing), State(cape)));
         }
 
@@ -98,22 +86,22 @@ namespace Game.Tests
             back.SetParent(new GameObject("Bip").transform);
             back.parent.SetParent(model.transform);
             var avatar = model.AddComponent<AvatarBehaviour>();
-            Lua("function(av) av:Dress(1, 'Arts/Avatar/wing01', 'Bip/Back', 'wing', cb, 'a') av:Dress(2, 'Arts/Avatar/hat01', 'nil', '', cb) end", avatar);
+            Dungeon.Lua("function(av) av:Dress(1, 'Arts/Avatar/wing01', 'Bip/Back', 'wing', cb, 'a') av:Dress(2, 'Arts/Avatar/hat01', 'nil', '', cb) end", avatar);
             GameLua.Steps(3);
             Assert.Equal("Arts/Avatar/wing01:a;Arts/Avatar/hat01:nil", GameLua.Run("return table.concat(got, ';')")[0]);
-            var wing = (GameObject)Lua("function(av) return av:GetPart(1) end", avatar)[0];
+            var wing = (GameObject)Dungeon.Lua("function(av) return av:GetPart(1) end", avatar)[0];
             Assert.Equal((back, "wing"), (wing.transform.parent, wing.name));
             GameObject hat = avatar.GetPart((AvatarPartsType)2);
             Assert.Same(model.transform, hat.transform.parent);
-            Lua("function(av) av.LayerName = 'UI' av:Apply() av:Dress(1, 'Arts/Avatar/wing02', 'Bip/Back', '', nil) end", avatar);
+            Dungeon.Lua("function(av) av.LayerName = 'UI' av:Apply() av:Dress(1, 'Arts/Avatar/wing02', 'Bip/Back', '', nil) end", avatar);
             GameLua.Steps(3);
             GameObject wing2 = avatar.GetPart((AvatarPartsType)1), hat2 = avatar.GetPart((AvatarPartsType)2);
             Assert.True(wing == null && hat == null);
             Assert.Equal(("wing02(Clone)", back, 5, 5), (wing2.name, wing2.transform.parent, wing2.layer, hat2.layer));
-            Lua("function(av) av:UnDress(2) end", avatar);
+            Dungeon.Lua("function(av) av:UnDress(2) end", avatar);
             GameLua.Steps(1);
             Assert.True(hat2 == null);
-            Assert.Null(Lua("function(av) return av:GetPart(2) end", avatar)[0]);
+            Assert.Null(Dungeon.Lua("function(av) return av:GetPart(2) end", avatar)[0]);
         }
 
         // A battle: UI root with UIController and a UICamera, the main camera, and LevelBattle with its pools filled
@@ -138,7 +126,7 @@ namespace Game.Tests
             lb.AddComponent<AssetLoader>();
             var battle = lb.AddComponent<LevelBattle>();
             lb.AddComponent<PoolMrg>();
-            Lua("function(lb) lb.m_assetLoader:LoadingAsset() end", battle);
+            Dungeon.Lua("function(lb) lb.m_assetLoader:LoadingAsset() end", battle);
             GameLua.Steps(2);
             return battle;
         }
@@ -154,7 +142,7 @@ namespace Game.Tests
             pulse.enabled = false;
             var target = new GameObject("hero");
             target.transform.position = new Vector3(3, 0, 0);
-            Lua(@"function(lb, icon, target) lb.UIBattleIconCoin = icon
+            Dungeon.Lua(@"function(lb, icon, target) lb.UIBattleIconCoin = icon
                 lb:showDropCoin({x = 1, y = 0, z = 2}, 0.1) lb:showDropSkillPoint({x = 0, y = 0, z = 0}, {x = 0, y = 0, z = 0}, 0, 1, target)
             end", battle, icon, target);
             GameLua.Steps(10);
@@ -299,7 +287,7 @@ namespace Game.Tests
             GameObject hero = new GameObject("hero"), monster = new GameObject("monster");
             monster.transform.position = new Vector3(5, 0, 0);
             var arrow = new GameObject("arrow").AddComponent<EffectArrowRotateToTarget>();
-            Lua("function(arrow, hero, monster) arrow:Init(hero, monster, 2) end", arrow, hero, monster);
+            Dungeon.Lua("function(arrow, hero, monster) arrow:Init(hero, monster, 2) end", arrow, hero, monster);
             var follower = new GameObject("hp").AddComponent<UIFollowTargetPostion>();
             (follower.Target, follower.isWorldCameraToUI, follower.disAntiShake) = (monster.transform, true, 0.05f);
             var minimap = new GameObject("dot").AddComponent<UIFollowTargetPostion>();
@@ -531,7 +519,7 @@ namespace Game.Tests
         {
             GameLua.Start();
             var cloth = new GameObject("cape").AddComponent<Cloth>();
-            var r = Lua(@"function(c)
+            var r = Dungeon.Lua(@"function(c)
                 c.bendingStiffness = 0.25 c.externalAcceleration = {x = 0, y = -2, z = 0}
                 c.useGravity = false c:SetEnabledFading(false, 0.5)
                 return c.bendingStiffness, c.externalAcceleration.y, c.useGravity, c.enabled
