@@ -111,7 +111,7 @@ public class PlayerInput : MonoBehaviour
     }
 
     // Attack button: the nearest living enemy (not a pet or trap) within Lua's
-    // Battle.getPlayerAtkNearMonsterRange (0 without Lua) becomes the target; the first found wins a tie.
+    // Battle.getPlayerAtkNearMonsterRange (0 without Lua) becomes the target; the last found wins a tie.
     public void DoAttackNearlyTarget()
     {
         LevelBattle battle = LevelBattle.getInstance();
