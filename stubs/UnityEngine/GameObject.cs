@@ -1,5 +1,5 @@
 // Plain stand-in for Unity's GameObject (engine not present): components, active state with Awake/OnEnable/OnDisable,
-// tags and layers, Find by name or path, SendMessage/BroadcastMessage by reflection. Keeps the list of scene objects.
+// tags and layers, Find by name or path, SendMessage by reflection. Keeps the list of scene objects.
 using System;
 using System.Collections.Generic;
 
@@ -341,31 +341,7 @@ namespace UnityEngine
 
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
-            Receive(methodName, value, options, Deliver(methodName, value));
-        }
-
-        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            Receive(methodName, parameter, options, Broadcast(methodName, parameter));
-        }
-
-        bool Broadcast(string methodName, object value)
-        {
-            if (!activeInHierarchy)
-            {
-                return false;
-            }
-            bool any = Deliver(methodName, value);
-            foreach (Transform child in m_transform.children.ToArray())
-            {
-                any |= child.gameObject.Broadcast(methodName, value);
-            }
-            return any;
-        }
-
-        void Receive(string methodName, object value, SendMessageOptions options, bool any)
-        {
-            if (!any && options == SendMessageOptions.RequireReceiver)
+            if (!Deliver(methodName, value) && options == SendMessageOptions.RequireReceiver)
             {
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
             }
