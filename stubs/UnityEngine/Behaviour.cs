@@ -71,12 +71,7 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time)
         {
-            EngineLoop.AddTimer(this, methodName, time, 0f);
-        }
-
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-        {
-            EngineLoop.AddTimer(this, methodName, time, repeatRate);
+            EngineLoop.AddTimer(this, methodName, time);
         }
 
         public void CancelInvoke(string methodName)

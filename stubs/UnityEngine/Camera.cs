@@ -16,11 +16,14 @@ namespace UnityEngine
         // The first enabled camera on an active object tagged "MainCamera".
         public static Camera main
         {
-            get
-            {
-                all.RemoveAll(c => c.destroyed);
-                return all.Find(c => c.enabled && c.gameObject != null && c.gameObject.activeInHierarchy && c.gameObject.tag == "MainCamera");
-            }
+            get { return Enabled().Find(c => c.gameObject.tag == "MainCamera"); }
+        }
+
+        // The enabled cameras on active scene objects, oldest first.
+        internal static List<Camera> Enabled()
+        {
+            all.RemoveAll(c => c.destroyed);
+            return all.FindAll(c => c.enabled && c.gameObject != null && c.gameObject.activeInHierarchy);
         }
 
         public float fieldOfView { get; set; } = 60f;

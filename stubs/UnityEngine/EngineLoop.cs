@@ -26,7 +26,6 @@ namespace UnityEngine
             public Object target;
             public string method;
             public double due;
-            public float repeat;
         }
 
         const BindingFlags All = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
@@ -45,46 +44,24 @@ namespace UnityEngine
             {
                 Time.inFixed = true;
                 RunStarts();
-                foreach (Component c in scripted.ToArray())
-                {
-                    if (c.live && c.started && !c.destroyed)
-                    {
-                        Call(c, CallbacksOf(c.GetType()).FixedUpdate, null);
-                    }
-                }
+                CallStarted(cb => cb.FixedUpdate);
                 Resume(co => co.wait is WaitForFixedUpdate);
                 AfterFixedUpdate?.Invoke();
                 Time.inFixed = false;
             }
             RunStarts();
-            foreach (Component c in scripted.ToArray())
-            {
-                if (c.live && c.started && !c.destroyed)
-                {
-                    Call(c, CallbacksOf(c.GetType()).Update, null);
-                }
-            }
+            CallStarted(cb => cb.Update);
             RunTimers();
             Resume(Ready);
-            foreach (Component c in scripted.ToArray())
-            {
-                if (c.live && c.started && !c.destroyed)
-                {
-                    Call(c, CallbacksOf(c.GetType()).LateUpdate, null);
-                }
-            }
+            CallStarted(cb => cb.LateUpdate);
             // Rendering: each enabled camera sends OnPreRender to the enabled scripts on its object.
-            foreach (GameObject go in GameObject.SceneObjects())
+            foreach (Camera cam in Camera.Enabled())
             {
-                Camera cam = go.activeInHierarchy ? go.GetComponent<Camera>() : null;
-                if (cam != null && cam.enabled)
+                foreach (MonoBehaviour mb in cam.gameObject.GetComponents<MonoBehaviour>())
                 {
-                    foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
+                    if (mb.enabled)
                     {
-                        if (mb.enabled)
-                        {
-                            Call(mb, FindMethod(mb.GetType(), "OnPreRender", null), null);
-                        }
+                        Call(mb, FindMethod(mb.GetType(), "OnPreRender", null), null);
                     }
                 }
             }
@@ -146,6 +123,18 @@ namespace UnityEngine
             }
         }
 
+        // Calls one per-frame callback on every started, enabled script.
+        static void CallStarted(Func<Callbacks, MethodInfo> pick)
+        {
+            foreach (Component c in scripted.ToArray())
+            {
+                if (c.live && c.started && !c.destroyed)
+                {
+                    Call(c, pick(CallbacksOf(c.GetType())), null);
+                }
+            }
+        }
+
         static void RunTimers()
         {
             foreach (Timer t in timers.ToArray())
@@ -154,41 +143,31 @@ namespace UnityEngine
                 {
                     continue;
                 }
+                timers.Remove(t);
                 if (!Object.Alive(t.target))
                 {
-                    timers.Remove(t);
+                    continue;
                 }
-                else if (t.method == null)
+                if (t.method == null)
                 {
-                    timers.Remove(t);
                     pendingDestroy.Add(t.target);
+                    continue;
+                }
+                MethodInfo m = FindMethod(t.target.GetType(), t.method, null);
+                if (m == null)
+                {
+                    Debug.LogError("Trying to Invoke method: " + t.target.GetType().Name + "." + t.method + " couldn't be called.");
                 }
                 else
                 {
-                    if (t.repeat > 0f)
-                    {
-                        t.due += t.repeat;
-                    }
-                    else
-                    {
-                        timers.Remove(t);
-                    }
-                    MethodInfo m = FindMethod(t.target.GetType(), t.method, null);
-                    if (m == null)
-                    {
-                        Debug.LogError("Trying to Invoke method: " + t.target.GetType().Name + "." + t.method + " couldn't be called.");
-                    }
-                    else
-                    {
-                        Call((Component)t.target, m, null);
-                    }
+                    Call((Component)t.target, m, null);
                 }
             }
         }
 
-        internal static void AddTimer(MonoBehaviour target, string method, float time, float repeat)
+        internal static void AddTimer(MonoBehaviour target, string method, float time)
         {
-            timers.Add(new Timer { target = target, method = method, due = Time.timeD + time, repeat = repeat });
+            timers.Add(new Timer { target = target, method = method, due = Time.timeD + time });
         }
 
         internal static void CancelTimers(MonoBehaviour target, string method)
