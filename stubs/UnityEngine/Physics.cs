@@ -176,7 +176,7 @@ namespace UnityEngine
                 Debug.LogError("CharacterController.Move called on inactive controller");
                 return CollisionFlags.None;
             }
-            List<Collider> solid = Physics.Live().FindAll(c => !c.isTrigger && !Own(c.transform));
+            List<Collider> solid = Physics.Live().FindAll(c => !c.isTrigger && !c.transform.IsChildOf(transform));
             GetBox(out Vector3 min, out Vector3 max);
             Vector3 start = min;
             if (enableOverlapRecovery)
@@ -201,18 +201,6 @@ namespace UnityEngine
             fall = isGrounded ? 0f : fall - 9.81f * dt;
             Move(new Vector3(speed.x * dt, fall * dt, speed.z * dt));
             return isGrounded;
-        }
-
-        bool Own(Transform t)
-        {
-            for (; t != null; t = t.parent)
-            {
-                if (t == transform)
-                {
-                    return true;
-                }
-            }
-            return false;
         }
 
         // True when the boxes overlap by more than the skin on every axis except skip; on y the lower bound may be raised by lift.
@@ -403,18 +391,7 @@ namespace UnityEngine
 
         static bool Dynamic(Collider c)
         {
-            if (c is CharacterController)
-            {
-                return true;
-            }
-            for (Transform t = c.transform; t != null; t = t.parent)
-            {
-                if (t.gameObject.GetComponent<Rigidbody>() != null)
-                {
-                    return true;
-                }
-            }
-            return false;
+            return c is CharacterController || c.GetComponentInParent<Rigidbody>() != null;
         }
 
         static bool Overlap(Collider a, Collider b)
