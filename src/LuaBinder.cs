@@ -7,6 +7,14 @@ public static class LuaBinder
     public static void Bind(LuaState L)
     {
         L.BeginModule(null);
+        L.BeginModule("UnityEngine");
+        UnityEngine_ComponentWrap.Register(L);
+        UnityEngine_BehaviourWrap.Register(L);
+        UnityEngine_MonoBehaviourWrap.Register(L);
+        UnityEngine_GameObjectWrap.Register(L);
+        UnityEngine_TransformWrap.Register(L);
+        UnityEngine_ClothWrap.Register(L);
+        L.EndModule();
         ActorCampWrap.Register(L);
         ActorTypeWrap.Register(L);
         ENTITY_TYPEWrap.Register(L);
@@ -18,6 +26,7 @@ public static class LuaBinder
         PVXActorTypeWrap.Register(L);
         LuaBitWrap.Register(L);
         CustomApiWrap.Register(L);
+        DataSpawnWrap.Register(L);
         ActorWrap.Register(L);
         PlayerControllerWrap.Register(L);
         PetControllerWrap.Register(L);
@@ -91,9 +100,6 @@ public static class LuaBinder
         UILuaControllerWrap.Register(L);
         UILuaTransformWrap.Register(L);
         UISimpleJoystickWrap.Register(L);
-        L.BeginModule("UnityEngine");
-        UnityEngine_ClothWrap.Register(L);
-        L.EndModule();
         L.BeginModule("TapjoyUnity");
         TapjoyUnity_TJActionRequestWrap.Register(L);
         TapjoyUnity_TJPlacementWrap.Register(L);

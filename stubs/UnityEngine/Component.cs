@@ -37,6 +37,7 @@ namespace UnityEngine
 
         public Component GetComponent(Type type) { return m_gameObject.GetComponent(type); }
         public T GetComponent<T>() { return m_gameObject.GetComponent<T>(); }
+        public Component GetComponent(string type) { return m_gameObject.GetComponent(type); }
         public T GetComponentInChildren<T>() { return m_gameObject.GetComponentInChildren<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive) { return m_gameObject.GetComponentInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>() { return m_gameObject.GetComponentInParent<T>(); }

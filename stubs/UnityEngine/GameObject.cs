@@ -162,6 +162,41 @@ namespace UnityEngine
             return (T)(object)GetComponent(typeof(T));
         }
 
+        // By the type's name (or full name), looked up among the loaded assemblies.
+        public Component GetComponent(string type)
+        {
+            Type t;
+            lock (typesByName)
+            {
+                if (!typesByName.TryGetValue(type, out t))
+                {
+                    foreach (System.Reflection.Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+                    {
+                        Type[] types;
+                        try
+                        {
+                            types = a.GetTypes();
+                        }
+                        catch (System.Reflection.ReflectionTypeLoadException e)
+                        {
+                            types = e.Types;
+                        }
+                        foreach (Type c in types)
+                        {
+                            if (c != null && (c.Name == type || c.FullName == type) && typeof(Component).IsAssignableFrom(c))
+                            {
+                                t = c;
+                            }
+                        }
+                    }
+                    typesByName[type] = t;
+                }
+            }
+            return t != null ? GetComponent(t) : null;
+        }
+
+        static readonly Dictionary<string, Type> typesByName = new Dictionary<string, Type>();
+
         public T[] GetComponents<T>()
         {
             List<T> list = new List<T>();
