@@ -131,7 +131,7 @@ namespace Game.Tests
             GameLua.Start("log = '' Panel = { Awake = function(go) log = log .. 'awake,' end, Start = function() log = log .. 'start,' end, " +
                 "OnDestroy = function() log = log .. 'destroy,' end } Door = { open = function(p) log = log .. 'open ' .. p .. ',' end } " +
                 "Comp = { Start = function() log = log .. 'cstart,' end, Update = function() log = log .. 'cupdate,' end } " +
-                "Cfg = { speed = 2.5, name = 'hero' } function attach(c, t) c:SetLuaTable(Comp) return t:GetTransform('hand') == t:GetTransform(0) end");
+                "Cfg = { speed = 2.5, name = 'hero' } function attach(t) UnityEngine.GameObject.Find('comp'):GetComponent('LuaComponent'):SetLuaTable(Comp) return t:GetTransform('hand') == t:GetTransform(0) end");
             var panel = Inactive<UILuaBehaviour>("panel");
             panel.m_luaModule = "Panel";
             panel.m_arrPair = new UILuaBehaviour.Pair[0];
@@ -141,7 +141,8 @@ namespace Game.Tests
             lt.m_arrTransform = new[] { hand };
             lt.m_arrPair = new[] { new UILuaTransform.Pair { m_key = "hand", m_transform = hand } };
             lt.gameObject.SetActive(true);
-            Assert.Equal(true, Util.CallGlobalMethod("attach", new GameObject("comp").AddComponent<LuaComponent>(), lt)[0]);
+            new GameObject("comp").AddComponent<LuaComponent>();
+            Assert.Equal(true, Util.CallGlobalMethod("attach", lt)[0]);
             var trigger = new GameObject("door");
             trigger.AddComponent<BoxCollider>().isTrigger = true;
             var call = trigger.AddComponent<TriggerCallLuaMethod>();

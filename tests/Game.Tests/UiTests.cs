@@ -330,8 +330,7 @@ UI = { SkillLayer = { swapSkill = rec('swapSkill'), equipSkill = rec('equipSkill
         {
             GameLua.Start(Recorder + guide + @"
 UIGuide = UIGuide or { IsSliderShow = function() return false end, SliderMoveOver = rec('SliderMoveOver') }
-UI = { UIGuide = { ShowManDownOver = function() calls[#calls + 1] = 'ShowManDownOver' map:PlayMapDownOver() end } }
-function down(m) map = m m:InitManTop() m:PlayMapDown() end");
+UI = { UIGuide = { ShowManDownOver = function() calls[#calls + 1] = 'ShowManDownOver' map:PlayMapDownOver() end } }");
             GameObject target = Child(null, "Target");
             target.AddComponent<UIDragCamera>();
             GameObject map = Child(target, "Map", new Vector3(0, 500, 0));
@@ -365,7 +364,7 @@ function down(m) map = m m:InitManTop() m:PlayMapDown() end");
         public void LuaPlaysMapDownAndHearsWhenActorArrives()
         {
             UICenterOnDrag c = Map("GuideManager = { IsFinishGuideMan = function() return true end }");
-            Call("down", c);
+            GameLua.Run("map = UnityEngine.GameObject.Find('Map'):GetComponent('UICenterOnDrag') map:InitManTop() map:PlayMapDown()");
             GameLua.Steps(49);
             Assert.Equal("", Calls());
             GameLua.Steps(2);
@@ -406,6 +405,7 @@ UIGuide = { IsSliderShow = function() return true end, IsSliderForwardDown = fun
             GameObject go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("UI/Label"));
             UILabelEx label = go.GetComponent<UILabelEx>();
             label.text = text;
+            GameLua.Run("l = UnityEngine.GameObject.Find('Label(Clone)'):GetComponent('UILabelEx')");
             return label;
         }
 
@@ -413,8 +413,7 @@ UIGuide = { IsSliderShow = function() return true end, IsSliderForwardDown = fun
         public void LuaChangeLabelReplacesEmoticonsAndGivesTheirPlaces()
         {
             UILabelEx label = Label("hi#e012 #e200");
-            GameLua.Run("function change(l) return l:ChangeLabel() end");
-            var pos = (Vector3[])Call("change", label)[0];
+            var pos = (Vector3[])GameLua.Run("return l:ChangeLabel()")[0];
             Assert.Equal("hi      #e200", label.text);
             Assert.Equal(new[] { new Vector3(16 - 50 + 10, 0 + 16 + 4, 12) }, pos);
         }
@@ -423,8 +422,7 @@ UIGuide = { IsSliderShow = function() return true end, IsSliderForwardDown = fun
         public void LuaShowTextColoursEquipmentNameAfterStrippingOldTags()
         {
             UILabelEx label = Label("");
-            GameLua.Run("function show(l, s) l.EquipName = 'Sword' l.EquipQuality = 3 l.EquipText = '<Sword>' return l:HandleShowText(s), l:HandleEquip(s) end");
-            object[] r = Call("show", label, "[453722]get [FFFFFB]Sword now");
+            object[] r = GameLua.Run("local s = '[453722]get [FFFFFB]Sword now' l.EquipName = 'Sword' l.EquipQuality = 3 l.EquipText = '<Sword>' return l:HandleShowText(s), l:HandleEquip(s)");
             Assert.Equal("[453722]get [2468A2]Sword[453722] now", r[0]);
             Assert.Equal(r[0], label.text);
             Assert.Equal("get <Sword> now", r[1]);
@@ -435,8 +433,7 @@ UIGuide = { IsSliderShow = function() return true end, IsSliderForwardDown = fun
         {
             UILabelEx label = Label("aaaa bbbb cccc dddd eeee");
             Assert.Equal(32, label.height);
-            GameLua.Run("function byWord(l) l.isNewLineByWord = true l:ProcessText() end");
-            Call("byWord", label);
+            GameLua.Run("l.isNewLineByWord = true l:ProcessText()");
             Assert.Equal(48, label.height);
         }
 
@@ -561,15 +558,14 @@ end");
         [Fact]
         public void SelectedHomeEntityAndStringsReachLuaThroughThePopup()
         {
-            Ui(@"function select(e) e.m_SelectUIName = 'Home/EntitySelected1' e:SetSelected() end
-function check(ctrl, e) ctrl:SetString('k', 'v') return ctrl.m_CurEntity == e, ctrl:GetString('k'), ctrl:GetString('none') end");
+            Ui();
             GameObject house = Child(null, "House");
             Child(house, "top_ui_point");
-            HomeEntity entity = house.AddComponent<HomeEntity>();
-            Call("select", entity);
+            house.AddComponent<HomeEntity>();
+            GameLua.Run("e = UnityEngine.GameObject.Find('House'):GetComponent('HomeEntity') e.m_SelectUIName = 'Home/EntitySelected1' e:SetSelected()");
             GameLua.Steps(2);
-            UIEntitySelectCtrl ctrl = UIController.getInstance().m_dicPanel["UI/Home/EntitySelected1"].GetComponent<UIEntitySelectCtrl>();
-            Assert.Equal(new object[] { true, "v", "" }, Call("check", ctrl, entity));
+            Assert.Equal(new object[] { true, "v", "" }, GameLua.Run(
+                "local ctrl = e.m_UiObj:GetComponent('UIEntitySelectCtrl') ctrl:SetString('k', 'v') return ctrl.m_CurEntity == e, ctrl:GetString('k'), ctrl:GetString('none')"));
         }
 
         // ---- UI panels (UIController) ----
