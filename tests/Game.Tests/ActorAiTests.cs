@@ -112,9 +112,9 @@ namespace Game.Tests
             go.transform.position = new Vector3(2, 0, 0);
             var box = go.AddComponent<BoxCollider>();
             box.isTrigger = true;
-            var entity = go.AddComponent<EntityController>();
-            Dungeon.Lua("function(e) log = '' e:SetLuaTriggerCallback(function() log = log .. 'in ' end)\n"
-                + " e:SetLuaExitTriggerCallback(function() log = log .. 'out' end) end", entity);
+            go.AddComponent<EntityController>();
+            GameLua.Run("local e = UnityEngine.GameObject.Find('chest'):GetComponent('EntityController') log = ''\n"
+                + "e:SetLuaTriggerCallback(function() log = log .. 'in ' end) e:SetLuaExitTriggerCallback(function() log = log .. 'out' end)");
             hero.transSelfAction(ActionType.Move, 5f, 0f, 0f);
             GameLua.Steps(300);
             Assert.Equal("in out", GameLua.Run("return log")[0]);

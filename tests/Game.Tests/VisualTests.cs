@@ -58,20 +58,20 @@ namespace Game.Tests
             GameLua.Start();
             Animator body = Animated("Hero", ("idle", 1f), ("attack", 0.8f));
             Animator wing = Animated("wing", ("attack", 0.5f)), cape = Animated("cape", ("idle", 2f));
-            Actor actor = body.gameObject.AddComponent<Actor>();
+            body.gameObject.AddComponent<Actor>();
             GameObject attackFx = new GameObject("fx1"), idleFx = new GameObject("fx2");
-            var r = Dungeon.Lua(@"function(actor, ab, wing, cape, fx1, fx2)
-                actor:loadActionEffect('Hero_attack', fx1) actor:loadActionEffect('Hero_idle', fx2)
-                ab:AddAnimator(wing) ab:AddAnimator(cape)
+            var r = GameLua.Run(@"local F = UnityEngine.GameObject.Find ab = F('Hero'):GetComponent('AnimatorBehaviour')
+                local actor = ab.gameObject:GetComponent('Actor')
+                actor:loadActionEffect('Hero_attack', F('fx1')) actor:loadActionEffect('Hero_idle', F('fx2'))
+                ab:AddAnimator(F('wing'):GetComponent('Animator')) ab:AddAnimator(F('cape'):GetComponent('Animator'))
                 ab:Play('attack', 0, 0) ab.speed = 2
-                return ab:GetAnimLen('attack'), ab:GetAnimLen('Hero_attack'), ab:GetAnimByName('attack'), ab:GetAnimByName('run') == nil
-            end", actor, actor.m_animator, wing, cape, attackFx, idleFx);
+                return ab:GetAnimLen('attack'), ab:GetAnimLen('Hero_attack'), ab:GetAnimByName('attack'), ab:GetAnimByName('run') == nil");
             Assert.Equal((0.8, 0.0, 0.8f, true), (Math.Round((double)r[0], 3), (double)r[1], ((AnimationClip)r[2]).length, r[3]));
             Assert.Equal(("attack", "attack", (string)null), (State(body), State(wing), State(cape)));
             Assert.Equal((2f, 2f, 2f), (body.speed, wing.speed, cape.speed));
             Assert.True(attackFx.activeSelf);
             Assert.False(idleFx.activeSelf);
-            Dungeon.Lua("function(ab) ab:CrossFade('idle', 0.1, 0, 0) end", actor.m_animator);
+            GameLua.Run("ab:CrossFade('idle', 0.1, 0, 0)");
             Assert.Equal(("idle", "attack", "idle"), (State(body), State(wing), State(cape)));
         }
 
@@ -86,22 +86,23 @@ namespace Game.Tests
             back.SetParent(new GameObject("Bip").transform);
             back.parent.SetParent(model.transform);
             var avatar = model.AddComponent<AvatarBehaviour>();
-            Dungeon.Lua("function(av) av:Dress(1, 'Arts/Avatar/wing01', 'Bip/Back', 'wing', cb, 'a') av:Dress(2, 'Arts/Avatar/hat01', 'nil', '', cb) end", avatar);
+            GameLua.Run("av = UnityEngine.GameObject.Find('model'):GetComponent('AvatarBehaviour')\n"
+                + "av:Dress(1, 'Arts/Avatar/wing01', 'Bip/Back', 'wing', cb, 'a') av:Dress(2, 'Arts/Avatar/hat01', 'nil', '', cb)");
             GameLua.Steps(3);
             Assert.Equal("Arts/Avatar/wing01:a;Arts/Avatar/hat01:nil", GameLua.Run("return table.concat(got, ';')")[0]);
-            var wing = (GameObject)Dungeon.Lua("function(av) return av:GetPart(1) end", avatar)[0];
+            var wing = (GameObject)GameLua.Run("return av:GetPart(1)")[0];
             Assert.Equal((back, "wing"), (wing.transform.parent, wing.name));
             GameObject hat = avatar.GetPart((AvatarPartsType)2);
             Assert.Same(model.transform, hat.transform.parent);
-            Dungeon.Lua("function(av) av.LayerName = 'UI' av:Apply() av:Dress(1, 'Arts/Avatar/wing02', 'Bip/Back', '', nil) end", avatar);
+            GameLua.Run("av.LayerName = 'UI' av:Apply() av:Dress(1, 'Arts/Avatar/wing02', 'Bip/Back', '', nil)");
             GameLua.Steps(3);
             GameObject wing2 = avatar.GetPart((AvatarPartsType)1), hat2 = avatar.GetPart((AvatarPartsType)2);
             Assert.True(wing == null && hat == null);
             Assert.Equal(("wing02(Clone)", back, 5, 5), (wing2.name, wing2.transform.parent, wing2.layer, hat2.layer));
-            Dungeon.Lua("function(av) av:UnDress(2) end", avatar);
+            GameLua.Run("av:UnDress(2)");
             GameLua.Steps(1);
             Assert.True(hat2 == null);
-            Assert.Null(Dungeon.Lua("function(av) return av:GetPart(2) end", avatar)[0]);
+            Assert.Null(GameLua.Run("return av:GetPart(2)")[0]);
         }
 
         // A battle: UI root with UIController and a UICamera, the main camera, and LevelBattle with its pools filled
@@ -284,10 +285,11 @@ namespace Game.Tests
             main.tag = "MainCamera";
             main.transform.position = new Vector3(0, 10, -6);
             main.transform.LookAt(Vector3.zero);
-            GameObject hero = new GameObject("hero"), monster = new GameObject("monster");
+            new GameObject("hero");
+            var monster = new GameObject("monster");
             monster.transform.position = new Vector3(5, 0, 0);
             var arrow = new GameObject("arrow").AddComponent<EffectArrowRotateToTarget>();
-            Dungeon.Lua("function(arrow, hero, monster) arrow:Init(hero, monster, 2) end", arrow, hero, monster);
+            GameLua.Run("local F = UnityEngine.GameObject.Find F('arrow'):GetComponent('EffectArrowRotateToTarget'):Init(F('hero'), F('monster'), 2)");
             var follower = new GameObject("hp").AddComponent<UIFollowTargetPostion>();
             (follower.Target, follower.isWorldCameraToUI, follower.disAntiShake) = (monster.transform, true, 0.05f);
             var minimap = new GameObject("dot").AddComponent<UIFollowTargetPostion>();
