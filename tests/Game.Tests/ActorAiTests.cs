@@ -123,14 +123,15 @@ namespace Game.Tests
         [Fact]
         public void ArenaOpponentCarriesItsTitleOverItAndDropsItWhenKilled()
         {
-            var hero = Dungeon.Start();
+            Dungeon.Start();
             var opp = Dungeon.Actor<PvpController>("Pvp", new Vector3(3, 0, 2));
             var title = new GameObject("title");
-            Dungeon.Lua("function(o, t) o.m_TitleSp = t o:Init() o:setAttrValue('upper_hp', 50) o:setAttrValue('hp', 50) end", opp, title);
+            GameLua.Run("o = UnityEngine.GameObject.Find('Pvp'):GetComponent('PvpController') o.m_TitleSp = UnityEngine.GameObject.Find('title')\n"
+                + " o:Init() o:setAttrValue('upper_hp', 50) o:setAttrValue('hp', 50)");
             GameLua.Steps(1);
             Camera ui = UIController.getInstance().m_camera.GetComponent<Camera>();
             Assert.Equal(ui.ScreenToWorldPoint(Camera.main.WorldToScreenPoint(opp.transform.position)).x, title.transform.position.x, 3);
-            Dungeon.Lua("function(o, h) o:DealDamage(h, false, false, false, 60, 1, 1) end", opp, hero);
+            GameLua.Run("o:DealDamage(LevelBattle.getInstance().m_playerController, false, false, false, 60, 1, 1)");
             Assert.Equal(ActionType.Dead, opp.getCurStatusType());
             GameLua.Steps(1);
             Assert.True(title == null);
@@ -141,8 +142,8 @@ namespace Game.Tests
         {
             var hero = Dungeon.Start();
             var pet = Dungeon.Actor<PetController>("pet", new Vector3(-4, 0, 0));
-            Dungeon.Lua("function(p, h) p:Init() p:setParam(1, 1.5, -1) p:createAi(h)\n"
-                + " local sb = SkillBase.New() sb.m_skillID = 4001 sb.m_bRequireTarget = true sb.m_skillDis = 3 sb.m_maxCd = 1 p:AddSkill(4001, sb) end", pet, hero);
+            GameLua.Run("local p = UnityEngine.GameObject.Find('pet'):GetComponent('PetController') p:Init() p:setParam(1, 1.5, -1) p:createAi(LevelBattle.getInstance().m_playerController)\n"
+                + " local sb = SkillBase.New() sb.m_skillID = 4001 sb.m_bRequireTarget = true sb.m_skillDis = 3 sb.m_maxCd = 1 p:AddSkill(4001, sb)");
             GameLua.Steps(250);
             Assert.InRange(Vector3.Distance(pet.transform.position, hero.transform.position), 0.5f, 1.5f);
             Assert.Equal(new Actor[] { pet }, hero.GetPet());
@@ -159,10 +160,11 @@ namespace Game.Tests
         [Fact]
         public void GuidePetChasesTheTargetItIsGivenAndStrikesIt()
         {
-            var hero = Dungeon.Start();
+            Dungeon.Start();
             var pet = Dungeon.Actor<PetController>("guide", new Vector3(-1, 0, 2));
             var m = Monster(new Vector3(3, 0, 3), 0);
-            Dungeon.Lua("function(p, h, t) p:Init() p:setParam(1, 1.5, -1) Battle.createSkill(4002, p) p:createAi4Guide(h, t) end", pet, hero, m.gameObject);
+            GameLua.Run("local g = UnityEngine.GameObject.Find local p = g('guide'):GetComponent('PetController') p:Init() p:setParam(1, 1.5, -1) Battle.createSkill(4002, p)\n"
+                + " p:createAi4Guide(LevelBattle.getInstance().m_playerController, g('m'))");
             GameLua.Steps(30);
             Assert.Equal(ActionType.Pursuit, pet.getCurStatusType());
             GameLua.Steps(250);

@@ -62,10 +62,11 @@ namespace Game.Tests
         public void KillingBlowKillsTheMonsterAndCreditsTheHeroEvenForHisPet()
         {
             var hero = Dungeon.Start();
-            var pet = Dungeon.Actor<PetController>("pet", new Vector3(-2, 0, 0));
+            Dungeon.Actor<PetController>("pet", new Vector3(-2, 0, 0));
             var a = Monster(new Vector3(3, 0, 0));
             var b = Monster(new Vector3(5, 0, 0));
-            Dungeon.Lua("function(a, b, h, p) p:Init() a:DealDamage(h, false, false, false, 120, 1, 1) b:DealDamage(p, false, false, false, 100, 1, 1) end", a, b, hero, pet);
+            Dungeon.Lua("function(a, b, h) local p = UnityEngine.GameObject.Find('pet'):GetComponent('PetController') p:Init()\n"
+                + " a:DealDamage(h, false, false, false, 120, 1, 1) b:DealDamage(p, false, false, false, 100, 1, 1) end", a, b, hero);
             Assert.True(a.m_death && b.m_death);
             Assert.Equal(ActionType.Dead, a.getCurStatusType());
             Assert.False(a.gameObject.activeSelf);

@@ -367,7 +367,7 @@ return e == mgr:GetEntityByType(HOME_BUILD_TYPE.HBT_MINE), e.m_RunStatus == HOME
 
         static int Spin(LuckyRoll w, int id)
         {
-            GameLua.State.GetFunction("spin").Call(w, id);
+            GameLua.Run("spin(" + id + ")");
             int frames = 0;
             while (w.Rolling && frames++ < 1000)
             {
@@ -379,7 +379,7 @@ return e == mgr:GetEntityByType(HOME_BUILD_TYPE.HBT_MINE), e.m_RunStatus == HOME
         [Fact]
         public void LuaSpinsLuckyWheelOntoTheGivenSectorAndIsToldAfterwards()
         {
-            GameLua.Start("function spin(w, id) w:RegisterSucceedCallback(function() won = true end) w:Roll(id) end");
+            GameLua.Start("function spin(id) local w = UnityEngine.GameObject.Find('LuckyRoll'):GetComponent('LuckyRoll') w:RegisterSucceedCallback(function() won = true end) w:Roll(id) end");
             LuckyRoll w = Wheel();
             Assert.InRange(Spin(w, 3), 300, 600);
             Assert.InRange(w.transform.Find("RollContainer/Middle").localEulerAngles.z, 112.5f - 7.8f, 112.5f + 23.8f);
@@ -392,14 +392,14 @@ return e == mgr:GetEntityByType(HOME_BUILD_TYPE.HBT_MINE), e.m_RunStatus == HOME
         [Fact]
         public void LuckyWheelIgnoresRollWhileSpinningAndReportsBeingClosedMidSpin()
         {
-            GameLua.Start("function spin(w, id) w:RegisterErrorExitCallback(function() broke = true end) w:Roll(id) end");
+            GameLua.Start("function spin(id) local w = UnityEngine.GameObject.Find('LuckyRoll'):GetComponent('LuckyRoll') w:RegisterErrorExitCallback(function() broke = true end) w:Roll(id) end");
             LuckyRoll w = Wheel();
-            GameLua.State.GetFunction("spin").Call(w, 3);
+            GameLua.Run("spin(3)");
             GameLua.Steps(30, 1 / 60f);
             Spin(w, 7);
             Assert.InRange(w.transform.Find("RollContainer/Middle").localEulerAngles.z, 112.5f - 7.8f, 112.5f + 23.8f);
             Assert.Null(GameLua.Run("return broke")[0]);
-            GameLua.State.GetFunction("spin").Call(w, 7);
+            GameLua.Run("spin(7)");
             GameLua.Steps(10, 1 / 60f);
             Object.Destroy(w.gameObject);
             GameLua.Steps(1);

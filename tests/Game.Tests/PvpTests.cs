@@ -46,15 +46,15 @@ stub('Battle', {
   getEffectTime = function() return 1 end,
   getPlayerAtkNearMonsterRange = function() return 3 end,
 })
-stub('PVXBattleModel', {executionFormula = function(v) return tonumber(v) end, getTopUI = function() return topUI end})
+stub('PVXBattleModel', {executionFormula = function(v) return tonumber(v) end, getTopUI = function() return UnityEngine.GameObject.Find('TopUI') end})
 stub('SoundManager')
 InputManager = {ACTOR_ROTATE_SPEED = 5}
 GameMain = {playerPosition = 1}
 Table = {GetMixedValById = function() return '0.1' end}
 function Battle.getSkillWarningTime() return 0, '' end
-function give(k, v) _G[k] = v end
--- what the game's Lua does with a PVXActor it has added to a model
-function setup(a, uid, kind, self, team)
+-- what the game's Lua does with the PVXActor it has added to the named model
+function setup(name, uid, kind, self, team)
+  local a = UnityEngine.GameObject.Find(name):GetComponent('PVXActor')
   local attr = ActorAttr.New()
   attr.hp, attr.upper_hp, attr.mp, attr.upper_mp, attr.speed = 100, 100, 50, 50, 4
   a.m_uniqueId, a.m_actorType, a.m_attr, a.m_bSelfPlayer = uid, kind, attr, self
@@ -81,11 +81,6 @@ end";
         static double Num(string expr)
         {
             return Convert.ToDouble(Lua("return " + expr)[0]);
-        }
-
-        static void Give(string name, object value)
-        {
-            GameLua.State.GetFunction("give").Call(name, value);
         }
 
         // A Resources file (JSON with ' for ").
@@ -151,9 +146,7 @@ end";
                 go.AddComponent<CharacterController>().center = new Vector3(0, 1, 0);
             }
             new GameObject("hand").transform.SetParent(go.transform, false);
-            var actor = go.AddComponent<PVXActor>();
-            Give("new_" + name, actor);
-            return actor;
+            return go.AddComponent<PVXActor>();
         }
 
         static AnimationClip Clip(string name, float length)
@@ -172,7 +165,7 @@ end";
             Arena();
             var p = Actor("p", 10, 0);
             var e = Actor("e", 14, 0, false);
-            Lua("setup(new_p, 'p1', PVXActorType.Player, true, 1) setup(new_e, 'e1', PVXActorType.Player, false, 2)");
+            Lua("setup('p', 'p1', PVXActorType.Player, true, 1) setup('e', 'e1', PVXActorType.Player, false, 2)");
             GameLua.Steps(3);
             Assert.True((bool)Lua("return LevelBattle.getInstance():getPvxActorByUid('p1') == p1")[0]);
             Assert.Equal("Idle", State(p));
@@ -189,7 +182,7 @@ end";
             Arena();
             var a = Actor("a", 10, 0);
             // RTCharacter (18, absent from PVXActorTypeWrap) is the type that dies in place and comes back
-            Lua("setup(new_a, 'a1', PVXActorType.IntToEnum(18), true, 2)");
+            Lua("setup('a', 'a1', PVXActorType.IntToEnum(18), true, 2)");
             Lua("a1:onReceiveSkillMsg(101, {x = 0, y = 0, z = 0, w = 1})");
             Assert.Equal("Attack", State(a));
             Assert.Equal(101, a.m_curSkill.m_skillId);
@@ -216,7 +209,7 @@ end";
             Arena();
             var a = Actor("a", 10, 0);
             var e = Actor("e", 14, 0, false);
-            Lua("setup(new_a, 'a1', PVXActorType.Player, false, 1) setup(new_e, 'e1', PVXActorType.Player, false, 2)");
+            Lua("setup('a', 'a1', PVXActorType.Player, false, 1) setup('e', 'e1', PVXActorType.Player, false, 2)");
             Lua("a1:onReceiveMoveMsg(12, {x = 0, y = 0, z = 3})");
             Assert.Equal("Move", State(a));
             GameLua.Steps(80);
@@ -241,7 +234,7 @@ end";
             var e = Actor("e", 12, 0, false);
             e.gameObject.layer = LayerMask.NameToLayer("Pvp");
             e.gameObject.AddComponent<BoxCollider>().center = new Vector3(0, 1, 0);
-            Lua("setup(new_p, 'p1', PVXActorType.Player, true, 1) setup(new_e, 'e1', PVXActorType.Player, false, 2)");
+            Lua("setup('p', 'p1', PVXActorType.Player, true, 1) setup('e', 'e1', PVXActorType.Player, false, 2)");
             new GameObject("input").AddComponent<PVXInput>();
             Input.SetMouse(Camera.main.WorldToScreenPoint(e.transform.position + Vector3.up), true);
             GameLua.Steps(1);
@@ -275,7 +268,7 @@ end";
         {
             Arena();
             var p = Actor("p", 10, 0);
-            Lua("setup(new_p, 'p1', PVXActorType.Player, true, 1)");
+            Lua("setup('p', 'p1', PVXActorType.Player, true, 1)");
             Lua("p1:onReceiveSkillMsg(201, {x = 0, y = 0, z = 0, w = 1})");
             Assert.True(p.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("skill01"));
             Assert.Equal(40f, p.m_attr.mp);
@@ -294,7 +287,7 @@ end";
             Arena();
             var p = Actor("p", 10, 0);
             var e = Actor("e", 20, 0, false);
-            Lua("setup(new_p, 'p1', PVXActorType.Player, true, 1) setup(new_e, 'e1', PVXActorType.Player, false, 2)");
+            Lua("setup('p', 'p1', PVXActorType.Player, true, 1) setup('e', 'e1', PVXActorType.Player, false, 2)");
             new GameObject("input").AddComponent<PVXInput>();
             // the error code the button shows (0: none) after running `code`
             Func<string, int, double> press = (code, id) => Num("(function() last['PVXBattleModel.showErrorMsg'] = nil " + code +
@@ -320,7 +313,7 @@ end";
             Arena();
             var p = Actor("p", 10, 0);
             var e = Actor("e", 12, 0, false);
-            Lua("setup(new_p, 'p1', PVXActorType.Player, true, 1) setup(new_e, 'e1', PVXActorType.Player, false, 2)");
+            Lua("setup('p', 'p1', PVXActorType.Player, true, 1) setup('e', 'e1', PVXActorType.Player, false, 2)");
             Lua("p1:onReceiveSkillMsg(201, {x = 0, y = 0, z = 0, w = 1}) p1:onReceiveMoveMsg(12, {x = 0, y = 0, z = 3})");
             Assert.Equal("Attack", State(p));
             Assert.Equal(new Vector3(10, 0, 3), ((PVXActionAttack)p.m_curAction).m_destination);
@@ -343,7 +336,7 @@ end";
         {
             Arena();
             var p = Actor("p", 10, 0);
-            Lua("setup(new_p, 'p1', PVXActorType.Player, true, 1)");
+            Lua("setup('p', 'p1', PVXActorType.Player, true, 1)");
             Lua("buffs[500] = {buff_effect = 'fx/aura', effect_point = 'hand', duration_time = '2.5', duration_type = '0'}");
             Lua("p1:onAddBuffMsg(500, 2500)");
             Assert.Equal(500.0, Num("last['PVXBattleModel.addBuffIcon'][1]"));
@@ -368,7 +361,7 @@ end";
             var p = Actor("p", 10, 0);
             var own = p.GetComponent<Animator>().runtimeAnimatorController;
             Asset("Arts/Charactor/Pet/Pet_05", "{'type':'GameObject','components':[{'type':'Animator'}],'children':[{'name':'wool'}]}");
-            Lua("setup(new_p, 'p1', PVXActorType.Player, false, 1) p1:onAddBuffMsg(40022, 3000)");
+            Lua("setup('p', 'p1', PVXActorType.Player, false, 1) p1:onAddBuffMsg(40022, 3000)");
             GameLua.Steps(3);
             System.Threading.Thread.Sleep(1020); // the swap waits 1 s on TimerManager, which keeps the system clock
             GameLua.Steps(1);
@@ -388,8 +381,8 @@ end";
             Arena();
             var p = Actor("p", 10, 0);
             var m = Actor("m", 12, 0, false);
-            Give("topUI", new GameObject("TopUI"));
-            Lua("setup(new_p, 'p1', PVXActorType.Player, true, 1) setup(new_m, 'm1', PVXActorType.NormalMonster, false, 2)");
+            new GameObject("TopUI");
+            Lua("setup('p', 'p1', PVXActorType.Player, true, 1) setup('m', 'm1', PVXActorType.NormalMonster, false, 2)");
             GameLua.Steps(2);
             Lua("m1:dealDamage(p1, false, false, false, 12.1, 1, 101, 88, 0)");
             Assert.True(m.m_bloodPrefab.activeSelf);
@@ -418,10 +411,10 @@ end";
             go.transform.position = new Vector3(12, 0, 0);
             var capsule = go.AddComponent<CapsuleCollider>();
             go.AddComponent<Animation>().AddClip(Clip("die", 0.5f), "die");
-            Give("new_box", go.AddComponent<PVXEntity>());
-            Give("topUI", new GameObject("TopUI"));
-            Lua("setup(new_p, 'p1', PVXActorType.Player, true, 1)");
-            Lua("b = new_box b.m_uniqueId, b.m_actorType, b.m_attr, b.m_monsterId = 'b1', PVXActorType.Box, ActorAttr.New(), 7 b:initParams()");
+            go.AddComponent<PVXEntity>();
+            new GameObject("TopUI");
+            Lua("setup('p', 'p1', PVXActorType.Player, true, 1)");
+            Lua("b = UnityEngine.GameObject.Find('box'):GetComponent('PVXEntity') b.m_uniqueId, b.m_actorType, b.m_attr, b.m_monsterId = 'b1', PVXActorType.Box, ActorAttr.New(), 7 b:initParams()");
             Assert.Equal(3f, go.GetComponent<PVXEntity>().m_attr.hp);
             Lua("for hp = 2, 0, -1 do b:OnDamage(p1, 1, false, false, 40, hp, 0) end b:onDead(false)");
             Assert.Contains(UnityEngine.Object.FindObjectsOfType<UILabel>(), l => l.gameObject.activeInHierarchy && l.text == "1");
@@ -432,9 +425,9 @@ end";
             Assert.True(go == null);
 
             var e = Actor("e", 12, 0, false);
-            Lua("setup(new_e, 'e1', PVXActorType.Player, false, 2) p1.m_attr.mp = 40");
-            Give("orb", new GameObject("orb").AddComponent<PVXEffectAbsorptionMp>());
-            Lua("orb:initParam(p1, e1, 20)");
+            Lua("setup('e', 'e1', PVXActorType.Player, false, 2) p1.m_attr.mp = 40");
+            new GameObject("orb").AddComponent<PVXEffectAbsorptionMp>();
+            Lua("UnityEngine.GameObject.Find('orb'):GetComponent('PVXEffectAbsorptionMp'):initParam(p1, e1, 20)");
             GameLua.Steps(8);
             Assert.True(Vector3.Distance(GameObject.Find("orb").transform.position, e.transform.position) < 1);
             Assert.Equal(40f, p.m_attr.mp);
@@ -467,7 +460,7 @@ end";
             Asset("Arts/FX/Prefab/fx/arrow", "{'type':'GameObject','components':[{'type':'BoxCollider'}]}");
             var p = Actor("p", 10, 0);
             var e = Actor("e", 13, 0, false);
-            Lua("setup(new_p, 'p1', PVXActorType.Player, false, 1) setup(new_e, 'e1', PVXActorType.Player, false, 2)");
+            Lua("setup('p', 'p1', PVXActorType.Player, false, 1) setup('e', 'e1', PVXActorType.Player, false, 2)");
             Lua("skills[301] = {skill_casttype = '1', skill_cd = '0'} skills[1020] = skills[301]");
             Lua("effects[301] = {skill_action_name = 'skill01', skill_move = '0', skill_effect_name = 'fx/muzzle|fx/arrow|fx/boom', effect_type = '1', track_type = '1', effect_speed = '5'}");
             Lua("effects[1020] = {skill_action_name = 'skill01', skill_move = '0'}");
@@ -499,10 +492,8 @@ end";
             var hero = Model("player", 10, 0).AddComponent<PlayerController>();
             var opp = Model("Pvp", 11.5f, 0).AddComponent<PvpController>();
             var pet = Model("pet", 19.5f, 0).AddComponent<PetController>();
-            Give("hero", hero.gameObject);
-            Give("opp", opp);
-            Give("pet", pet);
-            Lua("LevelBattle.getInstance():SetPlayer(hero) opp:Init() pet:Init() pet:createAi(opp) pet:setAttrValue('speed', 5)");
+            Lua("local g = UnityEngine.GameObject.Find opp, pet = g('Pvp'):GetComponent('PvpController'), g('pet'):GetComponent('PetController')\n"
+                + "LevelBattle.getInstance():SetPlayer(g('player')) opp:Init() pet:Init() pet:createAi(opp) pet:setAttrValue('speed', 5)");
             Lua("local sb = SkillBase.New() sb.m_skillID = 3001 sb.m_maxCd = 5 sb.m_skillDis = 2 opp:AddSkill(3001, sb)");
             Lua("local sb = SkillBase.New() sb.m_skillID = 3002 sb.m_maxCd = 5 sb.m_skillDis = 3 pet:AddSkill(3002, sb)");
             GameLua.Steps(1);
