@@ -289,8 +289,7 @@ namespace Game.Tests
             DoorManager door = child.m_DoorManager;
             Assert.True(door.m_IsOpen && door.m_Door.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("open_door"));
             Assert.Equal(new object[] { 2.0, 1002.0 }, GameLua.Run("return calls.monster, calls.monsterNode"));
-            List<DataSpawn> spawns = (List<DataSpawn>)MapScene.Lua("calls.room:GetSpawns(1)");
-            Assert.True(spawns[0].m_position == child.m_instantiate.transform.TransformPoint(new Vector3(2, 0, 1)));
+            Assert.True((Vector3)MapScene.Lua("calls.room:GetSpawns(1)[0].m_position") == child.m_instantiate.transform.TransformPoint(new Vector3(2, 0, 1)));
             GameLua.Run("LevelBattle.getInstance().m_mapMaker:CloseRoomDoor(1002)");
             Assert.False(door.m_IsOpen);
             Assert.Same(door, MyPlayerPrefs.GetObject("handle_close_door_obj"));
@@ -526,8 +525,7 @@ namespace Game.Tests
             hero.AddComponent<CharacterController>();
             GameLua.Steps(3);
             Assert.Null(GameLua.Run("return calls.delivered")[0]);
-            free.SendMessage("OnLevelChange");
-            paid.SendMessage("OnLevelChange");
+            GameLua.Run("for _, name in ipairs({'portal', 'portal2'}) do UnityEngine.GameObject.Find(name):SendMessage('OnLevelChange') end");
             Assert.Equal(1, free.transform.childCount);
             GameLua.Steps(2);
             Assert.Equal(new object[] { true, 14.0 }, GameLua.Run("return calls.delivered, calls.sound"));
@@ -642,7 +640,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void DropsAppearAfterTheirDelayAndOneDeathDropIsKeptPerUid()
+        public void DropsAppearAfterTheirDelay()
         {
             MapScene.Start("SoundManager = {PlaySound = function(id) calls.sound = id end} TableData = {getItemDataById = function() return nil end}");
             MapScene.Give("pos", Vector3.zero);
@@ -652,10 +650,6 @@ namespace Game.Tests
             GameLua.Steps(10);
             Assert.NotNull(GameObject.Find("Drop(Clone)").GetComponent<DropItem>());
             Assert.Equal(20.0, MapScene.Lua("calls.sound"));
-            GameLua.Run("local lb = LevelBattle.getInstance() lb:showDieDropItem('u2', 5, 1, calls.pos, calls.pos, 0) lb:showDieDropItem('u2', 5, 1, calls.pos, calls.pos, 0)");
-            GameLua.Steps(3);
-            Assert.Single(MapScene.Battle.dieItems);
-            Assert.Single(UnityEngine.Object.FindObjectsOfType<DieDropItem>());
         }
 
         [Fact]

@@ -73,16 +73,15 @@ namespace Game.Tests
         {
             Prefab("Arts/Battle/Drop/dropItem", DropPrefab);
             Prefab("Arts/FX/Prefab/map/cube02", CubePrefab);
-            Battle(ItemTable + "function Battle.PickupItems(uid, id, num) picked = uid .. ':' .. id .. ':' .. num end " +
-                "function pick(by) drop:OnPickUp(by) end");
-            var player = MakeActor("player", new Vector3(4, 0, 0), ActorCamp.Camp_A);
+            Battle(ItemTable + "function Battle.PickupItems(uid, id, num) picked = uid .. ':' .. id .. ':' .. num end");
+            MakeActor("player", new Vector3(4, 0, 0), ActorCamp.Camp_A);
             GameLua.Run("LevelBattle.getInstance():showDropItem('u1', 501, 2, {x = 0, y = 0, z = 0}, {x = 2, y = 0, z = 0}, 0)");
             GameLua.Steps(50);
             var drop = (DropItem)GameLua.Run("return drop")[0];
             Assert.Equal(new Vector3(2, 0.5f, 0), drop.transform.position);
             Assert.Equal("sword", drop.GetComponentInChildren<UISprite>().spriteName);
             Assert.True(drop.transform.Find("cube(Clone)/shadow/guangshu").gameObject.activeSelf);
-            GameLua.State.GetFunction("pick").Call(player.transform);
+            GameLua.Run("drop:OnPickUp(UnityEngine.GameObject.Find('player').transform)");
             GameLua.Steps(20);
             Assert.Null(GameLua.Run("return picked")[0]);
             GameLua.Steps(20);
@@ -95,10 +94,11 @@ namespace Game.Tests
         {
             Prefab("Arts/Battle/Drop/dropItem", DropPrefab);
             Prefab("Arts/FX/Prefab/map/cube02", CubePrefab);
-            var battle = Battle(ItemTable + "UI = { UIBattle = { ReShowAutoPackItem = function(id) shown = id end } } " +
+            Battle(ItemTable + "UI = { UIBattle = { ReShowAutoPackItem = function(id) shown = id end } } " +
                 "function Battle.ResetEquipItem(uid) reset = uid end");
-            battle.m_playerController = new GameObject("player").AddComponent<PlayerController>();
+            new GameObject("player").AddComponent<PlayerController>();
             GameLua.Run(@"local b = LevelBattle.getInstance()
+                b.m_playerController = UnityEngine.GameObject.Find('player'):GetComponent('PlayerController')
                 b:showDieDropItem('u2', 502, 1, {x = 0, y = 0, z = 0}, {x = 1, y = 0, z = 0}, 0)
                 b:showDieDropItem('u2', 502, 1, {x = 0, y = 0, z = 0}, {x = 1, y = 0, z = 0}, 0)");
             GameLua.Steps(50);
