@@ -1,12 +1,18 @@
 // The start: a console program that does Unity's part for the game's C# layer. It sets the engine
 // stand-in's settings, builds the boot scene with the objects the code looks up, and runs the player
-// loop until Application.Quit or the frame limit. Each line on standard input is a device event for
-// the next frame: "click <object path>" or "key <KeyCode>". A click waits (and the lines after it with it)
-// until its object is shown and takes clicks, so a click typed before its dialog is up is not lost.
+// loop until Application.Quit or the frame limit; either way the scene then gets OnApplicationQuit, as
+// from a device closing the app. Each line on standard input is a device event for the next frame:
+// "click <object path>", "key <KeyCode>", "drag <object path> <dx> <dy> [<target path>]" (an NGUI drag:
+// OnPress(true), OnDragStart, OnDrag with a third of (dx, dy) pixels on each of three frames, then the
+// target as UICamera.hoveredObject, OnDragEnd, OnDrop(object) on the target, OnPress(false); without a
+// target it is released over nothing) or "focus false"/"focus true" (OnApplicationFocus to the scene).
+// A click waits (and the lines after it with it) until its object is shown and takes clicks, so a click
+// typed before its dialog is up is not lost; a drag waits until its objects are shown.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Threading;
@@ -67,6 +73,7 @@ namespace Host
             app.AddComponent<GlobalSetting>();
             app.AddComponent<LuaManager>();
             app.AddComponent<AssetManager>();
+            app.AddComponent<AssetScene>();
             app.AddComponent<DownloadManager>();
             app.AddComponent<Launcher>();
             UnityEngine.Object.DontDestroyOnLoad(app);
@@ -127,8 +134,8 @@ namespace Host
             lua.m_arrPair = new UILuaController.Pair[0];
         }
 
-        /// <summary>Runs frames in real time, each after the device events queued for it; on
-        /// Application.Quit the scene gets OnApplicationQuit.</summary>
+        /// <summary>Runs frames in real time, each after the device events queued for it; when the run
+        /// ends (Application.Quit or the frame limit) the scene gets OnApplicationQuit.</summary>
         public static void Run(ConcurrentQueue<string> commands, int frames, float dt)
         {
             var clock = Stopwatch.StartNew();
@@ -141,14 +148,19 @@ namespace Host
                 int wait = (int)((frame + 1) * dt * 1000 - clock.ElapsedMilliseconds);
                 if (wait > 0) Thread.Sleep(wait);
             }
-            if (EngineLoop.QuitRequested) EngineLoop.Broadcast("OnApplicationQuit", null);
+            EngineLoop.Broadcast("OnApplicationQuit", null);
         }
 
         static readonly List<string> pending = new List<string>();
         static string waitingFor;
+        const int DragFrames = 3;
+        static int dragFrame;
+        static GameObject dragged, dropTarget;
 
-        /// <summary>A device event: "click A/B/C" (an NGUI click on that object) or "key Escape".
-        /// Returns false while a click has to wait for its object to be shown and take clicks.</summary>
+        /// <summary>A device event: "click A/B/C" (an NGUI click on that object), "key Escape",
+        /// "drag A/B 30 0 D/E" (an NGUI drag of A/B by 30, 0 pixels released over D/E) or "focus false".
+        /// Returns false while a click has to wait for its object to be shown and take clicks, while a drag
+        /// waits for its objects to be shown and on each frame of a drag but its last.</summary>
         public static bool Device(string line)
         {
             line = line.Trim();
@@ -172,6 +184,42 @@ namespace Host
             else if (verb == "key")
             {
                 Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true));
+            }
+            else if (verb == "drag")
+            {
+                // The two numbers end the object's path; the target's path follows them.
+                string[] words = arg.Split(' ');
+                int at = 1;
+                float dx = 0, dy = 0;
+                while (at + 1 < words.Length && !(float.TryParse(words[at], NumberStyles.Float, CultureInfo.InvariantCulture, out dx)
+                    && float.TryParse(words[at + 1], NumberStyles.Float, CultureInfo.InvariantCulture, out dy))) at++;
+                if (dragFrame == 0)
+                {
+                    bool hasTarget = at + 2 < words.Length;
+                    dragged = GameObject.Find(string.Join(" ", words, 0, at));
+                    dropTarget = hasTarget ? GameObject.Find(string.Join(" ", words, at + 2, words.Length - at - 2)) : null;
+                    if (dragged == null || hasTarget && dropTarget == null)
+                    {
+                        if (waitingFor != line) UnityEngine.Debug.Log("host: " + line + " waits for its objects to be shown");
+                        waitingFor = line;
+                        return false;
+                    }
+                    waitingFor = null;
+                    UICamera.Notify(dragged, "OnPress", true);
+                    UICamera.Notify(dragged, "OnDragStart", null);
+                }
+                UICamera.Notify(dragged, "OnDrag", new Vector2(dx / DragFrames, dy / DragFrames));
+                if (++dragFrame < DragFrames) return false;
+                dragFrame = 0;
+                UICamera.hoveredObject = dropTarget;
+                UICamera.Notify(dragged, "OnDragEnd", null);
+                UICamera.Notify(dropTarget, "OnDrop", dragged);
+                UICamera.Notify(dragged, "OnPress", false);
+                UICamera.hoveredObject = null;
+            }
+            else if (verb == "focus")
+            {
+                EngineLoop.Broadcast("OnApplicationFocus", bool.Parse(arg));
             }
             return true;
         }

@@ -158,7 +158,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void EscapeCallsLuaExitAndQuittingTellsLuaAndClosesSockets()
+        public void EscapeCallsLuaExitAndTheRunEndingAtItsFrameLimitTellsLuaAndClosesSockets()
         {
             var peer = new TcpListener(IPAddress.Loopback, 0);
             peer.Start();
@@ -169,7 +169,6 @@ namespace Game.Tests
             far.ReceiveTimeout = 2000;
             Host.Program.Device("key Escape");
             GameLua.Steps(1);
-            Application.Quit();
             Host.Program.Run(new ConcurrentQueue<string>(), 1, 0.02f);
             Assert.Equal(new object[] { 1.0, "chat,exit" }, GameLua.Run("return exits, quit").Select(v => v is string ? v : Convert.ToDouble(v)));
             try { Assert.Equal(0, far.GetStream().Read(new byte[1], 0, 1)); }

@@ -165,6 +165,16 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void MainLuaLoadsASceneThroughTheBootScenesAssetSceneAndItsCallbackComes()
+        {
+            Publish(Package("function Init() end function Main() AssetScene.Instance:LoadLevelAsync('Start', 0, " +
+                "function(n) loaded = n end) end function Report() return loaded end"));
+            Start(true, url);
+            RunUntil(() => Lua("Report") != null && Lua("Report")[0] != null);
+            Assert.Equal("Start", Lua("Report")[0]);
+        }
+
+        [Fact]
         public void CdnDownRetriesThenConnectFailDialogAndQuitEndsTheProgram()
         {
             down = true;

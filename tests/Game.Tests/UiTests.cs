@@ -1,6 +1,7 @@
 // UI components: panels, drags into slots, chat button spring, map paging, rich labels, the Lua-to-NGUI glue,
 // timed show/hide/destroy and the home selection popup; started by NGUI events, the player loop or Lua.
 using System;
+using System.Collections.Concurrent;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -110,6 +111,37 @@ UI = { SkillLayer = { swapSkill = rec('swapSkill'), equipSkill = rec('equipSkill
             Assert.Same(slotB.transform, item.transform.parent);
             Assert.Equal(new Vector3(7, 8, 0), item.transform.localPosition);
             Assert.Equal("saveAutoPack;saveAutoPack", Calls());
+        }
+
+        [Fact]
+        public void DeviceDragsAPackItemOntoNothingAndOntoASlotAndTheChatButtonSpringsBack()
+        {
+            GameLua.Start(Recorder + DragLua);
+            Child(null, "DragPanel");
+            GameObject cell = Child(null, "Cell"), preview = Child(cell, "dragQuality");
+            preview.SetActive(false);
+            GameObject item = Child(cell, "Gear");
+            item.AddComponent<BoxCollider>();
+            UIDragPackItem gear = item.AddComponent<UIDragPackItem>();
+            gear.uniid = 9;
+            gear.pos = 3;
+            gear.current = 2;
+            Child(Child(Child(null, "Role"), "Slots"), "Slot 1");
+            GameObject chat = Child(null, "Chat", new Vector3(400, 0, 0));
+            chat.AddComponent<UIChatDrag>();
+            GameLua.Steps(1);
+
+            Host.Program.Run(new ConcurrentQueue<string>(new[] { "drag Cell/Gear 30 0" }), 2, 0.02f);
+            Assert.True(preview.activeSelf);
+            Host.Program.Run(new ConcurrentQueue<string>(), 1, 0.02f);
+            Assert.False(preview.activeSelf);
+            Assert.Same(cell.transform, preview.transform.parent);
+            Assert.True(item.GetComponent<BoxCollider>().enabled);
+            Assert.Equal("", Calls());
+            Host.Program.Run(new ConcurrentQueue<string>(new[] { "drag Cell/Gear 30 0 Role/Slots/Slot 1", "drag Chat 300 0" }), 8, 0.02f);
+            Assert.Equal("Equip 9", Calls());
+            Assert.Equal(new Vector3(Screen.width / 2 - 44, 0, 0), chat.GetComponent<SpringWidget>().target);
+            Assert.True(chat.transform.localPosition.x < 700);
         }
 
         [Fact]
@@ -618,11 +650,12 @@ function check(ctrl, e) ctrl:SetString('k', 'v') return ctrl.m_CurEntity == e, c
         }
 
         [Fact]
-        public void ApplicationFocusGoesToLua()
+        public void ApplicationFocusLostAndRegainedOnTheDeviceGoesToLua()
         {
             Ui("function LuaOnApplicationFocus(b) calls[#calls + 1] = tostring(b) end");
-            EngineLoop.Broadcast("OnApplicationFocus", false);
-            Assert.Equal("false", Calls());
+            Host.Program.Device("focus false");
+            Host.Program.Device("focus true");
+            Assert.Equal("false;true", Calls());
         }
     }
 }
