@@ -3,6 +3,11 @@
 // loop until Application.Quit or the frame limit. Each line on standard input is a device event for
 // the next frame: "click <object path>" or "key <KeyCode>". A click waits (and the lines after it with it)
 // until its object is shown and takes clicks, so a click typed before its dialog is up is not lost.
+// Fingers on the screen, at pixel positions (0,0 bottom left), seen through Input's touches and, as on a phone,
+// as mouse button 0 and the mouse position of the first finger; the lines after a gesture wait until it ends:
+// "touch X Y" is a tap (pressed for a frame, lifted the next); "touch X Y X2 Y2" presses at X,Y, moves over
+// four frames to X2,Y2 and lifts there; "pinch X Y FROM TO" puts two fingers FROM pixels apart on a level
+// line centred at X,Y and moves them over four frames until they are TO apart (apart zooms in), then lifts.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -146,9 +151,11 @@ namespace Host
 
         static readonly List<string> pending = new List<string>();
         static string waitingFor;
+        static Queue<Touch[]> gesture;
 
-        /// <summary>A device event: "click A/B/C" (an NGUI click on that object) or "key Escape".
-        /// Returns false while a click has to wait for its object to be shown and take clicks.</summary>
+        /// <summary>A device event: "click A/B/C" (an NGUI click on that object), "key Escape", "touch X Y [X2 Y2]"
+        /// or "pinch X Y FROM TO". Returns false while a click has to wait for its object to be shown and take
+        /// clicks, and while a gesture has frames left.</summary>
         public static bool Device(string line)
         {
             line = line.Trim();
@@ -173,7 +180,48 @@ namespace Host
             {
                 Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true));
             }
+            else if (verb == "touch" || verb == "pinch")
+            {
+                if (gesture == null) gesture = Gesture(verb, arg);
+                if (gesture.Count > 0)
+                {
+                    Input.SetTouches(gesture.Dequeue());
+                    return false;
+                }
+                gesture = null;
+            }
             return true;
+        }
+
+        // The touches of each frame of a gesture: pressed at the start points, moved over four frames to the end
+        // points (none for a tap), lifted there.
+        static Queue<Touch[]> Gesture(string verb, string arg)
+        {
+            float[] n = Array.ConvertAll(arg.Split(' ', StringSplitOptions.RemoveEmptyEntries),
+                s => float.Parse(s, System.Globalization.CultureInfo.InvariantCulture));
+            Vector2[] from, to;
+            if (verb == "touch")
+            {
+                from = new[] { new Vector2(n[0], n[1]) };
+                to = n.Length > 2 ? new[] { new Vector2(n[2], n[3]) } : from;
+            }
+            else
+            {
+                from = new[] { new Vector2(n[0] - n[2] / 2, n[1]), new Vector2(n[0] + n[2] / 2, n[1]) };
+                to = new[] { new Vector2(n[0] - n[3] / 2, n[1]), new Vector2(n[0] + n[3] / 2, n[1]) };
+            }
+            var frames = new Queue<Touch[]>();
+            frames.Enqueue(Fingers(from, to, 0, TouchPhase.Began));
+            for (int i = 1; to != from && i <= 4; i++) frames.Enqueue(Fingers(from, to, i / 4f, TouchPhase.Moved));
+            frames.Enqueue(Fingers(from, to, 1, TouchPhase.Ended));
+            return frames;
+        }
+
+        static Touch[] Fingers(Vector2[] from, Vector2[] to, float t, TouchPhase phase)
+        {
+            var touches = new Touch[from.Length];
+            for (int i = 0; i < from.Length; i++) touches[i] = new Touch { position = from[i] + (to[i] - from[i]) * t, phase = phase };
+            return touches;
         }
 
         // Something on the object handles a click: a UIEventListener's or a UIButton's onClick, or another
