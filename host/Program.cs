@@ -8,6 +8,11 @@
 // target it is released over nothing) or "focus false"/"focus true" (OnApplicationFocus to the scene).
 // A click waits (and the lines after it with it) until its object is shown and takes clicks, so a click
 // typed before its dialog is up is not lost; a drag waits until its objects are shown.
+// Fingers on the screen, at pixel positions (0,0 bottom left), seen through Input's touches and, as on a phone,
+// as mouse button 0 and the mouse position of the first finger; the lines after a gesture wait until it ends:
+// "touch X Y" is a tap (pressed for a frame, lifted the next); "touch X Y X2 Y2" presses at X,Y, moves over
+// four frames to X2,Y2 and lifts there; "pinch X Y FROM TO" puts two fingers FROM pixels apart on a level
+// line centred at X,Y and moves them over four frames until they are TO apart (apart zooms in), then lifts.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -67,6 +72,8 @@ namespace Host
         public static GameObject BuildBootScene()
         {
             pending.Clear();
+            gesture = null;
+            dragFrame = 0;
             var app = new GameObject("GameApp");
             app.SetActive(false);
             app.AddComponent<GameApp>();
@@ -134,9 +141,16 @@ namespace Host
             lua.m_arrPair = new UILuaController.Pair[0];
         }
 
-        /// <summary>Runs frames in real time, each after the device events queued for it; when the run
-        /// ends (Application.Quit or the frame limit) the scene gets OnApplicationQuit.</summary>
+        /// <summary>Runs frames until Application.Quit or the frame limit; either way the scene then gets
+        /// OnApplicationQuit.</summary>
         public static void Run(ConcurrentQueue<string> commands, int frames, float dt)
+        {
+            Frames(commands, frames, dt);
+            EngineLoop.Broadcast("OnApplicationQuit", null);
+        }
+
+        /// <summary>Runs frames in real time, each after the device events queued for it.</summary>
+        public static void Frames(ConcurrentQueue<string> commands, int frames, float dt)
         {
             var clock = Stopwatch.StartNew();
             for (int frame = 0; !EngineLoop.QuitRequested && (frames <= 0 || frame < frames); frame++)
@@ -148,7 +162,6 @@ namespace Host
                 int wait = (int)((frame + 1) * dt * 1000 - clock.ElapsedMilliseconds);
                 if (wait > 0) Thread.Sleep(wait);
             }
-            EngineLoop.Broadcast("OnApplicationQuit", null);
         }
 
         static readonly List<string> pending = new List<string>();
@@ -156,11 +169,13 @@ namespace Host
         const int DragFrames = 3;
         static int dragFrame;
         static GameObject dragged, dropTarget;
+        static Queue<Touch[]> gesture;
 
         /// <summary>A device event: "click A/B/C" (an NGUI click on that object), "key Escape",
-        /// "drag A/B 30 0 D/E" (an NGUI drag of A/B by 30, 0 pixels released over D/E) or "focus false".
-        /// Returns false while a click has to wait for its object to be shown and take clicks, while a drag
-        /// waits for its objects to be shown and on each frame of a drag but its last.</summary>
+        /// "drag A/B 30 0 D/E" (an NGUI drag of A/B by 30, 0 pixels released over D/E), "focus false",
+        /// "touch X Y [X2 Y2]" or "pinch X Y FROM TO". Returns false while a click has to wait for its object
+        /// to be shown and take clicks, while a drag waits for its objects to be shown and on each frame of a
+        /// drag but its last, and while a gesture has frames left.</summary>
         public static bool Device(string line)
         {
             line = line.Trim();
@@ -221,7 +236,48 @@ namespace Host
             {
                 EngineLoop.Broadcast("OnApplicationFocus", bool.Parse(arg));
             }
+            else if (verb == "touch" || verb == "pinch")
+            {
+                if (gesture == null) gesture = Gesture(verb, arg);
+                if (gesture.Count > 0)
+                {
+                    Input.SetTouches(gesture.Dequeue());
+                    return false;
+                }
+                gesture = null;
+            }
             return true;
+        }
+
+        // The touches of each frame of a gesture: pressed at the start points, moved over four frames to the end
+        // points (none for a tap), lifted there.
+        static Queue<Touch[]> Gesture(string verb, string arg)
+        {
+            float[] n = Array.ConvertAll(arg.Split(' ', StringSplitOptions.RemoveEmptyEntries),
+                s => float.Parse(s, CultureInfo.InvariantCulture));
+            Vector2[] from, to;
+            if (verb == "touch")
+            {
+                from = new[] { new Vector2(n[0], n[1]) };
+                to = n.Length > 2 ? new[] { new Vector2(n[2], n[3]) } : from;
+            }
+            else
+            {
+                from = new[] { new Vector2(n[0] - n[2] / 2, n[1]), new Vector2(n[0] + n[2] / 2, n[1]) };
+                to = new[] { new Vector2(n[0] - n[3] / 2, n[1]), new Vector2(n[0] + n[3] / 2, n[1]) };
+            }
+            var frames = new Queue<Touch[]>();
+            frames.Enqueue(Fingers(from, to, 0, TouchPhase.Began));
+            for (int i = 1; to != from && i <= 4; i++) frames.Enqueue(Fingers(from, to, i / 4f, TouchPhase.Moved));
+            frames.Enqueue(Fingers(from, to, 1, TouchPhase.Ended));
+            return frames;
+        }
+
+        static Touch[] Fingers(Vector2[] from, Vector2[] to, float t, TouchPhase phase)
+        {
+            var touches = new Touch[from.Length];
+            for (int i = 0; i < from.Length; i++) touches[i] = new Touch { position = from[i] + (to[i] - from[i]) * t, phase = phase };
+            return touches;
         }
 
         // Something on the object handles a click: a UIEventListener's or a UIButton's onClick, or another

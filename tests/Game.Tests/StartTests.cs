@@ -120,7 +120,7 @@ namespace Game.Tests
 
         void RunUntil(Func<bool> done)
         {
-            for (int i = 0; i < 150 && !done() && !EngineLoop.QuitRequested; i++) Host.Program.Run(input, 4, 0.025f);
+            for (int i = 0; i < 150 && !done() && !EngineLoop.QuitRequested; i++) Host.Program.Frames(input, 4, 0.025f);
             Assert.True(done());
         }
 

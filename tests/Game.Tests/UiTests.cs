@@ -131,14 +131,14 @@ UI = { SkillLayer = { swapSkill = rec('swapSkill'), equipSkill = rec('equipSkill
             chat.AddComponent<UIChatDrag>();
             GameLua.Steps(1);
 
-            Host.Program.Run(new ConcurrentQueue<string>(new[] { "drag Cell/Gear 30 0" }), 2, 0.02f);
+            Host.Program.Frames(new ConcurrentQueue<string>(new[] { "drag Cell/Gear 30 0" }), 2, 0.02f);
             Assert.True(preview.activeSelf);
-            Host.Program.Run(new ConcurrentQueue<string>(), 1, 0.02f);
+            Host.Program.Frames(new ConcurrentQueue<string>(), 1, 0.02f);
             Assert.False(preview.activeSelf);
             Assert.Same(cell.transform, preview.transform.parent);
             Assert.True(item.GetComponent<BoxCollider>().enabled);
             Assert.Equal("", Calls());
-            Host.Program.Run(new ConcurrentQueue<string>(new[] { "drag Cell/Gear 30 0 Role/Slots/Slot 1", "drag Chat 300 0" }), 8, 0.02f);
+            Host.Program.Frames(new ConcurrentQueue<string>(new[] { "drag Cell/Gear 30 0 Role/Slots/Slot 1", "drag Chat 300 0" }), 8, 0.02f);
             Assert.Equal("Equip 9", Calls());
             Assert.Equal(new Vector3(Screen.width / 2 - 44, 0, 0), chat.GetComponent<SpringWidget>().target);
             Assert.True(chat.transform.localPosition.x < 700);
