@@ -5,7 +5,8 @@
 // "click <object path>", "key <KeyCode>", "drag <object path> <dx> <dy> [<target path>]" (an NGUI drag:
 // OnPress(true), OnDragStart, OnDrag with a third of (dx, dy) pixels on each of three frames, then the
 // target as UICamera.hoveredObject, OnDragEnd, OnDrop(object) on the target, OnPress(false); without a
-// target it is released over nothing) or "focus false"/"focus true" (OnApplicationFocus to the scene).
+// target it is released over nothing; the mouse and UICamera.lastHit follow the finger) or
+// "focus false"/"focus true" (OnApplicationFocus to the scene).
 // A click waits (and the lines after it with it) until its object is shown and takes clicks, so a click
 // typed before its dialog is up is not lost; a drag waits until its objects are shown.
 // Fingers on the screen, at pixel positions (0,0 bottom left), seen through Input's touches and, as on a phone,
@@ -169,6 +170,7 @@ namespace Host
         const int DragFrames = 3;
         static int dragFrame;
         static GameObject dragged, dropTarget;
+        static Vector2 finger;
         static Queue<Touch[]> gesture;
 
         /// <summary>A device event: "click A/B/C" (an NGUI click on that object), "key Escape",
@@ -220,15 +222,21 @@ namespace Host
                         return false;
                     }
                     waitingFor = null;
+                    Camera ui = UICamera.mainCamera;
+                    finger = ui != null ? (Vector2)ui.WorldToScreenPoint(dragged.transform.position) : Vector2.zero;
+                    Finger(Vector2.zero, true);
                     UICamera.Notify(dragged, "OnPress", true);
                     UICamera.Notify(dragged, "OnDragStart", null);
                 }
-                UICamera.Notify(dragged, "OnDrag", new Vector2(dx / DragFrames, dy / DragFrames));
+                var delta = new Vector2(dx / DragFrames, dy / DragFrames);
+                Finger(delta, true);
+                UICamera.Notify(dragged, "OnDrag", delta);
                 if (++dragFrame < DragFrames) return false;
                 dragFrame = 0;
                 UICamera.hoveredObject = dropTarget;
                 UICamera.Notify(dragged, "OnDragEnd", null);
                 UICamera.Notify(dropTarget, "OnDrop", dragged);
+                Finger(Vector2.zero, false);
                 UICamera.Notify(dragged, "OnPress", false);
                 UICamera.hoveredObject = null;
             }
@@ -247,6 +255,16 @@ namespace Host
                 gesture = null;
             }
             return true;
+        }
+
+        // The finger of an NGUI drag moves by delta: the mouse follows it, and UICamera.lastHit is where it
+        // touches a collider under the UI camera, as NGUI's raycast gives it.
+        static void Finger(Vector2 delta, bool down)
+        {
+            finger += delta;
+            Input.SetMouse(finger, down);
+            Camera ui = UICamera.mainCamera;
+            if (ui != null) Physics.Raycast(ui.ScreenPointToRay(finger), out UICamera.lastHit, float.PositiveInfinity);
         }
 
         // The touches of each frame of a gesture: pressed at the start points, moved over four frames to the end

@@ -222,19 +222,16 @@ namespace Game.Tests
         public void DraggingTheJoystickRunsTheHeroThatWay()
         {
             var hero = Dungeon.Start();
-            var joy = Dungeon.Joystick();
-            Dungeon.Touch(0, 0);
-            UICamera.Notify(joy.gameObject, "OnPress", true);
-            UICamera.Notify(joy.gameObject, "OnDragStart", null);
-            Dungeon.Touch(30, 0);
-            for (int i = 0; i < 20; i++)
-            {
-                UICamera.Notify(joy.gameObject, "OnDrag", Vector2.zero);
-                GameLua.Steps(1);
-            }
-            UICamera.Notify(joy.gameObject, "OnDragEnd", null);
+            Dungeon.Joystick();
+            // the host's drag: a finger under the UI camera (a pixel a unit, centred on the joystick) moves right
+            Camera ui = GameObject.Find("UI Root/Camera").GetComponent<Camera>();
+            ui.transform.position = new Vector3(1000, 0, -10);
+            ui.orthographic = true;
+            ui.orthographicSize = Screen.height / 2f;
+            ui.gameObject.AddComponent<UICamera>();
+            Host.Program.Frames(new System.Collections.Concurrent.ConcurrentQueue<string>(new[] { "drag Joystick 30 0" }), 3, 0.02f);
             Assert.Equal(ActionType.MoveJoy, hero.getCurStatusType());
-            Assert.InRange(hero.transform.position.x, 0.3f, 0.45f);
+            Assert.InRange(hero.transform.position.x, 0.05f, 0.2f);
             Assert.InRange(hero.transform.position.z, -0.01f, 0.01f);
         }
 
