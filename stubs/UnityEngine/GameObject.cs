@@ -162,40 +162,12 @@ namespace UnityEngine
             return (T)(object)GetComponent(typeof(T));
         }
 
-        // By the type's name (or full name), looked up among the loaded assemblies.
+        // By the type's name (or full name), found among the loaded assemblies as a prefab's components are.
         public Component GetComponent(string type)
         {
-            Type t;
-            lock (typesByName)
-            {
-                if (!typesByName.TryGetValue(type, out t))
-                {
-                    foreach (System.Reflection.Assembly a in AppDomain.CurrentDomain.GetAssemblies())
-                    {
-                        Type[] types;
-                        try
-                        {
-                            types = a.GetTypes();
-                        }
-                        catch (System.Reflection.ReflectionTypeLoadException e)
-                        {
-                            types = e.Types;
-                        }
-                        foreach (Type c in types)
-                        {
-                            if (c != null && (c.Name == type || c.FullName == type) && typeof(Component).IsAssignableFrom(c))
-                            {
-                                t = c;
-                            }
-                        }
-                    }
-                    typesByName[type] = t;
-                }
-            }
+            Type t = AssetReader.FindType(type, typeof(Component));
             return t != null ? GetComponent(t) : null;
         }
-
-        static readonly Dictionary<string, Type> typesByName = new Dictionary<string, Type>();
 
         public T[] GetComponents<T>()
         {
