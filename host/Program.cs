@@ -3,7 +3,8 @@
 // loop until Application.Quit or the frame limit; either way the scene then gets OnApplicationQuit, as
 // from a device closing the app. Each line on standard input is a device event for the next frame:
 // "click <object path>", "key <KeyCode>", "drag <object path> <dx> <dy> [<target path>]" (an NGUI drag:
-// OnPress(true), OnDragStart, OnDrag with a third of (dx, dy) pixels on each of three frames, then the
+// OnPress(true), then on each of three frames the finger moves a third of (dx, dy) pixels (UICamera.currentTouch's
+// totalDelta) and the object gets OnDrag with it, OnDragStart before the first, then the
 // target as UICamera.hoveredObject, OnDragEnd, OnDrop(object) on the target, OnPress(false); without a
 // target it is released over nothing; the mouse and UICamera.lastHit follow the finger) or
 // "focus false"/"focus true" (OnApplicationFocus to the scene).
@@ -225,11 +226,13 @@ namespace Host
                     Camera ui = UICamera.mainCamera;
                     finger = ui != null ? (Vector2)ui.WorldToScreenPoint(dragged.transform.position) : Vector2.zero;
                     Finger(Vector2.zero, true);
+                    UICamera.currentTouch.totalDelta = Vector2.zero;
                     UICamera.Notify(dragged, "OnPress", true);
-                    UICamera.Notify(dragged, "OnDragStart", null);
                 }
                 var delta = new Vector2(dx / DragFrames, dy / DragFrames);
                 Finger(delta, true);
+                UICamera.currentTouch.totalDelta += delta;
+                if (dragFrame == 0) UICamera.Notify(dragged, "OnDragStart", null);
                 UICamera.Notify(dragged, "OnDrag", delta);
                 if (++dragFrame < DragFrames) return false;
                 dragFrame = 0;

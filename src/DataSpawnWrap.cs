@@ -1,8 +1,8 @@
 using System;
 
 /// <summary>
-/// Lets Lua read a room's spawn points (Room.GetSpawns): the sign, the world-space position and
-/// the rotation of each.
+/// Lets Lua read a room's spawn points (Room.GetSpawns): the sign, the world-space position,
+/// the rotation, the point id that waves dispatch on and the hidden monster's id of each.
 /// </summary>
 public class DataSpawnWrap
 {
@@ -13,6 +13,8 @@ public class DataSpawnWrap
 		L.RegVar("m_sign", get_m_sign, null);
 		L.RegVar("m_position", get_m_position, null);
 		L.RegVar("m_rotation", get_m_rotation, null);
+		L.RegVar("m_PointId", get_m_PointId, null);
+		L.RegVar("m_MonsterId", get_m_MonsterId, null);
 		L.EndClass();
 	}
 
@@ -70,6 +72,44 @@ public class DataSpawnWrap
 		catch(Exception e)
 		{
 			return LuaInterface.LuaDLL.toluaL_exception(L, e, o == null ? "attempt to index m_rotation on a nil value" : e.Message);
+		}
+	}
+
+	[LuaInterface.MonoPInvokeCallbackAttribute(typeof(LuaInterface.LuaCSFunction))]
+	static int get_m_PointId(IntPtr L)
+	{
+		object o = null;
+
+		try
+		{
+			o = LuaInterface.ToLua.ToObject(L, 1);
+			DataSpawn obj = (DataSpawn)o;
+			int ret = obj.m_PointId;
+			LuaInterface.LuaDLL.lua_pushinteger(L, ret);
+			return 1;
+		}
+		catch(Exception e)
+		{
+			return LuaInterface.LuaDLL.toluaL_exception(L, e, o == null ? "attempt to index m_PointId on a nil value" : e.Message);
+		}
+	}
+
+	[LuaInterface.MonoPInvokeCallbackAttribute(typeof(LuaInterface.LuaCSFunction))]
+	static int get_m_MonsterId(IntPtr L)
+	{
+		object o = null;
+
+		try
+		{
+			o = LuaInterface.ToLua.ToObject(L, 1);
+			DataSpawn obj = (DataSpawn)o;
+			int ret = obj.m_MonsterId;
+			LuaInterface.LuaDLL.lua_pushinteger(L, ret);
+			return 1;
+		}
+		catch(Exception e)
+		{
+			return LuaInterface.LuaDLL.toluaL_exception(L, e, o == null ? "attempt to index m_MonsterId on a nil value" : e.Message);
 		}
 	}
 }

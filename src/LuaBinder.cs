@@ -27,6 +27,7 @@ public static class LuaBinder
         LuaBitWrap.Register(L);
         CustomApiWrap.Register(L);
         DataSpawnWrap.Register(L);
+        MyProfilerWrap.Register(L);
         ActorWrap.Register(L);
         PlayerControllerWrap.Register(L);
         PetControllerWrap.Register(L);
@@ -43,6 +44,7 @@ public static class LuaBinder
         BTNodePriorityWrap.Register(L);
         BTNodeSelectorWrap.Register(L);
         DownloadManagerWrap.Register(L);
+        DieDropItemWrap.Register(L);
         DropItemWrap.Register(L);
         EffectArrowRotateToTargetWrap.Register(L);
         EntityControllerWrap.Register(L);
@@ -91,6 +93,12 @@ public static class LuaBinder
         SkillBaseWrap.Register(L);
         UICenterOnDragWrap.Register(L);
         UIControllerWrap.Register(L);
+        UIDragEquipEnchantItemWrap.Register(L);
+        UIDragEquipSmeltItemWrap.Register(L);
+        UIDragEquipWashItemWrap.Register(L);
+        UIDragPackItemWrap.Register(L);
+        UIDragSkillItemWrap.Register(L);
+        UIDragSoulItemWrap.Register(L);
         UIEffectManagerWrap.Register(L);
         UIEntitySelectCtrlWrap.Register(L);
         UIEventListenerWrap.Register(L);

@@ -12,6 +12,8 @@ public class UICamera : MonoBehaviour
     public class MouseOrTouch
     {
         public ClickNotification clickNotification = ClickNotification.Always;
+        // How far the finger has moved since it was pressed; set by whoever drives the touch.
+        public Vector2 totalDelta;
     }
 
     public static MouseOrTouch currentTouch = new MouseOrTouch();
@@ -202,7 +204,8 @@ public class UIDragCamera : MonoBehaviour
 // Drag sequence: OnDragStart -> OnDragDropStart (the item leaves its collider/button/scroll view off),
 // OnDrag(delta) -> OnDragDropMove (moves the item), OnDragEnd -> OnDragDropRelease(UICamera.hoveredObject)
 // (back under its original parent, collider/button/scroll view on again). Disabling the item mid-drag releases it too.
-// restriction and pressAndHoldDelay are stored only.
+// A Vertical restriction lets the drag start only when the finger has so far moved more up or down than sideways
+// (UICamera.currentTouch.totalDelta); otherwise the item stays put. pressAndHoldDelay is stored only.
 public class UIDragDropItem : MonoBehaviour
 {
     public enum Restriction { None, Horizontal, Vertical }
@@ -248,6 +251,11 @@ public class UIDragDropItem : MonoBehaviour
 
     protected virtual void OnDragStart()
     {
+        Vector2 moved = UICamera.currentTouch.totalDelta;
+        if (restriction == Restriction.Vertical && Mathf.Abs(moved.y) < Mathf.Abs(moved.x))
+        {
+            return;
+        }
         if (enabled && !mDragging)
         {
             mDragging = true;

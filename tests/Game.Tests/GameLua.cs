@@ -68,6 +68,15 @@ namespace Game.Tests
             return results;
         }
 
+        /// <summary>The host's device lines, each played out over the frames it takes.</summary>
+        public static void Device(params string[] lines)
+        {
+            foreach (string line in lines)
+            {
+                while (!Host.Program.Device(line)) Steps(1);
+            }
+        }
+
         public static void Steps(int frames, float dt = 0.02f)
         {
             for (int i = 0; i < frames; i++)

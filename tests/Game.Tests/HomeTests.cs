@@ -267,20 +267,14 @@ return e == mgr:GetEntityByType(HOME_BUILD_TYPE.HBT_MINE), e.m_RunStatus == HOME
             GameLua.Steps(1);
         }
 
-        // The host's device lines, each played out over the frames it takes.
-        static void Device(string line)
-        {
-            while (!Host.Program.Device(line)) GameLua.Steps(1);
-        }
-
         [Fact]
         public void HostTouchTapSelectsBuildingAndOneFingerDragMovesIt()
         {
             Home();
             HomeEntity e = Restore("b3", 1, 7, 15, 15, 3);
-            Device("touch 608 391");
+            GameLua.Device("touch 608 391");
             Assert.Equal(HOME_CLICK_STATUS.HBS_SELECTED, e.m_ClickStatus);
-            Device("touch 608 391 688 313");
+            GameLua.Device("touch 608 391 688 313");
             Assert.Equal((24, 24), (e.m_GridX, e.m_GridZ));
         }
 
@@ -289,7 +283,7 @@ return e == mgr:GetEntityByType(HOME_BUILD_TYPE.HBT_MINE), e.m_RunStatus == HOME
         {
             Camera cam = Home();
             // 300 px apart to 400 in four frames of 25: each step is sqrt(d1² - d0²) * 20 / 600 smaller.
-            Device("pinch 640 360 300 400");
+            GameLua.Device("pinch 640 360 300 400");
             Assert.Equal(40 - (125 + Mathf.Sqrt(16875) + Mathf.Sqrt(18125) + Mathf.Sqrt(19375)) / 30, cam.orthographicSize, 3);
         }
 

@@ -159,18 +159,19 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void EscapeCallsLuaExitAndTheRunEndingAtItsFrameLimitTellsLuaAndClosesSockets()
+        public void EscapeCallsLuaExitWhoseQuitEndsTheRunAndTellsLuaAndClosesSockets()
         {
             var peer = new TcpListener(IPAddress.Loopback, 0);
             peer.Start();
-            GameLua.Start("exits = 0 function Exit() exits = exits + 1 end " +
+            GameLua.Start("exits = 0 function Exit() exits = exits + 1 MyProfiler.QuitGame() end " +
                 "Battle = { CloseChatNotify = function() quit = 'chat' end, ExceptionExit = function() quit = quit .. ',exit' end }");
             CustomApi.socket_connect(CustomApi.socket_create("127.0.0.1", ((IPEndPoint)peer.LocalEndpoint).Port, 2000));
             var far = peer.AcceptTcpClient();
             far.ReceiveTimeout = 2000;
             Host.Program.Device("key Escape");
             GameLua.Steps(1);
-            Host.Program.Run(new ConcurrentQueue<string>(), 1, 0.02f);
+            Assert.True(EngineLoop.QuitRequested);
+            Host.Program.Run(new ConcurrentQueue<string>(), 0, 0.02f);
             Assert.Equal(new object[] { 1.0, "chat,exit" }, GameLua.Run("return exits, quit").Select(v => v is string ? v : Convert.ToDouble(v)));
             try { Assert.Equal(0, far.GetStream().Read(new byte[1], 0, 1)); }
             catch (IOException e) when ((e.InnerException as SocketException)?.SocketErrorCode == SocketError.ConnectionReset) { }

@@ -43,7 +43,7 @@ namespace Game.Tests
             ["Config/Design/Level/Room/T/ReadyRoom/R"] = @"{""type"":""DataRoom"",""fields"":{""m_mapRoomPath"":""R"",""m_spawnPoint"":[
                 {""m_sign"":""Player"",""m_position"":[1,0,2],""m_rotation"":[0,90,0]},{""m_sign"":""Monster"",""m_position"":[-1,0,0]}]}}",
             ["Config/Design/Level/Room/T/NormalRoom/N"] = @"{""type"":""DataRoom"",""fields"":{""m_mapRoomPath"":""N"",""m_spawnPoint"":[
-                {""m_sign"":""Monster"",""m_position"":[2,0,1],""m_rotation"":[0,0,0]}]}}",
+                {""m_sign"":""Monster"",""m_position"":[2,0,1],""m_rotation"":[0,0,0],""m_PointId"":4,""m_MonsterId"":31}]}}",
             ["Config/Design/Level/Room/T/NormalRoom/D"] = @"{""type"":""DataRoom"",""fields"":{""m_mapRoomPath"":""D""}}",
             ["Config/Level/MapRoom/R"] = Template("T/Rm", "ReadyRoom", "[0,0,5],\"m_rotation\":[0,180,0]"),
             ["Config/Level/MapRoom/N"] = Template("T/Nm", "NormalRoom", "[0,0,-5],\"m_rotation\":[0,0,0]},{\"m_position\":[0,0,5],\"m_rotation\":[0,180,0]"),
@@ -290,6 +290,7 @@ namespace Game.Tests
             Assert.True(door.m_IsOpen && door.m_Door.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("open_door"));
             Assert.Equal(new object[] { 2.0, 1002.0 }, GameLua.Run("return calls.monster, calls.monsterNode"));
             Assert.True((Vector3)MapScene.Lua("calls.room:GetSpawns(1)[0].m_position") == child.m_instantiate.transform.TransformPoint(new Vector3(2, 0, 1)));
+            Assert.Equal(new object[] { 4.0, 31.0 }, GameLua.Run("local s = calls.room:GetSpawns(1)[0] return s.m_PointId, s.m_MonsterId"));
             GameLua.Run("LevelBattle.getInstance().m_mapMaker:CloseRoomDoor(1002)");
             Assert.False(door.m_IsOpen);
             Assert.Same(door, MyPlayerPrefs.GetObject("handle_close_door_obj"));

@@ -66,7 +66,7 @@ namespace Game.Tests
             {""name"":""jump"",""components"":[{""type"":""NcCurveAnimation"",""fields"":{""m_fDurationTime"":0.7}}],
                 ""children"":[{""name"":""box"",""components"":[{""type"":""NcCurveAnimation""}]}]},
             {""name"":""shadow"",""children"":[{""name"":""guangshu"",""active"":false}]}]}";
-        const string ItemTable = "TableData = { getItemDataById = function(item, id) drop = item return { quality = '2', icon = 'sword', type1 = '3' } end } ";
+        const string ItemTable = "TableData = { getItemDataById = function(item, id) drop = drop or item return { quality = '2', icon = 'sword', type1 = '3' } end } ";
 
         [Fact]
         public void DroppedItemLandsAndFliesToThePickerThenLuaIsTold()
@@ -90,7 +90,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void DeathDropIsKeptOncePerUidAndFliesBackToThePlayerWhenHidden()
+        public void DeathDropIsKeptOncePerUidStaysWhereLuaPicksItUpAndFliesBackToThePlayerWhenHidden()
         {
             Prefab("Arts/Battle/Drop/dropItem", DropPrefab);
             Prefab("Arts/FX/Prefab/map/cube02", CubePrefab);
@@ -101,8 +101,12 @@ namespace Game.Tests
                 b.m_playerController = UnityEngine.GameObject.Find('player'):GetComponent('PlayerController')
                 b:showDieDropItem('u2', 502, 1, {x = 0, y = 0, z = 0}, {x = 1, y = 0, z = 0}, 0)
                 b:showDieDropItem('u2', 502, 1, {x = 0, y = 0, z = 0}, {x = 1, y = 0, z = 0}, 0)");
+            GameLua.Steps(5);
+            var item = Assert.Single(Object.FindObjectsOfType<DieDropItem>());
+            GameLua.Run("drop:OnPickUp(UnityEngine.GameObject.Find('player').transform)");
+            Vector3 picked = item.transform.position;
             GameLua.Steps(50);
-            Assert.Single(Object.FindObjectsOfType<DieDropItem>());
+            Assert.True(picked.x < 1 && item.transform.position == picked && item._bPacking);
             GameLua.Run("LevelBattle.getInstance():hideDieDropItem()");
             GameLua.Steps(60);
             Assert.Equal(new object[] { 502.0, "u2" }, GameLua.Run("return shown, reset"));

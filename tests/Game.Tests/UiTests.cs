@@ -82,9 +82,10 @@ function rec(n) return function(...) local t = {n} for i = 1, select('#', ...) d
         // ---- Drag items into slots (UIDrag*) ----
 
         const string DragLua = @"
+function find(path, type) return UnityEngine.GameObject.Find(path):GetComponent(type) end
 Battle = { saveAutoPack = rec('saveAutoPack'), showErrorMsg = rec('showErrorMsg') }
 RoleAndPackLayer = { Equip = rec('Equip'), UnLoad = rec('UnLoad') }
-UI = { SkillLayer = { swapSkill = rec('swapSkill'), equipSkill = rec('equipSkill'), unEquipSkill = rec('unEquipSkill') },
+UI = { SkillLayer = { swapSkill = function(from, to, item) rec('swapSkill')(from, to, item:getSkillId()) end, equipSkill = rec('equipSkill'), unEquipSkill = rec('unEquipSkill') },
   UISoulBinding = { addItem = rec('addItem'), resetPack = rec('resetPack') },
   UIEquipEnchant = { SetEnchantItem = rec('SetEnchantItem') },
   UIEquip = { SetSmeltItem = rec('SetSmeltItem'), OnDeSmelt = rec('OnDeSmelt'), SetWashItemId = rec('SetWashItemId'), DeWash = rec('DeWash') } }";
@@ -122,14 +123,12 @@ UI = { SkillLayer = { swapSkill = rec('swapSkill'), equipSkill = rec('equipSkill
             preview.SetActive(false);
             GameObject item = Child(cell, "Gear");
             item.AddComponent<BoxCollider>();
-            UIDragPackItem gear = item.AddComponent<UIDragPackItem>();
-            gear.uniid = 9;
-            gear.pos = 3;
-            gear.current = 2;
+            item.AddComponent<UIDragPackItem>();
             Child(Child(Child(null, "Role"), "Slots"), "Slot 1");
             GameObject chat = Child(null, "Chat", new Vector3(400, 0, 0));
             chat.AddComponent<UIChatDrag>();
             GameLua.Steps(1);
+            GameLua.Run("local gear = find('Cell/Gear', 'UIDragPackItem') gear.uniid = 9 gear.pos = 3 gear.current = 2");
 
             Host.Program.Frames(new ConcurrentQueue<string>(new[] { "drag Cell/Gear 30 0" }), 2, 0.02f);
             Assert.True(preview.activeSelf);
@@ -172,49 +171,50 @@ UI = { SkillLayer = { swapSkill = rec('swapSkill'), equipSkill = rec('equipSkill
             Child(null, "DragPanel");
             GameObject cell = Child(null, "Cell");
             Child(cell, "dragQuality").SetActive(false);
-            GameObject item = Child(cell, "Gear");
-            UIDragPackItem gear = item.AddComponent<UIDragPackItem>();
-            gear.uniid = 9;
-            gear.pos = 3;
-            gear.current = 2;
-            GameObject equip = Child(Child(Child(null, "Role"), "Slots"), "Slot1");
-            GameObject pack = Child(Child(Child(Child(Child(Child(null, "Pack"), "a"), "b"), "c"), "d"), "Cell7");
+            Child(cell, "Gear").AddComponent<UIDragPackItem>();
+            Child(Child(Child(null, "Role"), "Slots"), "Slot1");
+            Child(Child(Child(Child(Child(Child(null, "Pack"), "a"), "b"), "c"), "d"), "Cell7");
+            Child(null, "DragSucessArea");
             GameLua.Steps(1);
 
-            Drag(item, equip);
+            GameLua.Run("gear = find('Cell/Gear', 'UIDragPackItem') gear.uniid = 9 gear.pos = 3 gear.current = 2");
+            GameLua.Device("drag Cell/Gear 30 0 Role/Slots/Slot1");
             Assert.False(cell.transform.Find("dragQuality").gameObject.activeSelf);
-            gear.current = 1;
-            Drag(item, pack);
-            Drag(item, equip);
-            gear.pos = 0;
-            Drag(item, Child(null, "DragSucessArea"));
+            GameLua.Run("gear.current = 1");
+            GameLua.Device("drag Cell/Gear 30 0 Pack/a/b/c/d/Cell7", "drag Cell/Gear 30 0 Role/Slots/Slot1");
+            GameLua.Run("gear.pos = 0");
+            GameLua.Device("drag Cell/Gear 30 0 DragSucessArea");
             Assert.Equal("Equip 9;UnLoad 3 9;showErrorMsg 332", Calls());
         }
 
         [Fact]
-        public void SkillDropEquipsSwapsOrUnequipsBySlotName()
+        public void SkillIconGivenItsIdByLuaEquipsSwapsOrUnequipsBySlotNameAndStaysPutWhenItCannotMove()
         {
             GameLua.Start(Recorder + DragLua);
             GameObject panel = Child(null, "Panel"), layer = Child(panel, "Layer");
-            Child(panel, "DragContainer");
+            GameObject container = Child(panel, "DragContainer");
             GameObject list = Child(Child(layer, "List"), "Grid");
             GameObject skill = Child(list, "Skill", new Vector3(4, 0, 0));
             Child(skill, "Background").AddComponent<UIWidget>();
-            skill.AddComponent<UIDragSkillItem>().setSkillId(7);
+            skill.AddComponent<UIDragSkillItem>();
             GameObject bar = Child(layer, "Bar");
             GameObject icon1 = Child(Child(bar, "Slot1"), "SkillIcon1");
             icon1.AddComponent<UIWidget>();
             icon1.AddComponent<UIDragSkillItem>();
-            GameObject icon2 = Child(Child(bar, "Slot2"), "SkillIcon2");
+            Child(Child(bar, "Slot2"), "SkillIcon2");
             Child(bar, "DragContainer");
+            Child(null, "Floor");
             GameLua.Steps(1);
 
-            Drag(skill, icon2);
+            GameLua.Run("find('Skill', 'UIDragSkillItem'):setSkillId(7) find('SkillIcon1', 'UIDragSkillItem'):setSkillId(3)");
+            GameLua.Device("drag Skill 30 0 SkillIcon2");
             Assert.Same(list.transform, skill.transform.parent);
             Assert.Equal(new Vector3(4, 0, 0), skill.transform.localPosition);
-            Drag(icon1, icon2);
-            Drag(icon1, Child(null, "Floor"));
-            Assert.Matches("^equipSkill 2 7;swapSkill 1 2 .+;unEquipSkill 1 .+$", Calls());
+            GameLua.Device("drag SkillIcon1 30 0 SkillIcon2", "drag SkillIcon1 30 0 Floor");
+            GameLua.Run("find('Skill', 'UIDragSkillItem').bCanMove = false");
+            GameLua.Device("drag Skill 30 0 SkillIcon2");
+            Assert.Same(container.transform, skill.transform.parent);
+            Assert.Matches("^equipSkill 2 7;swapSkill 1 2 3;unEquipSkill 1 .+$", Calls());
         }
 
         static GameObject SoulItem(GameObject parent, int depth)
@@ -235,23 +235,24 @@ UI = { SkillLayer = { swapSkill = rec('swapSkill'), equipSkill = rec('equipSkill
             GameObject list = Child(null, "List");
             GameObject item = SoulItem(list, 10);
             UIDragSoulItem soul = item.AddComponent<UIDragSoulItem>();
-            soul.uid = 5;
             soul.dragParent = Child(null, "DragContainer").transform;
+            Child(null, "Sprite3");
+            Child(null, "Floor");
             GameLua.Steps(1);
 
-            UICamera.Notify(item, "OnDragStart", null);
+            GameLua.Run("soul = find('List/Soul', 'UIDragSoulItem') soul.uid = 5");
+            Assert.False(Host.Program.Device("drag Soul 30 0 Sprite3"));
             Assert.Same(soul.dragParent, item.transform.parent);
             Assert.Equal(60, item.transform.Find("Icon").GetComponent<UISprite>().depth);
-            UICamera.hoveredObject = Child(null, "Sprite3");
-            UICamera.Notify(item, "OnDragEnd", null);
+            GameLua.Device("drag Soul 30 0 Sprite3");
             Assert.Equal(10, item.transform.Find("SoulShow/Label").GetComponent<UILabel>().depth);
             Assert.StartsWith("addItem 3 5 ", Calls());
 
-            Drag(item, Child(null, "Floor"));
+            GameLua.Device("drag Soul 30 0 Floor");
             Assert.Same(list.transform, item.transform.parent);
             Assert.Equal(10, item.transform.Find("Icon").GetComponent<UISprite>().depth);
-            soul.bAddSoul = true;
-            Drag(item, Child(null, "Floor"));
+            GameLua.Run("soul.bAddSoul = true");
+            GameLua.Device("drag Soul 30 0 Floor");
             GameLua.Steps(1);
             Assert.True(item == null);
             Assert.EndsWith(";resetPack 5", Calls());
@@ -276,51 +277,50 @@ UI = { SkillLayer = { swapSkill = rec('swapSkill'), equipSkill = rec('equipSkill
             GameLua.Start(Recorder + DragLua);
             GameObject cell = Child(null, "Cell");
             GameObject item = EquipItem(cell);
-            UIDragEquipEnchantItem e = item.AddComponent<UIDragEquipEnchantItem>();
-            e.uid = 11;
-            e.itemid = 300;
-            GameObject slot = Child(Child(Child(null, "spBgGrid"), "slot2x"), "Bg");
+            item.AddComponent<UIDragEquipEnchantItem>();
+            Child(Child(Child(null, "spBgGrid"), "slot2x"), "Bg");
+            Child(Child(Child(null, "Pack"), "x"), "Floor");
             GameLua.Steps(1);
 
-            UICamera.Notify(item, "OnDragStart", null);
+            GameLua.Run("local e = find('Cell/Item', 'UIDragEquipEnchantItem') e.uid = 11 e.itemid = 300");
+            Assert.False(Host.Program.Device("drag Cell/Item 30 0 spBgGrid/slot2x/Bg"));
             Assert.True(cell.transform.Find("dragQuality").gameObject.activeSelf);
             Assert.Equal("q3", cell.transform.Find("dragQuality").GetComponent<UISprite>().spriteName);
-            UICamera.hoveredObject = slot;
-            UICamera.Notify(item, "OnDragEnd", null);
+            GameLua.Device("drag Cell/Item 30 0 spBgGrid/slot2x/Bg");
             Assert.False(cell.transform.Find("dragQuality").gameObject.activeSelf);
             Assert.Same(cell.transform, item.transform.parent);
-            Drag(item, Child(Child(Child(null, "Pack"), "x"), "Floor"));
+            GameLua.Device("drag Cell/Item 30 0 Pack/x/Floor");
             Assert.Equal("SetEnchantItem 2 11 300", Calls());
         }
 
         [Fact]
-        public void SmeltAndWashDropsCloneIntoSlotOrCancelOnButton()
+        public void SmeltAndWashDropsCloneIntoSlotOrCancelOnButtonAndTheirRestrictionHoldsDragsToVertical()
         {
             GameLua.Start(Recorder + DragLua);
             GameObject smeltItem = Child(null, "Smelt");
             UIDragEquipSmeltItem smelt = smeltItem.AddComponent<UIDragEquipSmeltItem>();
-            smelt.uid = 4;
-            smelt.itemid = 20;
-            GameObject washItem = Child(null, "Wash");
-            UIDragEquipWashItem wash = washItem.AddComponent<UIDragEquipWashItem>();
-            wash.uid = 6;
+            Child(null, "Wash").AddComponent<UIDragEquipWashItem>();
             GameObject slot = Child(null, "spItem2");
             GameObject old = Child(slot, "Old");
-            GameObject button = Child(null, "Button");
+            Child(null, "Button");
             GameLua.Steps(1);
 
-            Drag(smeltItem, slot);
+            GameLua.Run(@"smelt = find('Smelt', 'UIDragEquipSmeltItem') smelt.uid = 4 smelt.itemid = 20 smelt:SetRestriction(true)
+                wash = find('Wash', 'UIDragEquipWashItem') wash.uid = 6");
+            GameLua.Device("drag Smelt 30 10 spItem2");
+            Assert.Equal(Vector3.zero, smeltItem.transform.localPosition);
+            Assert.True(old != null);
+            GameLua.Device("drag Smelt 10 -30 spItem2");
             GameLua.Steps(1);
             Assert.True(old == null);
             Assert.Equal(1, slot.transform.childCount);
             Assert.NotNull(slot.transform.GetChild(0).GetComponent<UIDragEquipSmeltItem>());
             Assert.Equal(Vector3.zero, slot.transform.GetChild(0).localPosition);
-            Drag(washItem, slot);
-            smelt.uid = -4;
-            Drag(smeltItem, button);
+            GameLua.Device("drag Wash 30 0 spItem2");
+            GameLua.Run("smelt.uid = -4 smelt:SetRestriction(false) wash.uid = -1");
+            GameLua.Device("drag Smelt 30 0 Button");
             Assert.False(smelt.enabled);
-            wash.uid = -1;
-            Drag(washItem, button);
+            GameLua.Device("drag Wash 30 0 Button");
             Assert.Equal("SetSmeltItem 2 4 20;SetWashItemId 6;OnDeSmelt 4;DeWash", Calls());
         }
 
