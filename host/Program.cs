@@ -15,6 +15,8 @@
 // "touch X Y" is a tap (pressed for a frame, lifted the next); "touch X Y X2 Y2" presses at X,Y, moves over
 // four frames to X2,Y2 and lifts there; "pinch X Y FROM TO" puts two fingers FROM pixels apart on a level
 // line centred at X,Y and moves them over four frames until they are TO apart (apart zooms in), then lifts.
+// While a finger is down, UICamera.hoveredObject is the UI object under it: the dragged object during a drag, and
+// for a touch or pinch the collider that the UI camera's ray meets on the camera's layer, else null.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -227,6 +229,7 @@ namespace Host
                     finger = ui != null ? (Vector2)ui.WorldToScreenPoint(dragged.transform.position) : Vector2.zero;
                     Finger(Vector2.zero, true);
                     UICamera.currentTouch.totalDelta = Vector2.zero;
+                    UICamera.hoveredObject = dragged;
                     UICamera.Notify(dragged, "OnPress", true);
                 }
                 var delta = new Vector2(dx / DragFrames, dy / DragFrames);
@@ -252,22 +255,34 @@ namespace Host
                 if (gesture == null) gesture = Gesture(verb, arg);
                 if (gesture.Count > 0)
                 {
-                    Input.SetTouches(gesture.Dequeue());
+                    Touch[] touches = gesture.Dequeue();
+                    Input.SetTouches(touches);
+                    UICamera.hoveredObject = UnderFinger(touches[0].position);
                     return false;
                 }
                 gesture = null;
+                UICamera.hoveredObject = null;
             }
             return true;
         }
 
         // The finger of an NGUI drag moves by delta: the mouse follows it, and UICamera.lastHit is where it
-        // touches a collider under the UI camera, as NGUI's raycast gives it.
+        // touches the UI.
         static void Finger(Vector2 delta, bool down)
         {
             finger += delta;
             Input.SetMouse(finger, down);
+            UnderFinger(finger);
+        }
+
+        // The UI object under a finger at a screen point, as NGUI's raycast finds it: the nearest collider that the UI
+        // camera's ray hits on the camera's own layer (NGUI's event mask), with UICamera.lastHit where the ray meets it;
+        // null where there is none.
+        static GameObject UnderFinger(Vector2 at)
+        {
             Camera ui = UICamera.mainCamera;
-            if (ui != null) Physics.Raycast(ui.ScreenPointToRay(finger), out UICamera.lastHit, float.PositiveInfinity);
+            if (ui == null || !Physics.Raycast(ui.ScreenPointToRay(at), out UICamera.lastHit, float.PositiveInfinity, 1 << ui.gameObject.layer)) return null;
+            return UICamera.lastHit.collider.gameObject;
         }
 
         // The touches of each frame of a gesture: pressed at the start points, moved over four frames to the end

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
@@ -219,20 +220,30 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void DraggingTheJoystickRunsTheHeroThatWay()
+        public void HostDragOnTheJoystickOnlyRunsTheHeroThatWayAndATouchMovesItOffTheUIOnly()
         {
             var hero = Dungeon.Start();
             Dungeon.Joystick();
-            // the host's drag: a finger under the UI camera (a pixel a unit, centred on the joystick) moves right
+            // the host's finger: under the UI camera a pixel is a unit, the joystick is right of and below the centre
             Camera ui = GameObject.Find("UI Root/Camera").GetComponent<Camera>();
-            ui.transform.position = new Vector3(1000, 0, -10);
+            ui.transform.position = new Vector3(800, 200, -10);
             ui.orthographic = true;
             ui.orthographicSize = Screen.height / 2f;
-            ui.gameObject.AddComponent<UICamera>();
-            Host.Program.Frames(new System.Collections.Concurrent.ConcurrentQueue<string>(new[] { "drag Joystick 30 0" }), 3, 0.02f);
+            var button = new GameObject("Button");
+            button.transform.position = new Vector3(1100, 300, 0);
+            button.AddComponent<BoxCollider>().size = new Vector3(40, 40, 1);
+            Host.Program.Frames(new System.Collections.Concurrent.ConcurrentQueue<string>(new[] { "drag Joystick 30 0" }), 1, 0.02f);
+            Assert.Equal(ActionType.MoveJoy, hero.getCurStatusType());
+            Host.Program.Frames(new System.Collections.Concurrent.ConcurrentQueue<string>(), 2, 0.02f);
             Assert.Equal(ActionType.MoveJoy, hero.getCurStatusType());
             Assert.InRange(hero.transform.position.x, 0.05f, 0.2f);
             Assert.InRange(hero.transform.position.z, -0.01f, 0.01f);
+
+            GameLua.Device("touch 940 460");
+            Assert.NotEqual(ActionType.Move, hero.getCurStatusType());
+            Vector3 ground = Camera.main.WorldToScreenPoint(new Vector3(-3, 0, 2));
+            GameLua.Device(FormattableString.Invariant($"touch {ground.x} {ground.y}"));
+            Assert.Equal(ActionType.Move, hero.getCurStatusType());
         }
 
         [Fact]

@@ -268,10 +268,21 @@ return e == mgr:GetEntityByType(HOME_BUILD_TYPE.HBT_MINE), e.m_RunStatus == HOME
         }
 
         [Fact]
-        public void HostTouchTapSelectsBuildingAndOneFingerDragMovesIt()
+        public void HostTouchTapSelectsBuildingUnlessOnTheUIAndOneFingerDragMovesIt()
         {
             Home();
             HomeEntity e = Restore("b3", 1, 7, 15, 15, 3);
+            // a button over the building, under the UI camera where a pixel is a unit
+            Camera ui = GameObject.Find("UI Root/Camera").GetComponent<Camera>();
+            ui.transform.position = new Vector3(1000, 0, -10);
+            ui.orthographic = true;
+            ui.orthographicSize = 360;
+            var button = new GameObject("Button");
+            button.transform.position = new Vector3(968, 31, 0);
+            button.AddComponent<BoxCollider>();
+            GameLua.Device("touch 608 391");
+            Assert.NotEqual(HOME_CLICK_STATUS.HBS_SELECTED, e.m_ClickStatus);
+            button.SetActive(false);
             GameLua.Device("touch 608 391");
             Assert.Equal(HOME_CLICK_STATUS.HBS_SELECTED, e.m_ClickStatus);
             GameLua.Device("touch 608 391 688 313");

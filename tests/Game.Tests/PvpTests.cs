@@ -2,6 +2,7 @@
 // the arena opponent (PvpController) and the model spinner. The Lua modules the C# code calls (TableData, Battle,
 // PVXBattleModel, SoundManager) are the callers' and are stood in here: every call is recorded in `calls`/`last`.
 using System;
+using System.Collections.Concurrent;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -236,21 +237,25 @@ end";
             e.gameObject.AddComponent<BoxCollider>().center = new Vector3(0, 1, 0);
             Lua("setup('p', 'p1', PVXActorType.Player, true, 1) setup('e', 'e1', PVXActorType.Player, false, 2)");
             new GameObject("input").AddComponent<PVXInput>();
-            Input.SetMouse(Camera.main.WorldToScreenPoint(e.transform.position + Vector3.up), true);
-            GameLua.Steps(1);
+            // the host's finger: under the UI camera a pixel is a unit, the joystick below the centre, a button above it
+            Camera ui = GameObject.Find("UI Root/Camera").GetComponent<Camera>();
+            ui.transform.position = new Vector3(1000, 200, -10);
+            ui.orthographic = true;
+            ui.orthographicSize = Screen.height / 2f;
+            new GameObject("Button").AddComponent<BoxCollider>().transform.position = new Vector3(1000, 300, 0);
+            GameLua.Device("touch 640 460");
+            Assert.Equal("Idle", State(p));
+            Vector3 enemy = Camera.main.WorldToScreenPoint(e.transform.position + Vector3.up);
+            GameLua.Device(FormattableString.Invariant($"touch {enemy.x} {enemy.y}"));
             Assert.Same(e.gameObject, p.m_target);
             Assert.Equal("Pursuit", State(p));
-            var joy = Joystick();
+            Joystick();
             Lua("LevelBattle.getInstance().PVX_BATTLE = true");
-            Input.SetMouse(Camera.main.WorldToScreenPoint(new Vector3(10, 0, -5)), false);
-            Physics.Raycast(new Ray(new Vector3(1000, 0, -10), Vector3.forward), out UICamera.lastHit, 20);
-            UICamera.Notify(joy, "OnPress", true);
-            UICamera.Notify(joy, "OnDragStart", null);
-            Physics.Raycast(new Ray(new Vector3(1000, 40, -10), Vector3.forward), out UICamera.lastHit, 20);
-            UICamera.Notify(joy, "OnDrag", Vector2.zero);
+            Host.Program.Frames(new ConcurrentQueue<string>(new[] { "drag Joystick 0 40" }), 1, 0.02f);
             Assert.Equal("MoveJoy", State(p));
             Assert.Null(p.m_target);
             GameLua.Steps(10);
+            Host.Program.Frames(new ConcurrentQueue<string>(), 2, 0.02f);
             Assert.True(p.transform.position.z > 0.5f);
             Lua("input = PVXInput.getInstance() input:onDragEnd() input:PlaySkill(201)");
             Assert.Equal("Attack", State(p));
