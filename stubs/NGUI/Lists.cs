@@ -50,17 +50,29 @@ public class ByteReader
     }
 }
 
-// Two EventDelegates are equal as in NGUI: same target MonoBehaviour and method name. A delegate whose target is not a
-// MonoBehaviour (a lambda, a Lua function) is a raw delegate with neither, so all raw EventDelegates are equal.
+// A delegate calls its C# callback, or else (set in a prefab: "target" a component of the prefab, "methodName" the name
+// of its method without parameters) that method of the target while the target exists; Instantiate copies target and
+// methodName but not the callback, as Unity serializes them. Two EventDelegates are equal as in NGUI: same target
+// MonoBehaviour and method name. A callback whose target is not a MonoBehaviour (a lambda, a Lua function) is a raw
+// delegate with neither, so all raw EventDelegates are equal.
+[System.Serializable]
 public class EventDelegate
 {
     public delegate void Callback();
 
+    public MonoBehaviour target;
+    public string methodName;
     Callback mCallback;
+
+    EventDelegate()
+    {
+    }
 
     public EventDelegate(Callback call)
     {
         mCallback = call;
+        target = call == null ? null : call.Target as MonoBehaviour;
+        methodName = target == null ? null : call.Method.Name;
     }
 
     internal void Execute()
@@ -68,6 +80,10 @@ public class EventDelegate
         if (mCallback != null)
         {
             mCallback();
+        }
+        else if (target != null)
+        {
+            ((Callback)System.Delegate.CreateDelegate(typeof(Callback), target, methodName))();
         }
     }
 
@@ -84,16 +100,6 @@ public class EventDelegate
                 del.Execute();
             }
         }
-    }
-
-    MonoBehaviour target
-    {
-        get { return mCallback == null ? null : mCallback.Target as MonoBehaviour; }
-    }
-
-    string methodName
-    {
-        get { return target == null ? null : mCallback.Method.Name; }
     }
 
     public override bool Equals(object obj)

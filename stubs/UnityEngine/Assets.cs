@@ -16,7 +16,8 @@
 // enums (name or number), [x,y], [x,y,z], [x,y,z,w] for Vector2/3/4, Quaternion ([x,y,z] = euler) and Color, arrays
 // and List<T> as JSON arrays, plain classes and structs (and inline Objects) as JSON objects of their members,
 // {"asset":"path"} for another asset (in a bundle: one of its assets, else Resources), and in a prefab
-// {"ref":"Child/Path"} for an object of the prefab ("" = its root; the GameObject, the Transform or a component).
+// {"ref":"Child/Path"} for an object of the prefab ("" = its root; the GameObject, the Transform or a component, with
+// "type" beside it the component of that type).
 // Type names are short or full names, searched in every loaded assembly (game types live in "Game").
 // Resources.Load(path) reads <dataPath>/Resources/<path> with the extensions "", .json, .txt, .bytes, .prefab, .asset
 // and gives the same object each time; a missing file is a blank GameObject named like it when a GameObject or any
@@ -649,14 +650,14 @@ namespace UnityEngine
                 {
                     return ctx.load(path, t);
                 }
+                string type = Str(v, "type");
+                t = type == null ? t : FindType(type, t);
                 path = Str(v, "ref");
                 if (path != null)
                 {
                     Transform tr = path == "" ? ctx.root : ctx.root.Find(path);
                     return tr == null ? null : t == typeof(GameObject) ? tr.gameObject : t.IsInstanceOfType(tr) ? tr : (object)tr.GetComponent(t);
                 }
-                string type = Str(v, "type");
-                t = type == null ? t : FindType(type, t);
             }
             object o = Activator.CreateInstance(t, true);
             SetMembers(o, v, ctx);

@@ -1,5 +1,6 @@
 // UI components: panels, drags into slots, chat button spring, map paging, rich labels, the Lua-to-NGUI glue,
-// timed show/hide/destroy and the home selection popup; started by NGUI events, the player loop or Lua.
+// timed show/hide/destroy, delegates set in prefabs and the home selection popup; started by NGUI events, the player
+// loop or Lua.
 using System;
 using System.Collections.Concurrent;
 using System.IO;
@@ -583,6 +584,64 @@ end");
             Assert.False(shown.activeSelf);
             GameLua.Steps(10);
             Assert.True(shown.activeSelf);
+        }
+
+        // ---- Delegates set in a prefab (EventDelegate target and method) ----
+
+        // A panel prefab of the test's own, opened by Lua as the game opens its panels.
+        static GameObject Panel(string name, string json)
+        {
+            Ui();
+            Resource(Application.dataPath, "UI/" + name, json);
+            GameLua.Run("UIController.getInstance():Open('" + name + "', nil)");
+            GameLua.Steps(3);
+            return UIController.getInstance().m_dicPanel["UI/" + name];
+        }
+
+        [Fact]
+        public void EachDeviceClickOnAPrefabButtonSwapsTheMonsterModelToThePetsAndBack()
+        {
+            GameObject panel = Panel("Preview", @"{""type"":""GameObject"",""children"":[
+  {""name"":""Monster"",""components"":[{""type"":""Animator"",""fields"":{""avatar"":{""name"":""monster""},
+    ""runtimeAnimatorController"":{""name"":""monster""}}}],""children"":[{""name"":""body""}]},
+  {""name"":""Pet"",""components"":[{""type"":""Animator"",""fields"":{""avatar"":{""name"":""pet""},
+    ""runtimeAnimatorController"":{""name"":""pet""}}}],""children"":[{""name"":""fur""}]},
+  {""name"":""Swap"",""components"":[{""type"":""UIButton"",""fields"":{""onClick"":[{""target"":{""ref"":""Swap"",""type"":""ReplaceModel""},""methodName"":""onClick""}]}},
+    {""type"":""ReplaceModel"",""fields"":{""monster"":{""ref"":""Monster""},""pet"":{""ref"":""Pet""}}}]}]}");
+            Animator anim = panel.transform.Find("Monster").GetComponent<Animator>();
+            string Model() => anim.avatar.name + " " + anim.runtimeAnimatorController.name + " "
+                + anim.transform.Find("body").gameObject.activeSelf + " " + anim.transform.Find("fur").gameObject.activeSelf;
+            Host.Program.Frames(new ConcurrentQueue<string>(new[] { "click Swap" }), 1, 0.02f);
+            Assert.Equal("pet pet False True", Model());
+            Host.Program.Frames(new ConcurrentQueue<string>(new[] { "click Swap" }), 1, 0.02f);
+            Assert.Equal("monster monster True False", Model());
+        }
+
+        [Fact]
+        public void DeviceClickOnAPrefabCityButtonShowsItsEffectEdgeForTheButtonDuration()
+        {
+            GameObject panel = Panel("City", @"{""type"":""GameObject"",""children"":[{""name"":""Shop"",""components"":[
+  {""type"":""UIButton"",""fields"":{""duration"":0.3,""onClick"":[{""target"":{""ref"":""Shop"",""type"":""UICityButtonController""},""methodName"":""OnButtonClick""}]}},
+  {""type"":""UICityButtonController"",""fields"":{""eff"":{""ref"":""Shop/Shine""}}}],
+  ""children"":[{""name"":""Shine"",""components"":[{""type"":""MeshRenderer"",""fields"":{""sharedMaterial"":{}}},{""type"":""EffectMoveTexture""}]}]}]}");
+            EffectMoveTexture eff = panel.GetComponentInChildren<EffectMoveTexture>();
+            Host.Program.Frames(new ConcurrentQueue<string>(new[] { "click Shop" }), 1, 0.02f);
+            GameLua.Steps(12);
+            Assert.True(eff.Is_edge);
+            GameLua.Steps(5);
+            Assert.False(eff.Is_edge);
+        }
+
+        [Fact]
+        public void PrefabHideCallbackCallsTheNamedMethodWhenItHides()
+        {
+            GameObject panel = Panel("Tip", @"{""type"":""GameObject"",""components"":[{""type"":""ClickProbe""}],""children"":[{""name"":""Tip"",""components"":[
+  {""type"":""UIHideInDelayTime"",""fields"":{""delayTime"":0.5,""onCallBack"":[{""target"":{""ref"":""""},""methodName"":""Hit""}]}}]}]}");
+            GameObject tip = panel.transform.Find("Tip").gameObject;
+            GameLua.Steps(20);
+            Assert.Equal((true, 0), (tip.activeSelf, panel.GetComponent<ClickProbe>().hits));
+            GameLua.Steps(10);
+            Assert.Equal((false, 1), (tip.activeSelf, panel.GetComponent<ClickProbe>().hits));
         }
 
         // ---- Home selection popup (UIEntitySelectCtrl) ----
