@@ -1,6 +1,6 @@
 // Small working replacement of NGUI's event side (library not present): UICamera, UIEventListener, buttons, sliders,
-// input, scroll/drag markers and UIDragDropItem. NGUI events are SendMessage calls on the touched object:
-// OnPress(bool), OnClick(), OnDragStart(), OnDrag(Vector2), OnDragEnd(). UICamera.Notify delivers one; a click
+// input, scroll/drag markers, camera dragging and UIDragDropItem. NGUI events are SendMessage calls on the touched
+// object: OnPress(bool), OnClick(), OnDragStart(), OnDrag(Vector2), OnDragEnd(). UICamera.Notify delivers one; a click
 // is Notify(go, "OnPress", true), Notify(go, "OnPress", false), Notify(go, "OnClick", null).
 using System.Collections.Generic;
 using UnityEngine;
@@ -195,8 +195,28 @@ public class UIDragScrollView : MonoBehaviour
 {
 }
 
+// On a drag target: while enabled, a drag of its object drags draggableCamera (set in a prefab: a UIDraggableCamera of
+// the prefab).
 public class UIDragCamera : MonoBehaviour
 {
+    public UIDraggableCamera draggableCamera;
+
+    void OnDrag(Vector2 delta)
+    {
+        if (enabled && draggableCamera != null)
+        {
+            draggableCamera.Drag(delta);
+        }
+    }
+}
+
+// A camera that a drag moves against the finger, so that what it shows follows the finger.
+public class UIDraggableCamera : MonoBehaviour
+{
+    public void Drag(Vector2 delta)
+    {
+        transform.localPosition -= new Vector3(delta.x, delta.y, 0f);
+    }
 }
 
 // Drag sequence: OnDragStart -> OnDragDropStart (the item leaves its collider/button/scroll view off),

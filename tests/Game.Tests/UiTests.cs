@@ -365,8 +365,9 @@ UI = { SkillLayer = { swapSkill = rec('swapSkill'), equipSkill = rec('equipSkill
 UIGuide = UIGuide or { IsSliderShow = function() return false end, SliderMoveOver = rec('SliderMoveOver') }
 UI = { UIGuide = { ShowManDownOver = function() calls[#calls + 1] = 'ShowManDownOver' map:PlayMapDownOver() end } }");
             GameObject target = Child(null, "Target");
-            target.AddComponent<UIDragCamera>();
+            UIDragCamera drag = target.AddComponent<UIDragCamera>();
             GameObject map = Child(target, "Map", new Vector3(0, 500, 0));
+            drag.draggableCamera = map.AddComponent<UIDraggableCamera>();
             UICenterOnDrag c = map.AddComponent<UICenterOnDrag>();
             c.Target = target.transform;
             c.ActorAndEffect = Child(null, "Actor", new Vector3(3, 500, 0));
@@ -377,12 +378,15 @@ UI = { UIGuide = { ShowManDownOver = function() calls[#calls + 1] = 'ShowManDown
         }
 
         [Fact]
-        public void MapDraggedPastThresholdSpringsToNextPageAndTellsLua()
+        public void DeviceDragOfTheMapSpringsBackOrPastThresholdTurnsThePageAndTellsLua()
         {
             UICenterOnDrag c = Map("GuideManager = { IsFinishGuideMan = function() return true end }");
             GameLua.Steps(1);
-            c.transform.localPosition = new Vector3(0, 620, 0);
-            GameLua.Steps(1);
+            Host.Program.Frames(new ConcurrentQueue<string>(new[] { "drag Target 0 -60" }), 3, 0.02f);
+            Assert.Equal(new Vector3(0, 560, 0), c.transform.localPosition);
+            GameLua.Steps(150);
+            Assert.Equal((1, new Vector3(0, 500, 0)), (c.curPage, c.transform.localPosition));
+            Host.Program.Frames(new ConcurrentQueue<string>(new[] { "drag Target 0 -150" }), 3, 0.02f);
             Assert.Equal(2, c.curPage);
             Assert.False(c.Target.GetComponent<UIDragCamera>().enabled);
             GameLua.Steps(150);
