@@ -225,10 +225,7 @@ namespace Game.Tests
             var hero = Dungeon.Start();
             Dungeon.Joystick();
             // the host's finger: under the UI camera a pixel is a unit, the joystick is right of and below the centre
-            Camera ui = GameObject.Find("UI Root/Camera").GetComponent<Camera>();
-            ui.transform.position = new Vector3(800, 200, -10);
-            ui.orthographic = true;
-            ui.orthographicSize = Screen.height / 2f;
+            GameLua.PixelUiCamera(new Vector3(800, 200, -10));
             var button = new GameObject("Button");
             button.transform.position = new Vector3(1100, 300, 0);
             button.AddComponent<BoxCollider>().size = new Vector3(40, 40, 1);

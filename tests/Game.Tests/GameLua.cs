@@ -68,6 +68,15 @@ namespace Game.Tests
             return results;
         }
 
+        /// <summary>The UI camera as the host's fingers meet it: orthographic at position, a screen pixel a unit.</summary>
+        public static void PixelUiCamera(Vector3 position)
+        {
+            Camera ui = GameObject.Find("UI Root/Camera").GetComponent<Camera>();
+            ui.transform.position = position;
+            ui.orthographic = true;
+            ui.orthographicSize = Screen.height / 2f;
+        }
+
         /// <summary>The host's device lines, each played out over the frames it takes.</summary>
         public static void Device(params string[] lines)
         {

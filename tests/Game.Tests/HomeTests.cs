@@ -273,10 +273,7 @@ return e == mgr:GetEntityByType(HOME_BUILD_TYPE.HBT_MINE), e.m_RunStatus == HOME
             Home();
             HomeEntity e = Restore("b3", 1, 7, 15, 15, 3);
             // a button over the building, under the UI camera where a pixel is a unit
-            Camera ui = GameObject.Find("UI Root/Camera").GetComponent<Camera>();
-            ui.transform.position = new Vector3(1000, 0, -10);
-            ui.orthographic = true;
-            ui.orthographicSize = 360;
+            GameLua.PixelUiCamera(new Vector3(1000, 0, -10));
             var button = new GameObject("Button");
             button.transform.position = new Vector3(968, 31, 0);
             button.AddComponent<BoxCollider>();

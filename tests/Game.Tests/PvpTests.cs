@@ -238,10 +238,7 @@ end";
             Lua("setup('p', 'p1', PVXActorType.Player, true, 1) setup('e', 'e1', PVXActorType.Player, false, 2)");
             new GameObject("input").AddComponent<PVXInput>();
             // the host's finger: under the UI camera a pixel is a unit, the joystick below the centre, a button above it
-            Camera ui = GameObject.Find("UI Root/Camera").GetComponent<Camera>();
-            ui.transform.position = new Vector3(1000, 200, -10);
-            ui.orthographic = true;
-            ui.orthographicSize = Screen.height / 2f;
+            GameLua.PixelUiCamera(new Vector3(1000, 200, -10));
             new GameObject("Button").AddComponent<BoxCollider>().transform.position = new Vector3(1000, 300, 0);
             GameLua.Device("touch 640 460");
             Assert.Equal("Idle", State(p));
@@ -249,7 +246,7 @@ end";
             GameLua.Device(FormattableString.Invariant($"touch {enemy.x} {enemy.y}"));
             Assert.Same(e.gameObject, p.m_target);
             Assert.Equal("Pursuit", State(p));
-            Joystick();
+            Dungeon.Joystick();
             Lua("LevelBattle.getInstance().PVX_BATTLE = true");
             Host.Program.Frames(new ConcurrentQueue<string>(new[] { "drag Joystick 0 40" }), 1, 0.02f);
             Assert.Equal("MoveJoy", State(p));
@@ -520,27 +517,6 @@ end";
         }
 
         // The battle screen's joystick (an NGUI widget far off to the side) and the "InputManagerOf" helper.
-        static GameObject Joystick()
-        {
-            new GameObject("InputManagerOf");
-            var go = new GameObject("Joystick");
-            go.SetActive(false);
-            go.transform.position = new Vector3(1000, 0, 0);
-            go.AddComponent<BoxCollider>().size = new Vector3(400, 400, 1);
-            var joy = go.AddComponent<UISimpleJoystick>();
-            Func<string, GameObject> part = n => { var c = new GameObject(n); c.transform.SetParent(go.transform, false); return c; };
-            joy.JoystickBase = part("Base").transform;
-            joy.Stick = part("Stick").transform;
-            joy.JoyStickRot = part("Rot").transform;
-            joy.AniStick = part("Ani").AddComponent<Animator>();
-            joy.AniStick.gameObject.AddComponent<AnimationEventLisiener>();
-            joy.StickAttack = part("Attack");
-            joy.objImpedimentSec = part("Sec");
-            go.SetActive(true);
-            GameLua.Steps(1);
-            return go;
-        }
-
         static GameObject Model(string name, float x, float z)
         {
             var go = new GameObject(name);
