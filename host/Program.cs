@@ -16,7 +16,8 @@
 // four frames to X2,Y2 and lifts there; "pinch X Y FROM TO" puts two fingers FROM pixels apart on a level
 // line centred at X,Y and moves them over four frames until they are TO apart (apart zooms in), then lifts.
 // While a finger is down, UICamera.hoveredObject is the UI object under it: the dragged object during a drag, and
-// for a touch or pinch the collider that the UI camera's ray meets on the camera's layer, else null.
+// for a touch or pinch the collider that the UI camera's ray meets on the camera's layer (UI, as in an NGUI scene),
+// else null.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -93,6 +94,7 @@ namespace Host
             uiRoot.SetActive(false);
             UnityEngine.Object.DontDestroyOnLoad(uiRoot);
             var camera = Child(uiRoot, "Camera");
+            uiRoot.layer = camera.layer = LayerMask.NameToLayer("UI");
             camera.AddComponent<Camera>();
             camera.AddComponent<UICamera>();
             camera.AddComponent<AudioSource>();

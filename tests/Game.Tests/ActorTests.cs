@@ -91,6 +91,7 @@ namespace Game.Tests
         {
             new GameObject("InputManagerOf");
             var go = new GameObject("Joystick");
+            go.layer = LayerMask.NameToLayer("UI");
             go.SetActive(false);
             go.transform.position = new Vector3(1000, 0, 0);
             go.AddComponent<BoxCollider>().size = new Vector3(400, 400, 1);
@@ -224,9 +225,13 @@ namespace Game.Tests
         {
             var hero = Dungeon.Start();
             Dungeon.Joystick();
-            // the host's finger: under the UI camera a pixel is a unit, the joystick is right of and below the centre
+            // the host's finger: under the UI camera a pixel is a unit, the joystick is right of and below the centre;
+            // a world trigger (Default layer) lies on the UI camera's rays in front of the UI
             GameLua.PixelUiCamera(new Vector3(800, 200, -10));
+            var trigger = new GameObject("DetectArea").AddComponent<BoxCollider>();
+            (trigger.isTrigger, trigger.size, trigger.transform.position) = (true, new Vector3(2000, 2000, 1), new Vector3(800, 200, -5));
             var button = new GameObject("Button");
+            button.layer = LayerMask.NameToLayer("UI");
             button.transform.position = new Vector3(1100, 300, 0);
             button.AddComponent<BoxCollider>().size = new Vector3(40, 40, 1);
             Host.Program.Frames(new System.Collections.Concurrent.ConcurrentQueue<string>(new[] { "drag Joystick 30 0" }), 1, 0.02f);

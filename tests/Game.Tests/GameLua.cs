@@ -1,5 +1,5 @@
 // Test helper: a fresh engine with the game's kept objects (GameApp, AssetManager, LuaManager and
-// "UI Root/Camera"), where LuaManager.Start makes the Lua state, opens the libraries and binds every
+// "UI Root/Camera" on the UI layer), where LuaManager.Start makes the Lua state, opens the libraries and binds every
 // wrap through LuaBinder, as the program does; then test Lua runs in that state.
 using System;
 using KeraLua;
@@ -27,6 +27,7 @@ namespace Game.Tests
             var uiRoot = new GameObject("UI Root");
             var camera = new GameObject("Camera");
             camera.transform.SetParent(uiRoot.transform, false);
+            uiRoot.layer = camera.layer = LayerMask.NameToLayer("UI");
             camera.AddComponent<Camera>();
             UnityEngine.Object.DontDestroyOnLoad(uiRoot);
             EngineLoop.Step(0.02f);

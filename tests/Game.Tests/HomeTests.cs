@@ -275,6 +275,7 @@ return e == mgr:GetEntityByType(HOME_BUILD_TYPE.HBT_MINE), e.m_RunStatus == HOME
             // a button over the building, under the UI camera where a pixel is a unit
             GameLua.PixelUiCamera(new Vector3(1000, 0, -10));
             var button = new GameObject("Button");
+            button.layer = LayerMask.NameToLayer("UI");
             button.transform.position = new Vector3(968, 31, 0);
             button.AddComponent<BoxCollider>();
             GameLua.Device("touch 608 391");
