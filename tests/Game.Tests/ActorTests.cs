@@ -230,10 +230,7 @@ namespace Game.Tests
             GameLua.PixelUiCamera(new Vector3(800, 200, -10));
             var trigger = new GameObject("DetectArea").AddComponent<BoxCollider>();
             (trigger.isTrigger, trigger.size, trigger.transform.position) = (true, new Vector3(2000, 2000, 1), new Vector3(800, 200, -5));
-            var button = new GameObject("Button");
-            button.layer = LayerMask.NameToLayer("UI");
-            button.transform.position = new Vector3(1100, 300, 0);
-            button.AddComponent<BoxCollider>().size = new Vector3(40, 40, 1);
+            GameLua.UiButton(new Vector3(1100, 300, 0)).size = new Vector3(40, 40, 1);
             Host.Program.Frames(new System.Collections.Concurrent.ConcurrentQueue<string>(new[] { "drag Joystick 30 0" }), 1, 0.02f);
             Assert.Equal(ActionType.MoveJoy, hero.getCurStatusType());
             Host.Program.Frames(new System.Collections.Concurrent.ConcurrentQueue<string>(), 2, 0.02f);

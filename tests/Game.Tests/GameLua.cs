@@ -78,6 +78,15 @@ namespace Game.Tests
             ui.orthographicSize = Screen.height / 2f;
         }
 
+        /// <summary>A button's collider on the UI layer at position, where the UI camera's ray under a finger meets it.</summary>
+        public static BoxCollider UiButton(Vector3 position)
+        {
+            var button = new GameObject("Button");
+            button.layer = LayerMask.NameToLayer("UI");
+            button.transform.position = position;
+            return button.AddComponent<BoxCollider>();
+        }
+
         /// <summary>The host's device lines, each played out over the frames it takes.</summary>
         public static void Device(params string[] lines)
         {

@@ -274,10 +274,7 @@ return e == mgr:GetEntityByType(HOME_BUILD_TYPE.HBT_MINE), e.m_RunStatus == HOME
             HomeEntity e = Restore("b3", 1, 7, 15, 15, 3);
             // a button over the building, under the UI camera where a pixel is a unit
             GameLua.PixelUiCamera(new Vector3(1000, 0, -10));
-            var button = new GameObject("Button");
-            button.layer = LayerMask.NameToLayer("UI");
-            button.transform.position = new Vector3(968, 31, 0);
-            button.AddComponent<BoxCollider>();
+            GameObject button = GameLua.UiButton(new Vector3(968, 31, 0)).gameObject;
             GameLua.Device("touch 608 391");
             Assert.NotEqual(HOME_CLICK_STATUS.HBS_SELECTED, e.m_ClickStatus);
             button.SetActive(false);

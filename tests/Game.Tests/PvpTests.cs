@@ -239,9 +239,7 @@ end";
             new GameObject("input").AddComponent<PVXInput>();
             // the host's finger: under the UI camera a pixel is a unit, the joystick below the centre, a button above it
             GameLua.PixelUiCamera(new Vector3(1000, 200, -10));
-            var button = new GameObject("Button");
-            button.layer = LayerMask.NameToLayer("UI");
-            button.AddComponent<BoxCollider>().transform.position = new Vector3(1000, 300, 0);
+            GameLua.UiButton(new Vector3(1000, 300, 0));
             GameLua.Device("touch 640 460");
             Assert.Equal("Idle", State(p));
             Vector3 enemy = Camera.main.WorldToScreenPoint(e.transform.position + Vector3.up);
