@@ -143,6 +143,8 @@ public class AssetBundleManager : Singleton<AssetBundleManager>
         if (null == ret)
         {
             GameLogger.Log("[AssetBundleManager]:__GetAsset() : ab name:" + resName + " has not object:" + fileName);
+            ab.Unload(true);
+            __UnloadDependences(resExtName);
             return null;
         }
         m_AssetBundle_Dict[resExtName] = new ABObjRef(ret,ab);
@@ -475,6 +477,8 @@ public class AssetBundleManager : Singleton<AssetBundleManager>
         if (null == abr.asset)
         {
             GameLogger.LogError("[AssetBundleManager]:__GetAssetAsync() error: ab name:" + resName + " has not object:" + fileName);
+            yarg.m_AB.Unload(true);
+            __UnloadDependences(resExtName);
             m_IsLoading = false;
             yield break;
         }
