@@ -223,6 +223,11 @@ public class AssetLoader : MonoBehaviour
     /// </summary>
     public void OnLoadedAsset(string assetName, Object asset)
     {
+        if (!IsInWaitLoadedList(assetName))
+        {
+            AssetManager.Instance.UnloadAsset(assetName);
+            return;
+        }
         m_WaitLoaded_List.RemoveAll(it => it.CompareTo(assetName) == 0);
         m_Asset_Dict[assetName] = asset;
 
@@ -366,6 +371,8 @@ public class AssetLoader : MonoBehaviour
         }
         m_Asset_Dict.Clear();
         m_AssetInfo_Dict.Clear();
+        m_WaitLoaded_List.Clear();
+        m_CallBack_Dict.Clear();
     }
 
     void OnDestroy()
