@@ -28,8 +28,8 @@ public class AssetManager : MonoBehaviour
     private static AssetManager __Instance;
 
     /// <summary>
-    /// An entry appears only after a load completes. Only cache hits in LoadAsset raise refCount;
-    /// callbacks fired on completion do not.
+    /// An entry appears only after a load succeeds. Cache hits in LoadAsset raise refCount, and
+    /// each callback merged into one load counts as a reference when it completes.
     /// </summary>
     public Dictionary<string, ObjRefCount> m_AssetObj_Dict = new Dictionary<string, ObjRefCount>();
     public List<string> m_WaitingAssets = new List<string>();
@@ -181,6 +181,13 @@ public class AssetManager : MonoBehaviour
     /// <param name="error"></param>
     public void OnLoadAsset(string assetPath, Object asset, AssetRequest request, string error)
     {
+        if (string.IsNullOrEmpty(error) == false || asset == null)
+        {
+            Debug.LogError("[AssetManager]: OnLoadAsset() error : " + assetPath + " " + error);
+            DoCallback(assetPath, null);
+            return;
+        }
+
         if (m_AssetObj_Dict.ContainsKey(assetPath) == true)
         {
             // The duplicate object is not counted, but the pending callbacks still run so their
@@ -192,7 +199,12 @@ public class AssetManager : MonoBehaviour
 
         // The cache entry is added before callbacks run, so a callback that reloads the same path
         // takes the cache branch.
-        m_AssetObj_Dict.Add(assetPath, new ObjRefCount(asset));
+        ObjRefCount newObjrc = new ObjRefCount(asset);
+        if (m_Callback_Dict.ContainsKey(assetPath) == true && m_Callback_Dict[assetPath] != null)
+        {
+            newObjrc.refCount += m_Callback_Dict[assetPath].GetInvocationList().Length - 1;
+        }
+        m_AssetObj_Dict.Add(assetPath, newObjrc);
         DoCallback(assetPath, asset);
     }
 

@@ -93,7 +93,7 @@ namespace Game.Tests
             Assert.Equal(1, Dependency("dependencies/atlas.ab"));
 
             UnityEngine.Object.DestroyImmediate(a.gameObject);
-            Assert.True(panel != null);
+            Assert.True(panel != null && (UnityEngine.Object)r[1] != null);
             UnityEngine.Object.DestroyImmediate(b.gameObject);
             Assert.True(panel == null);
             Assert.Equal(0, Dependency("dependencies/atlas.ab"));
