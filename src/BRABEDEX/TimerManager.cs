@@ -16,12 +16,13 @@ namespace BRABEDEX
 
         }
 		/// <summary>
-		/// Environment.TickCount is in milliseconds, so 12345 ms becomes 12.345 seconds.
+		/// Seconds elapsed on a monotonic clock started when this class is first used.
 		/// </summary>
 		public static float GetSystemTime()
 		{
-			return Environment.TickCount/1000.0f;
+			return (float)s_Clock.Elapsed.TotalSeconds;
 		}
+		static readonly System.Diagnostics.Stopwatch s_Clock = System.Diagnostics.Stopwatch.StartNew();
 		public void Start()
 		{
 		}
@@ -151,7 +152,7 @@ namespace BRABEDEX
                 // Flagged timers are removed after the loop because removing from a List inside
                 // its own foreach throws.
                 List<LoopTimeEvent> tempL = new List<LoopTimeEvent>();
-                foreach( LoopTimeEvent t in m_LoopTimerList)
+                foreach( LoopTimeEvent t in m_LoopTimerList.ToArray())
 				{
 					t.Update(time);
                     if (t.m_bDel)
