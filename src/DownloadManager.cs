@@ -222,10 +222,10 @@ public class DownloadManager : MonoBehaviour
 
     IEnumerator RealStart()
     {
+        yield return ClearUserFolder();
+
         // 拷贝资源文件夹到安装目录 
         yield return CopyRes2UserFolder();
-
-        yield return ClearUserFolder();
 
         while (!m_DownInfo.IsFinished)
         {
@@ -1132,18 +1132,21 @@ public class DownloadManager : MonoBehaviour
         else
         {
             float delta = (num - curVal) / 10;
-            TimerManager.self.AddOneTimer(0.01f, delegate (object[] args)
-            {
-                __RealSetProgress(curVal +=  delta, info);
-                if (curVal < num)
-                {
-                    TimerManager.self.AddOneTimer(0.01f, delegate (object[] args2)
-                    {
-                        __RealSetProgress(curVal += delta, info);
-                    });
-                }
-            });
+            __StepProgress(curVal, num, delta, info);
         }
+    }
+
+    private void __StepProgress(float curVal, float num, float delta, string info)
+    {
+        TimerManager.self.AddOneTimer(0.01f, delegate (object[] args)
+        {
+            curVal = Mathf.Min(curVal + delta, num);
+            __RealSetProgress(curVal, info);
+            if (curVal < num)
+            {
+                __StepProgress(curVal, num, delta, info);
+            }
+        });
     }
     void __RealSetProgress(float num, string info)
     {

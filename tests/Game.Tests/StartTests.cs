@@ -140,6 +140,8 @@ namespace Game.Tests
             Start(false, url, "click " + Dialog + "/OK");
             RunUntil(() => GameObject.Find("UI Root/Camera/Texture") == null && Lua("Report") != null && Lua("Report")[1] != null);
             Assert.Equal(new object[] { "Init,Main", true }, Lua("Report"));
+            UILabel percent = GameObject.Find("UI Root/Camera").transform.Find("Loading4Update/Percent").GetComponent<UILabel>();
+            RunUntil(() => percent.text == "100.00%");
             Assert.StartsWith("0.5MB resources", DialogText);
             Assert.Contains("3.3.9_pdxandroid.zip", Fetched());
             Assert.Equal(GlobalDefine.VersionCode, PlayerPrefs.GetInt("VersionCode"));
