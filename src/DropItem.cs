@@ -164,9 +164,13 @@ public class DropItem : MonoBehaviour
         {
             _animPickEnd = false;
             Invoke("resetAnim", _aniTime);
-            _box.GetComponent<NcCurveAnimation>().ResetAnimation();
-            _box.FindChild("box").GetComponent<NcCurveAnimation>().ResetAnimation();
-            _shadow.gameObject.SetActive(false);
+            if (_box != null)
+            {
+                _box.GetComponent<NcCurveAnimation>().ResetAnimation();
+                _box.FindChild("box").GetComponent<NcCurveAnimation>().ResetAnimation();
+            }
+            if (_shadow != null)
+                _shadow.gameObject.SetActive(false);
             _time = 0;
             _startPos = transform.position;
             _bPacking = true;
