@@ -174,6 +174,11 @@ public class FSMMonster : FSMActor
 				}
 				return;
 			}
+			else if(m_finish || m_error)
+			{
+				fsm.SwitchState(fsm.m_arrState[0]);
+				return;
+			}
 			
 		}
 
