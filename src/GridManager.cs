@@ -185,6 +185,7 @@ public class GridManager : MonoBehaviour
         yield return new WaitForSeconds(0.1f);
         SetGridsPosition();
         SetGridsAlpha(0.0f);
+        IsInited = true;
         yield return new WaitForSeconds(0.1f);
         HomeEntityManager.Instance.OnGridMngInited();
     }
