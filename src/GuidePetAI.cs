@@ -351,7 +351,7 @@ public class GuildBossAI : BaseAI
             return;
         }
 
-        PlayerController player = (PlayerController)ownerActor;
+        PlayerController player = ownerActor as PlayerController;
 
         if (player != null)
         {
