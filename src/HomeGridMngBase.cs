@@ -36,15 +36,15 @@ public class HomeGridMngBase<T> : MonoBehaviour where T :MonoBehaviour
 	// trigger when destory 
 	void OnDestroy()
 	{
- 		//回调lua注册的析构函数
-		if(m_OnDestroyFunc != null)
-			m_OnDestroyFunc.Call();
-		// Lua may already be shut down when the scene closes; the destroy callback above still
-		// runs.
+		// Lua may already be shut down when the scene closes; the destroy callback below is
+		// skipped then.
 		if(null == LuaFramework.LuaManager.Instance || null == LuaManager.Instance.Lua)
 		{
 			return ;
 		}
+ 		//回调lua注册的析构函数
+		if(m_OnDestroyFunc != null)
+			m_OnDestroyFunc.Call();
 		//使对应栈的LUA脚本无效
 		LuaTable module = LuaManager.Instance.Lua.GetTable("LuaObjGenerate", true);
         LuaFunction func = module.GetLuaFunction("RemoveObj");
