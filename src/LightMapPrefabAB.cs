@@ -67,6 +67,7 @@ public class LightMapPrefabAB : MonoBehaviour
             }
 
             terrain.lightmapIndex = nIndex;
+            terrain.lightmapScaleOffset = terrainRendererInfo.lightmapOffsetScale;
         }
 
 
@@ -95,6 +96,7 @@ public class LightMapPrefabAB : MonoBehaviour
             }
 
             e.renderer.lightmapIndex = nIndex;
+            e.renderer.lightmapScaleOffset = e.lightmapOffsetScale;
         }
 
         // The whole array is assigned at the end. The indices set above point into this array, so
@@ -135,6 +137,12 @@ public class LightMapPrefabAB : MonoBehaviour
 
 
         terrain = GetComponentInChildren<Terrain>();
+
+        // A terrain with an index of -1 is not lightmapped, so it is not recorded either.
+        if (terrain != null && terrain.lightmapIndex == -1)
+        {
+            terrain = null;
+        }
 
         if (terrain != null)
         {
