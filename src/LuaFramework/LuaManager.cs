@@ -279,7 +279,10 @@ namespace LuaFramework {
 
             // The response text is stored whether or not the request failed.
             string response = request.downloadHandler.text;
-            CustomApi.s_http_reponses[req.reqid] = response;
+            lock (CustomApi.s_http_reponses)
+            {
+                CustomApi.s_http_reponses[req.reqid] = response;
+            }
         }
 
         public void HttpGet(HttpRequest req)
