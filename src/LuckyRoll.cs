@@ -297,9 +297,9 @@ public class LuckyRoll : MonoBehaviour
                 endingTimer += Time.deltaTime;
 
                 // Step size from frame time measured against 33 ms. A 16.7 ms frame moves about
-                // 0.4°. Frames of about 30 ms or more move 1°. Frames under about 6.6 ms do not
-                // move the wheel.
-                float speedByTime = SmoothStep(0.2f, 0.9f, Time.deltaTime /0.033f);
+                // 0.56°. Frames of about 30 ms or more move 1°. Shorter frames move in proportion
+                // to their length.
+                float speedByTime = Mathf.Max(SmoothStep(0.2f, 0.9f, Time.deltaTime /0.033f), Mathf.Min(1f, Time.deltaTime / (0.9f * 0.033f)));
                 
                 // eulerAngles.z is in 0–360. When the target is negative, angles above 179.9 are
                 // shifted into its signed range.

@@ -391,13 +391,13 @@ return e == mgr:GetEntityByType(HOME_BUILD_TYPE.HBT_MINE), e.m_RunStatus == HOME
             return go;
         }
 
-        static int Spin(LuckyRoll w, int id)
+        static int Spin(LuckyRoll w, int id, float frameTime = 1 / 60f)
         {
             GameLua.Run("spin(" + id + ")");
             int frames = 0;
-            while (w.Rolling && frames++ < 1000)
+            while (w.Rolling && frames++ < 1000 / (60 * frameTime))
             {
-                GameLua.Steps(1, 1 / 60f);
+                GameLua.Steps(1, frameTime);
             }
             return frames;
         }
@@ -413,6 +413,16 @@ return e == mgr:GetEntityByType(HOME_BUILD_TYPE.HBT_MINE), e.m_RunStatus == HOME
             System.Threading.Thread.Sleep(600);
             GameLua.Steps(1);
             Assert.Equal(true, GameLua.Run("return won")[0]);
+        }
+
+        [Fact]
+        public void LuckyWheelAlsoStopsOnTheGivenSectorAtAHighFrameRate()
+        {
+            GameLua.Start("function spin(id) local w = UnityEngine.GameObject.Find('LuckyRoll'):GetComponent('LuckyRoll') w:Roll(id) end");
+            LuckyRoll w = Wheel();
+            Spin(w, 3, 1 / 200f);
+            Assert.False(w.Rolling);
+            Assert.InRange(w.transform.Find("RollContainer/Middle").localEulerAngles.z, 112.5f - 7.8f, 112.5f + 23.8f);
         }
 
         [Fact]
