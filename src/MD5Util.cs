@@ -39,7 +39,7 @@ public class MD5Util
 	{
 		try
 		{
-			FileStream fs = new FileStream(file, FileMode.Open);
+			FileStream fs = new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
 			MD5 md5 = new MD5CryptoServiceProvider();
 			byte[] retVal = md5.ComputeHash(fs);
 			fs.Close();
