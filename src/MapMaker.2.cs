@@ -1597,7 +1597,7 @@ public class MapMaker : MonoBehaviour
                     break;
                 }
             }
-            if (newmr.m_RoomType != RoomType.NormalRoom)
+            if (newmr.m_RoomType != RoomType.NormalRoom || newmr.isChecked)
             {
                 return null;
             }
@@ -1814,14 +1814,13 @@ public class MapMaker : MonoBehaviour
 
     public void SaveMap()
     {
-        // save_room_total is the room table id count, not the number of nodes written.
-        int roomTableIdListTotal = m_RoomTableIdList.Count;
-        MyPlayerPrefs.SetInt("save_room_total", roomTableIdListTotal);
-        // The map rotation is saved on its own because node positions are stored unrotated.
-        MyPlayerPrefs.SetFloat("save_scene_rotation_angle", m_SceneRotationAngle);
-
         int iCount = 0;
         IterNodeSave(m_nodeRoot, ref iCount);
+
+        // save_room_total is the number of nodes written, which RestoreMap reads back.
+        MyPlayerPrefs.SetInt("save_room_total", iCount);
+        // The map rotation is saved on its own because node positions are stored unrotated.
+        MyPlayerPrefs.SetFloat("save_scene_rotation_angle", m_SceneRotationAngle);
 
         SaveRoomTableIdList();
 
@@ -1915,8 +1914,7 @@ public class MapMaker : MonoBehaviour
 
         // 恢复 MapNode 数据        
         List<MapNode> tmpMapNodeList = new List<MapNode>();
-        // Reads as many nodes as the saved room total, so it relies on every listed room having
-        // been saved as a node.
+        // Reads as many nodes as the saved room total, which is the number of nodes SaveMap wrote.
         for (int i = 0; i < size; i++)
         {
             MapNode node = new MapNode();

@@ -45,9 +45,16 @@ namespace Game.Tests
             ["Config/Design/Level/Room/T/NormalRoom/N"] = @"{""type"":""DataRoom"",""fields"":{""m_mapRoomPath"":""N"",""m_spawnPoint"":[
                 {""m_sign"":""Monster"",""m_position"":[2,0,1],""m_rotation"":[0,0,0],""m_PointId"":4,""m_MonsterId"":31}]}}",
             ["Config/Design/Level/Room/T/NormalRoom/D"] = @"{""type"":""DataRoom"",""fields"":{""m_mapRoomPath"":""D""}}",
+            ["Config/Design/Level/Room/T/ChallengeRoom/C"] = @"{""type"":""DataRoom"",""fields"":{""m_mapRoomPath"":""C""}}",
+            ["Config/Design/Level/Room/T/BoosRoom/X"] = @"{""type"":""DataRoom"",""fields"":{""m_mapRoomPath"":""X""}}",
+            ["Config/Design/Level/Room/T/NormalRoom/B"] = @"{""type"":""DataRoom"",""fields"":{""m_mapRoomPath"":""B""}}",
             ["Config/Level/MapRoom/R"] = Template("T/Rm", "ReadyRoom", "[0,0,5],\"m_rotation\":[0,180,0]"),
             ["Config/Level/MapRoom/N"] = Template("T/Nm", "NormalRoom", "[0,0,-5],\"m_rotation\":[0,0,0]},{\"m_position\":[0,0,5],\"m_rotation\":[0,180,0]"),
             ["Config/Level/MapRoom/D"] = Template("T/Dm", "NormalRoom", "[0,0,-5],\"m_rotation\":[0,0,0]"),
+            ["Config/Level/MapRoom/C"] = Template("T/Cm", "ChallengeRoom", "[0,0,-5],\"m_rotation\":[0,0,0]},{\"m_position\":[0,0,5],\"m_rotation\":[0,180,0]"),
+            ["Config/Level/MapRoom/X"] = Template("T/Xm", "BoosRoom", "[0,0,-5],\"m_rotation\":[0,0,0]"),
+            // B is too big to fit next to any room.
+            ["Config/Level/MapRoom/B"] = Template("T/Bm", "NormalRoom", "[0,0,-5],\"m_rotation\":[0,0,0]},{\"m_position\":[0,0,5],\"m_rotation\":[0,180,0]").Replace("9.8,2,9.8", "30,2,30"),
             ["Arts/Level/Room/T/Rm"] = Prefab("Rm", "[0,0,5],\"rotation\":[0,180,0]"),
             ["Arts/Level/Room/T/Nm"] = Prefab("Nm", "[0,0,-5]},{\"name\":\"J1\",\"position\":[0,0,5],\"rotation\":[0,180,0]"),
             ["Arts/Level/Room/T/Dm"] = Prefab("Dm", "[0,0,-5]"),
@@ -254,6 +261,19 @@ namespace Game.Tests
             Assert.Equal(new object[] { 2.0, 1.0 }, GameLua.Run("return calls.reset, calls.done"));
             Assert.Equal(502, MapScene.Maker.m_nodeRoot.m_children[0].m_mapRoom.m_MapRoomId);
             Assert.Null(GameObject.Find("map2"));
+        }
+
+        [Fact]
+        public void ChallengeRoomWhoseOnlyNormalRoomNeverFitsEndsTheTryAndTheFloorIsRetried()
+        {
+            MapScene.Start("Battle.resetMapData = function(n) calls.reset = n; " + MapScene.Lists + " end");
+            GameLua.Run(MapScene.Lists + @"mm.m_GeneraterPointDirctory = {'T/ReadyRoom/R', 'T/ChallengeRoom/C', 'T/BoosRoom/X', 'T/NormalRoom/B'}
+                mm.m_GeneraterRoomStyleIdList = {501, 505, 506, 507}
+                mm.m_RoomTableIdList = {9001, 9005, 9006, 9007}
+                mm:LoadMap(function() calls.done = calls.done + 1 end)");
+            MapScene.Until("calls.done > 0");
+            Assert.Equal(new object[] { 2.0, 1.0 }, GameLua.Run("return calls.reset, calls.done"));
+            Assert.Equal(502, MapScene.Maker.m_nodeRoot.m_children[0].m_mapRoom.m_MapRoomId);
         }
 
         [Fact]
