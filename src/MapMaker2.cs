@@ -138,6 +138,8 @@ public class MapMaker2 : MonoBehaviour
 
     private int m_getChildNodeNum2 = 0;
 
+    private bool m_isGenerateGiveUp = false;
+
     #region test
     public string starttime = string.Empty;
     public string endingtime = string.Empty;
@@ -246,6 +248,8 @@ public class MapMaker2 : MonoBehaviour
         m_getChildNodeNum.Clear();
 
         m_getChildNodeNum2 = 0;
+
+        m_isGenerateGiveUp = false;
     }
 
     /// <summary>
@@ -340,6 +344,9 @@ public class MapMaker2 : MonoBehaviour
         // Unity's overloaded == makes a destroyed component compare equal to null, so this stops
         // if the object was destroyed during Make.
         if (null == this)
+            return;
+
+        if (m_isGenerateGiveUp)
             return;
 
         loader = gameObject.GetComponent<AssetLoader>();
@@ -911,6 +918,7 @@ public class MapMaker2 : MonoBehaviour
     public MapNode Make()
     {
         m_nodeCount = 0;
+        m_isGenerateGiveUp = false;
 
         m_listMapRoomTest.Clear();
         
@@ -1126,6 +1134,7 @@ public class MapMaker2 : MonoBehaviour
 
                     if (null != m_delegateLoadMap)
                     {
+                        m_isGenerateGiveUp = true;
                         GameObject gameObject = GameObject.Find("map1");
                         if (gameObject)
                             Destroy(gameObject);
@@ -1147,8 +1156,8 @@ public class MapMaker2 : MonoBehaviour
 	}
 
     /// <summary>
-    /// Picks one node with more than one join point at random, removes it with its subtree, and
-    /// recounts. If no node is picked, m_AvailablePoint = 0 stops Generate.
+    /// Picks one non-root node with more than one join point at random, removes it with its
+    /// subtree, and recounts. If no node is picked, m_AvailablePoint = 0 stops Generate.
     /// </summary>
     public void FlashBackProcess()
     {
@@ -1252,13 +1261,13 @@ public class MapMaker2 : MonoBehaviour
     }
 
     /// <summary>
-    /// Has to use the same filter as FlashBack, more than one join point, so the random index
-    /// matches exactly one node.
+    /// Has to use the same filter as FlashBack, more than one join point and not the root, so the
+    /// random index matches exactly one node.
     /// </summary>
     public void RandomFlashBackDeleteNode(MapNode node)
     {
         List<RoomJoinPoint> joinpoint = new List<RoomJoinPoint>(node.m_mapRoom.m_joinPoints);
-        if (joinpoint.Count > 1)
+        if (joinpoint.Count > 1 && node.m_parentJoin != null)
         {
             FlashBackAvailableNodeCount++;
         }
@@ -1280,7 +1289,7 @@ public class MapMaker2 : MonoBehaviour
         }
 
         List<RoomJoinPoint> joinpoint = new List<RoomJoinPoint>(node.m_mapRoom.m_joinPoints);
-        if (joinpoint.Count > 1)
+        if (joinpoint.Count > 1 && node.m_parentJoin != null)
         {
             if (FlashBackAvailableNodeCount == count)
             {
@@ -1576,17 +1585,17 @@ public class MapMaker2 : MonoBehaviour
     /// </summary>
     public void SaveMap()
     {
-        int roomTotal = m_RoomTableIdList.Count;
+        int iCount = 0;
+        // Numbers the nodes in pre-order, so the root is saved at index 0 and restored as the
+        // root.
+        IterNodeSave(m_nodeRoot, ref iCount);
+
+        int roomTotal = iCount;
 
         //保存此次地图的情况（共有多少个房间）
         MyPlayerPrefs.SetInt("save_room_total", roomTotal);
 
         MyPlayerPrefs.SetFloat("save_scene_rotation_angle", m_SceneRotationAngle);
-
-        int iCount = 0;
-        // Numbers the nodes in pre-order, so the root is saved at index 0 and restored as the
-        // root.
-        IterNodeSave(m_nodeRoot, ref iCount);
         SaveRoomTableIdList();
     }
 
@@ -1974,7 +1983,7 @@ public class MapMaker2 : MonoBehaviour
 
     public bool IsGenerateSuccess()
     {
-        bool bSuccess = m_nodeCount == m_listMapRoomTest.Count;
+        bool bSuccess = m_nodeCount == m_roomCount;
 
         return bSuccess;
     }
