@@ -30,8 +30,10 @@ public class MonsterDetectArea : MonoBehaviour
 
         Actor actor = c.gameObject.GetComponent<Actor>();
 
-        // Pets and actors of the same camp never trigger aggro.
-        if (actor && actor.m_actorType != ActorType.Pet && actor.m_actorCamp != m_controller.m_actorCamp)
+        // Pets and actors of the same camp never trigger aggro. An active monster keeps its target;
+        // one given a target by its leader is still activated here.
+        if (actor && actor.m_actorType != ActorType.Pet && actor.m_actorCamp != m_controller.m_actorCamp
+            && (m_controller.m_target == null || !m_controller.m_bFirstActive))
         {
             m_controller.SetTarget(c.gameObject);
             // Widening to the pursuit distance makes the target go further to leave. doFallback
