@@ -124,7 +124,10 @@ public class PVXActionAttack:PVXActionMoveBase
                     return;
                 }
                 // Once the move window has passed, the joystick destination is cleared.
-                m_destination = Vector3.zero;
+                if (m_curTime > m_moveEndTime)
+                {
+                    m_destination = Vector3.zero;
+                }
             }
             else
             {
