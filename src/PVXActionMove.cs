@@ -76,7 +76,10 @@ public class PVXActionMove : PVXActionMoveBase
     public override void playAnim()
     {
         base.playAnim();
-        m_masterActor.m_animator.Play("run", -1, 0.0f);
+        if (m_masterActor.m_animator != null)
+        {
+            m_masterActor.m_animator.Play("run", -1, 0.0f);
+        }
     }
 
     private void resetPath()
