@@ -83,7 +83,7 @@ public class PVXActionPursuit : PVXActionMoveBase
     {
         if (path == null || path.error) { 
         
-            // m_path stays null, so the actor holds still until the next re-plan.
+            // m_path stays null, so doUpdate ends the pursuit in Idle.
             m_error = true;
         }
         else{ 
@@ -142,6 +142,9 @@ public class PVXActionPursuit : PVXActionMoveBase
             resetPath();
             return;
         }else if(m_path == null){
+             if (m_error) {
+                 m_masterActor.transSelfAction(PVXActionType.Idle);
+             }
              return;
         }
 
