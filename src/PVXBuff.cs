@@ -19,6 +19,7 @@ public class PVXBuff
     string m_buffPoint = null;      // Buff绑点
     string m_buffEffPath = null;    // Buff特效路径
     private List<GameObject> m_effObjs = new List<GameObject>();
+    private int m_loadToken = 0;    // 每次开始/结束递增，过期的加载回调不再挂特效
 
     public PVXBuff()
     {
@@ -66,9 +67,13 @@ public class PVXBuff
             {
                 loader.LoadAsset("Arts/FX/Prefab/" + assetName);
             }
+            int token = ++m_loadToken;
             AssetLoader.LoadAssetCallback dele = () =>
             {
-                showEffect();
+                if (token == m_loadToken)
+                {
+                    showEffect();
+                }
             };
 
             loader.RegisterCallBack(dele);
@@ -197,6 +202,7 @@ public class PVXBuff
     /// </summary>
     public virtual void doEnd()
     {
+        m_loadToken++;
         if (m_master.m_bSelfPlayer)
         {
             Util.CallMethod("PVXBattleModel", "delBuffIcon", m_buffId);
