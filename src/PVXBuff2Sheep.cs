@@ -14,6 +14,7 @@ public class PVXBuff2Sheep :PVXBuff
     RuntimeAnimatorController _petAC;
     List<Transform> _petChild = new List<Transform>();
     GameObject _sheepModel;
+    bool _ended;
     public PVXBuff2Sheep() :base()
     {
 
@@ -21,6 +22,7 @@ public class PVXBuff2Sheep :PVXBuff
     public override void doStart(PVXActor actor, int buffId, float curTime)
     {
         base.doStart(actor, buffId, curTime);
+        _ended = false;
         loadSheepModel();
     }
     public override void doUpdate(float dt)
@@ -32,6 +34,7 @@ public class PVXBuff2Sheep :PVXBuff
     {
         base.doEnd();
 
+        _ended = true;
         toNormal();
     }
 
@@ -42,6 +45,10 @@ public class PVXBuff2Sheep :PVXBuff
         // timer below have both run.
         loader.LoadAssetSub("Arts/Charactor/Pet/Pet_05", (assetName, obj) =>
         {
+            if (_ended)
+            {
+                return;
+            }
             _sheepModel = GameObject.Instantiate(obj) as GameObject;
             _sheepModel.transform.parent = m_master.transform.parent;
             _sheepModel.SetActive(false);
@@ -70,7 +77,7 @@ public class PVXBuff2Sheep :PVXBuff
             _petAC = petAnim.runtimeAnimatorController;
 
             // The switch is deferred through the timer. toSheep does nothing if the actor has died
-            // by then.
+            // or the buff has ended by then.
             TimerManager.self.AddOneTimer(1, (object[] param)=>
             {
                 toSheep();
@@ -80,7 +87,7 @@ public class PVXBuff2Sheep :PVXBuff
     
     void toSheep()
     {
-        if (m_master.m_death)
+        if (m_master.m_death || _ended)
         {
             return;
         }
@@ -134,8 +141,11 @@ public class PVXBuff2Sheep :PVXBuff
         }
 
         Animator anim = m_master.GetComponent<Animator>();
-        anim.avatar = _monAvatar;
-        anim.runtimeAnimatorController = _monAC;
+        if (_monAC != null)
+        {
+            anim.avatar = _monAvatar;
+            anim.runtimeAnimatorController = _monAC;
+        }
         anim.cullingMode = AnimatorCullingMode.CullUpdateTransforms;
 
         m_master.transSelfAction(PVXActionType.Idle, new object[0]);
