@@ -245,9 +245,8 @@ public class PVXInput : MonoBehaviour
                 Transform go = player.getCurRoomTransform();
                 if(go)
                 {
-                    // InverseTransformVector applies the room's rotation and scale but not its
-                    // position.
-                    attackPos = go.InverseTransformVector(attackPos);
+                    // InverseTransformPoint applies the room's position, rotation and scale.
+                    attackPos = go.InverseTransformPoint(attackPos);
                 }
                 // The player is moved to the point before the cast is sent.
                 player.transform.localPosition = attackPos;
@@ -261,7 +260,7 @@ public class PVXInput : MonoBehaviour
                 Transform go = player.getCurRoomTransform();
                 if (go)
                 {
-                    attackPos = go.InverseTransformVector(attackPos);
+                    attackPos = go.InverseTransformPoint(attackPos);
                 }
                 // Unlike 1021, the player is not moved here; only the point is sent.
                 Util.CallMethod("PVXBattleModel", "playerUseSkill", skillId, targetID, attackPos);
@@ -296,7 +295,7 @@ public class PVXInput : MonoBehaviour
                         Transform go = player.getCurRoomTransform();
                         if (go)
                         {
-                            attackPos = go.InverseTransformVector(attackPos);
+                            attackPos = go.InverseTransformPoint(attackPos);
                         }
                         player.transform.localPosition = attackPos;
 

@@ -266,6 +266,23 @@ end";
         }
 
         [Fact]
+        public void BlinkSkillPutsThePlayerBehindItsTargetInTheRoomAndSendsThePointInRoomCoordinates()
+        {
+            Arena();
+            var p = Actor("p", 10, 0);
+            var e = Actor("e", 12, 0, false);
+            p.transform.SetParent(GameObject.Find("map1/12").transform, true);
+            Lua("setup('p', 'p1', PVXActorType.Player, true, 1) setup('e', 'e1', PVXActorType.Player, false, 2)\n"
+                + " skills[1021] = skills[201] effects[1021] = effects[201]");
+            new GameObject("input").AddComponent<PVXInput>();
+            p.m_target = e.gameObject;
+            Lua("PVXInput.getInstance():PlaySkill(1021)");
+            Assert.Equal("Attack", State(p));
+            Assert.True(Vector3.Distance(new Vector3(12, 0, -1), p.transform.position) < 0.01f);
+            Assert.Equal(new object[] { 2.0, -1.0 }, Lua("local v = last['PVXBattleModel.playerUseSkill'][3] return v.x, v.z"));
+        }
+
+        [Fact]
         public void CastPlaysPaysCoolsDownAndSpawnsEffects()
         {
             Arena();
