@@ -269,7 +269,7 @@ public class PetAI : BaseAI
 			//宠物不会使用
 			if (skill.m_skillID == 4003 || skill.m_skillID == 4016 || skill.m_skillID == 4022)
 			{
-				return 0;
+				continue;
 			}
             if (skill.canUseSkill())
             {

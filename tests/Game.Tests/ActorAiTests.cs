@@ -143,6 +143,7 @@ namespace Game.Tests
             var hero = Dungeon.Start();
             var pet = Dungeon.Actor<PetController>("pet", new Vector3(-4, 0, 0));
             GameLua.Run("local p = UnityEngine.GameObject.Find('pet'):GetComponent('PetController') p:Init() p:setParam(1, 1.5, -1) p:createAi(LevelBattle.getInstance().m_playerController)\n"
+                + " local skip = SkillBase.New() skip.m_skillID = 4003 p:AddSkill(4003, skip)\n"
                 + " local sb = SkillBase.New() sb.m_skillID = 4001 sb.m_bRequireTarget = true sb.m_skillDis = 3 sb.m_maxCd = 1 p:AddSkill(4001, sb)");
             GameLua.Steps(250);
             Assert.InRange(Vector3.Distance(pet.transform.position, hero.transform.position), 0.5f, 1.5f);
