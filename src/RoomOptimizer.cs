@@ -75,20 +75,24 @@ public class RoomOptimizer : MonoBehaviour
         for (int i = 0; i < m_RoomObjs.Count; i++)
         {
             MapNodeEx nObjEx = m_RoomObjs[i];
-            // Every room instance needs a child named Bounds with a BoxCollider. The first room
-            // missing either stops the loop, so the rooms after it get no objs node.
+            // Every room instance needs a child named Bounds with a BoxCollider. A room missing
+            // either is dropped from the list.
             Transform nBoundsNode = nObjEx.m_MapNode.m_instantiate.transform.FindChild("Bounds");
             if (null == nBoundsNode)
             {
                 GameLogger.LogError("InitRoomBounds() error : can not find Bounds");
-                return;
+                m_RoomObjs.RemoveAt(i);
+                i--;
+                continue;
             }
 
             BoxCollider nBoundsBoxCollider = nBoundsNode.gameObject.GetComponent<BoxCollider>();
             if (null == nBoundsBoxCollider)
             {
                 GameLogger.LogError("InitRoomBounds() error : can not find Bounds BoxCollider");
-                return;
+                m_RoomObjs.RemoveAt(i);
+                i--;
+                continue;
             }
             //---------------------------------------------------------------
             nObjEx.m_MapNode.m_bounds = nBoundsBoxCollider.bounds;
