@@ -221,7 +221,8 @@ public class SkillActionEffect : SkillAction {
             {
                 return;
             }
-            m_effectObj.transform.parent = m_skill.m_attacker.transform.FindChild(m_effectPoint).transform;
+            var mainPoint = m_skill.m_attacker.transform.FindChild(m_effectPoint);
+            m_effectObj.transform.parent = mainPoint != null ? mainPoint : m_skill.m_attacker.transform;
             m_effectObj.transform.localPosition = Vector3.zero;
             m_effectObj.transform.localRotation = Quaternion.Euler(0.0f, 0.0f, 0.0f);
             changeSpeed();
