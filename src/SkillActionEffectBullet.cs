@@ -21,6 +21,7 @@ public class SkillActionEffectBullet : SkillAction
 	GameObject m_efObj1 = null;
 	GameObject m_efObj2 = null;
 	float m_curTime;
+	bool m_interrupted = false;
 	
 	//子弹类型
 	public int m_effType;
@@ -41,6 +42,7 @@ public class SkillActionEffectBullet : SkillAction
 	{
 		base.OnPlay();
 		m_curTime = 0;
+		m_interrupted = false;
 		AssetLoader assetLoader = LevelBattle.getInstance().m_assetLoader;
 		if(m_effectName1 != null)
 		{
@@ -75,12 +77,17 @@ public class SkillActionEffectBullet : SkillAction
 	{
 		base.Interrupt();
 		m_curTime = 0;
+		m_interrupted = true;
 		OnRelease();
 		m_finish = true;
 	}
 	
 	void LoadCallBack()
 	{	
+		if(m_interrupted)
+		{
+			return;
+		}
 		Actor attack = m_skill.m_attacker;
 		AssetLoader assetLoader = LevelBattle.getInstance().m_assetLoader;
 		if(m_effectName1 != null)
