@@ -113,9 +113,11 @@ public class SkillActionPlayAnim : SkillAction {
         base.Interrupt();
         m_startTime = 0f;
         m_finish = true;
-        m_skill.m_attacker.m_animator.speed = 1;
+        if (m_skill.m_attacker && m_skill.m_attacker.m_animator) {
+            m_skill.m_attacker.m_animator.speed = 1;
+        }
 
-        if (m_skill.m_attacker && !m_skill.m_attacker.m_death) {
+        if (m_skill.m_attacker && m_skill.m_attacker.m_animator && !m_skill.m_attacker.m_death) {
             m_skill.m_attacker.m_animator.Play("idle", -1, 0f);
         }
     }
