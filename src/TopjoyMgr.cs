@@ -7,9 +7,19 @@ using TapjoyUnity;
 /// exactly.
 /// </summary>
 public class TopjoyMgr : MonoBehaviour {
+	private bool started;
+
 	void Start () {
 		BindNormalCb();
 		BindPlacementCb();
+		started = true;
+	}
+
+	void OnEnable () {
+		if (started) {
+			BindNormalCb();
+			BindPlacementCb();
+		}
 	}
 
 	/// <summary>
@@ -228,8 +238,8 @@ public class TopjoyMgr : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Unsubscribes everything bound in Start, so no SDK callback reaches this component while it
-	/// is disabled.
+	/// Unsubscribes everything bound in Start or OnEnable, so no SDK callback reaches this component
+	/// while it is disabled.
 	/// </summary>
 	void OnDisable(){
 		RemoveNormalCb();
