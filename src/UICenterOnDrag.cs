@@ -59,6 +59,8 @@ public class UICenterOnDrag : MonoBehaviour
         if(sp != null)
         {
             GameObject.Destroy(sp);
+            isSrpinging = false;
+            Target.GetComponent<UIDragCamera>().enabled = true;
         }
 
         var sp2 = ActorAndEffect.GetComponent<SpringPosition>();
