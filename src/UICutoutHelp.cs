@@ -66,6 +66,8 @@ public class UICutoutHelp : MonoBehaviour
         {
             for (int i = 0; i < m_UiPtcArr.Count; i++)
             {
+                if (m_UiPtcArr[i] == null)
+                    continue;
                 m_UiPtcArr[i].enabled = false;
                 StartCoroutine(DelayEnable(m_UiPtcArr[i]));
             }
@@ -74,6 +76,8 @@ public class UICutoutHelp : MonoBehaviour
         {
             for (int i = 0; i < m_UiPtcArrEx.Count; i++)
             {
+                if (m_UiPtcArrEx[i] == null)
+                    continue;
                 m_UiPtcArrEx[i].enabled = false;
                 StartCoroutine(DelayEnableEx(m_UiPtcArrEx[i]));
             }
@@ -82,6 +86,8 @@ public class UICutoutHelp : MonoBehaviour
         {
             for (int i = 0; i < m_UiPtcArrExEx.Count; i++)
             {
+                if (m_UiPtcArrExEx[i] == null)
+                    continue;
                 m_UiPtcArrExEx[i].enabled = false;
                 StartCoroutine(DelayEnableExEx(m_UiPtcArrExEx[i]));
             }
