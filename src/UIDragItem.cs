@@ -50,7 +50,7 @@ public class UIDragItem : UIDragItemParent {
             this.transform.SetParent(surface.transform.parent);
 			transform.localPosition = Vector3.zero;
 		}
-		else
+		else if(parent != null)
 		{
             this.transform.SetParent(parent);
 			this.transform.localPosition = oriPos;
