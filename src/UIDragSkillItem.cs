@@ -44,10 +44,12 @@ public class UIDragSkillItem : UIDragItemParent
 
     protected override void OnDragDropRelease(GameObject surface)
     {
-		// When moving is disabled, the release returns before the base handling and before any Lua
-		// call or reset.
+		// When moving is disabled, the release finishes the base handling and puts the item back,
+		// with no Lua call.
 		if (!bCanMove)
 		{
+			base.OnDragDropRelease(surface);
+			resetPositin();
 			return;
 		}
         base.OnDragDropRelease(surface);

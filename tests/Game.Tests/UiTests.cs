@@ -193,7 +193,7 @@ UI = { SkillLayer = { swapSkill = function(from, to, item) rec('swapSkill')(from
         {
             GameLua.Start(Recorder + DragLua);
             GameObject panel = Child(null, "Panel"), layer = Child(panel, "Layer");
-            GameObject container = Child(panel, "DragContainer");
+            Child(panel, "DragContainer");
             GameObject list = Child(Child(layer, "List"), "Grid");
             GameObject skill = Child(list, "Skill", new Vector3(4, 0, 0));
             Child(skill, "Background").AddComponent<UIWidget>();
@@ -214,7 +214,8 @@ UI = { SkillLayer = { swapSkill = function(from, to, item) rec('swapSkill')(from
             GameLua.Device("drag SkillIcon1 30 0 SkillIcon2", "drag SkillIcon1 30 0 Floor");
             GameLua.Run("find('Skill', 'UIDragSkillItem').bCanMove = false");
             GameLua.Device("drag Skill 30 0 SkillIcon2");
-            Assert.Same(container.transform, skill.transform.parent);
+            Assert.Same(list.transform, skill.transform.parent);
+            Assert.Equal(new Vector3(4, 0, 0), skill.transform.localPosition);
             Assert.Matches("^equipSkill 2 7;swapSkill 1 2 3;unEquipSkill 1 .+$", Calls());
         }
 
