@@ -119,7 +119,7 @@ public class FileUtil {
 		{
 			return null;
 		}
-		FileStream fs = new FileStream(fn, FileMode.Open);		
+		FileStream fs = new FileStream(fn, FileMode.Open, FileAccess.Read);		
 		try{
 			if(fs.Length>0)
 			{
