@@ -386,14 +386,14 @@ public class HomeEntityManager : MonoBehaviour
 		{
 			return;
 		}
-		//回调lua注册的析构函数
-		if(m_OnDestroyFunc != null)
-			m_OnDestroyFunc.Call();
 		// Lua may already be shut down when the scene closes.
 		if(null == LuaManager.Instance || null == LuaManager.Instance.Lua)
 		{
 			return ;
 		}
+		//回调lua注册的析构函数
+		if(m_OnDestroyFunc != null)
+			m_OnDestroyFunc.Call();
 		//使对应栈的LUA脚本无效
 		LuaTable module = LuaManager.Instance.Lua.GetTable("LuaObjGenerate", true);
         LuaFunction func = module.GetLuaFunction("RemoveObj");
