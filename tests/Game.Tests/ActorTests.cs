@@ -16,7 +16,7 @@ namespace Game.Tests
 
         static string MakeAssets()
         {
-            string dir = Directory.CreateTempSubdirectory("issue7").FullName;
+            string dir = Directory.CreateTempSubdirectory("dungeon").FullName;
             string label = "{\"type\":\"GameObject\",\"components\":[{\"type\":\"UILabel\"},{\"type\":\"ResetTweenPos\",\"fields\":{\"_offsetY\":40}},"
                 + "{\"type\":\"TweenPosition\"},{\"type\":\"TweenScale\"},{\"type\":\"TweenAlpha\"},{\"type\":\"%\"}],"
                 + "\"children\":[{\"name\":\"Label\",\"components\":[{\"type\":\"UILabel\"}]},{\"name\":\"Sprite\"}]}";

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // The worked two-room example of notes/3map.md C.4 as asset files: ReadyRoom R (one join (0,0,5)) and
+    // A worked two-room example as asset files: ReadyRoom R (one join (0,0,5)) and
     // NormalRoom N (joins (0,0,-5) and (0,0,5)), both 9.8 x 2 x 9.8, ids 501/502, table ids 9001/9002. Join
     // points face into their own room (yaw 180 on the +z side), the side DoorTrigger counts as the parent room's;
     // the positions are those of the example. D is a one-join NormalRoom.

@@ -43,7 +43,7 @@ namespace Game.Tests
         // Resources under a fresh data folder: path -> JSON text.
         static void Resources(params (string path, string json)[] files)
         {
-            string dir = Directory.CreateTempSubdirectory("issue13").FullName;
+            string dir = Directory.CreateTempSubdirectory("visual").FullName;
             foreach (var f in files)
             {
                 Resource(dir, f.path, f.json);
