@@ -7,19 +7,9 @@ using TapjoyUnity;
 /// exactly.
 /// </summary>
 public class TopjoyMgr : MonoBehaviour {
-	private bool started;
-
-	void Start () {
+	void OnEnable () {
 		BindNormalCb();
 		BindPlacementCb();
-		started = true;
-	}
-
-	void OnEnable () {
-		if (started) {
-			BindNormalCb();
-			BindPlacementCb();
-		}
 	}
 
 	/// <summary>
@@ -238,8 +228,8 @@ public class TopjoyMgr : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Unsubscribes everything bound in Start or OnEnable, so no SDK callback reaches this component
-	/// while it is disabled.
+	/// Unsubscribes everything bound in OnEnable, so no SDK callback reaches this component while it
+	/// is disabled.
 	/// </summary>
 	void OnDisable(){
 		RemoveNormalCb();
