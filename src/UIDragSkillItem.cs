@@ -44,15 +44,13 @@ public class UIDragSkillItem : UIDragItemParent
 
     protected override void OnDragDropRelease(GameObject surface)
     {
-		// When moving is disabled, the release finishes the base handling and puts the item back,
-		// with no Lua call.
+        base.OnDragDropRelease(surface);
+		// When moving is disabled, the release puts the item back, with no Lua call.
 		if (!bCanMove)
 		{
-			base.OnDragDropRelease(surface);
 			resetPositin();
 			return;
 		}
-        base.OnDragDropRelease(surface);
         if(surface.name.Contains("SkillIcon"))
         {
             if (gameObject.name.Contains("SkillIcon"))
