@@ -1590,10 +1590,8 @@ public class MapMaker2 : MonoBehaviour
         // root.
         IterNodeSave(m_nodeRoot, ref iCount);
 
-        int roomTotal = iCount;
-
         //保存此次地图的情况（共有多少个房间）
-        MyPlayerPrefs.SetInt("save_room_total", roomTotal);
+        MyPlayerPrefs.SetInt("save_room_total", iCount);
 
         MyPlayerPrefs.SetFloat("save_scene_rotation_angle", m_SceneRotationAngle);
         SaveRoomTableIdList();
