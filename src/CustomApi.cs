@@ -112,7 +112,9 @@ public class CustomApi
         prefs.url = url;
         prefs.param_list_str = param_list_str;
         prefs.timeout = timeout;
-        LuaManager.Instance.HttpGet(prefs);
+        Dictionary<string, string> header = new Dictionary<string, string>();
+        header.Add("Content-Type", "application/x-www-form-urlencoded");
+        LuaManager.Instance.HttpGetByHeaders(prefs, header, "POST", param_list_str);
 
         return prefs.reqid;
     }

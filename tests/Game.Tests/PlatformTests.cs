@@ -302,6 +302,16 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void HttpPostSendsTheFormAsThePostBody()
+        {
+            GameLua.Start();
+            using (var http = Serve(out string url))
+            {
+                Assert.Equal("POST   application/x-www-form-urlencoded a=1&b=2", Reply(CustomApi.AsyncHttpPost(url, "a=1&b=2", 5)));
+            }
+        }
+
+        [Fact]
         public void NumberServicesFromLuaMakeSplitCompareShiftCodeAndHash()
         {
             GameLua.Start();
