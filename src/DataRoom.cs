@@ -55,11 +55,14 @@ public class DataRoom : ScriptableObject
 
     public List<DataSpawn> GetSpawns(DataSpawn.Type type)
     {
-        // Returns copies of every spawn in list order; the type argument does not filter the
-        // result.
+        // Returns copies of the spawns of the given type, in list order.
         List<DataSpawn> spawnsList = new List<DataSpawn>();
         foreach (DataSpawn ds in m_spawnPoint)
         {
+            if (ds.m_sign != type)
+            {
+                continue;
+            }
             DataSpawn dstep = DataSpawn.Copy(ds);
             dstep.m_position = ds.m_position;
             spawnsList.Add(dstep);

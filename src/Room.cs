@@ -71,7 +71,7 @@ public class Room : SingleLuaCtrller
     }
     
     /// <summary>
-    /// Each result comes from DataSpawn.Copy, and its position and rotation are then converted from
+    /// Only spawns of the given type are returned. Each result comes from DataSpawn.Copy, and its position and rotation are then converted from
     /// room-local to world space.
     /// </summary>
     public List<DataSpawn> GetSpawns(DataSpawn.Type type)
@@ -81,6 +81,10 @@ public class Room : SingleLuaCtrller
         List<DataSpawn> list = m_dataRoom.m_spawnPoint;
         foreach (DataSpawn spawn in list)
         {
+            if (spawn.m_sign != type)
+            {
+                continue;
+            }
             DataSpawn resultSpawn = DataSpawn.Copy(spawn);
             resultSpawn.m_position = transform.TransformPoint(spawn.m_position);
             // The room rotation is applied first: a spawn at local yaw 90 in a room turned 180

@@ -43,7 +43,7 @@ namespace Game.Tests
             ["Config/Design/Level/Room/T/ReadyRoom/R"] = @"{""type"":""DataRoom"",""fields"":{""m_mapRoomPath"":""R"",""m_spawnPoint"":[
                 {""m_sign"":""Player"",""m_position"":[1,0,2],""m_rotation"":[0,90,0]},{""m_sign"":""Monster"",""m_position"":[-1,0,0]}]}}",
             ["Config/Design/Level/Room/T/NormalRoom/N"] = @"{""type"":""DataRoom"",""fields"":{""m_mapRoomPath"":""N"",""m_spawnPoint"":[
-                {""m_sign"":""Monster"",""m_position"":[2,0,1],""m_rotation"":[0,0,0],""m_PointId"":4,""m_MonsterId"":31}]}}",
+                {""m_sign"":""Enemy"",""m_position"":[0,0,0]},{""m_sign"":""Monster"",""m_position"":[2,0,1],""m_rotation"":[0,0,0],""m_PointId"":4,""m_MonsterId"":31}]}}",
             ["Config/Design/Level/Room/T/NormalRoom/D"] = @"{""type"":""DataRoom"",""fields"":{""m_mapRoomPath"":""D""}}",
             ["Config/Design/Level/Room/T/ChallengeRoom/C"] = @"{""type"":""DataRoom"",""fields"":{""m_mapRoomPath"":""C""}}",
             ["Config/Design/Level/Room/T/BoosRoom/X"] = @"{""type"":""DataRoom"",""fields"":{""m_mapRoomPath"":""X""}}",
