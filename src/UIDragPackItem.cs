@@ -119,11 +119,11 @@ public class UIDragPackItem : UIDragItemParent {
             scroll.enabled = true;
         }
 
+        base.OnDragDropRelease(surface);
         if(panel == null)
         {
             return;
         }
-        base.OnDragDropRelease(surface);
         target.gameObject.SetActive(false);
         target.transform.parent = transform.parent;
         target.transform.localPosition = Vector3.zero;

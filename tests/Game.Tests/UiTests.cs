@@ -142,6 +142,15 @@ UI = { SkillLayer = { swapSkill = function(from, to, item) rec('swapSkill')(from
             Assert.Equal("Equip 9", Calls());
             Assert.Equal(new Vector3(Screen.width / 2 - 44, 0, 0), chat.GetComponent<SpringWidget>().target);
             Assert.True(chat.transform.localPosition.x < 700);
+
+            // A gear started in a scene without DragPanel gets its collider back on release.
+            GameObject.Find("DragPanel").name = "Gone";
+            GameObject loose = Child(Child(null, "Bag"), "Gear");
+            loose.AddComponent<BoxCollider>();
+            loose.AddComponent<UIDragPackItem>();
+            GameLua.Steps(1);
+            GameLua.Device("drag Bag/Gear 30 0");
+            Assert.True(loose.GetComponent<BoxCollider>().enabled);
         }
 
         [Fact]
