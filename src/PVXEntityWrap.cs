@@ -61,19 +61,19 @@ public class PVXEntityWrap
 		int result;
 		try
 		{
-			// Arguments are positional: self, attacker, damage, critical flag, drain flag, HP
-			// drain, MP drain and stun frames. A wrong count or type raises a Lua error before
+			// Arguments are positional: self, attacker, damage type, critical flag, block flag,
+			// damage, current HP and current MP. A wrong count or type raises a Lua error before
 			// OnDamage runs.
 			ToLua.CheckArgsCount(L, 8);
 			PVXEntity pVXEntity = (PVXEntity)ToLua.CheckObject(L, 1, typeof(PVXEntity));
-			PVXActor from = (PVXActor)ToLua.CheckUnityObject(L, 2, typeof(PVXActor));
-			int damage = (int)LuaDLL.luaL_checknumber(L, 3);
-			bool isCritical = LuaDLL.luaL_checkboolean(L, 4);
-			bool isDrain = LuaDLL.luaL_checkboolean(L, 5);
-			int nDrainHp = (int)LuaDLL.luaL_checknumber(L, 6);
-			int nDrainMp = (int)LuaDLL.luaL_checknumber(L, 7);
-			int nStunFrame = (int)LuaDLL.luaL_checknumber(L, 8);
-			pVXEntity.OnDamage(from, damage, isCritical, isDrain, nDrainHp, nDrainMp, nStunFrame);
+			PVXActor atk = (PVXActor)ToLua.CheckUnityObject(L, 2, typeof(PVXActor));
+			int damageType = (int)LuaDLL.luaL_checknumber(L, 3);
+			bool bCrit = LuaDLL.luaL_checkboolean(L, 4);
+			bool isBlock = LuaDLL.luaL_checkboolean(L, 5);
+			int damage = (int)LuaDLL.luaL_checknumber(L, 6);
+			int curHp = (int)LuaDLL.luaL_checknumber(L, 7);
+			int curMp = (int)LuaDLL.luaL_checknumber(L, 8);
+			pVXEntity.OnDamage(atk, damageType, bCrit, isBlock, damage, curHp, curMp);
 			result = 0;
 		}
 		catch (Exception e)
