@@ -71,8 +71,8 @@ public class Room : SingleLuaCtrller
     }
     
     /// <summary>
-    /// Only spawns of the given type are returned. Each result comes from DataSpawn.Copy, and its position and rotation are then converted from
-    /// room-local to world space.
+    /// Only spawns of the given type are returned. Each result comes from DataSpawn.Copy, and its
+    /// position and rotation are then converted from room-local to world space.
     /// </summary>
     public List<DataSpawn> GetSpawns(DataSpawn.Type type)
     {
